@@ -1,0 +1,221 @@
+using Exceptionless;
+using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Agent.Abstraction.Jobs;
+using KSeF.Link.Agent.Exceptions;
+using KSeF.Link.Agent.Jobs.All;
+using KSeF.Link.Agent.Models.Contexts;
+using KSeF.Link.Agent.Models.Jobs;
+using KSeF.Link.Common.Models.Callback;
+using KSeF.Link.KSeF;
+using KSeF.Link.KSeF.Exceptions;
+using Microsoft.Extensions.Logging;
+using Quartz;
+
+namespace KSeF.Link.Agent.Jobs
+{
+    /// <summary>
+    /// Shared base for agent jobs: runs the job body and reports each outcome through CallbackJob,
+    /// deciding per exception type whether a retry is scheduled.
+    /// </summary>
+    public abstract class BaseAgentJob : IAgentJobParams
+    {
+        protected readonly ILogger<BaseAgentJob> _logger;
+        protected readonly IKSeFSessionManager _sessionManager;
+
+        public BaseAgentJob(ILogger<BaseAgentJob> logger, IKSeFSessionManager sessionManager)
+        {
+            _logger = logger;
+            _sessionManager = sessionManager;
+        }
+
+        /// <summary>
+        /// Builds the job data map with agent id and link context always present. With no param
+        /// types, args are ignored; otherwise counts must match and each non-null arg must be
+        /// exactly the declared type (a subclass is rejected).
+        /// </summary>
+        public static JobDataMap GetParams(int agentId, KSeFLinkContext linkContext, Type[] paramTypes, string[] paramNames, params object[] args)
+        {
+            Dictionary<string, object?> jobParams = new Dictionary<string, object?>();
+            jobParams.Add(AgentConstants.JobParams.AgentId, agentId);
+            jobParams.Add(AgentConstants.JobParams.KSeFLinkContext, linkContext);
+            // Null args skip the type check, so a null can be stored under any declared name.
+            if (paramTypes.Length > 0 && paramTypes.Length == paramNames.Length && paramNames.Length == args.Length)
+            {
+                for (int i = 0; i < paramTypes.Length; i++)
+                {
+                    if (args[i] is null || paramTypes[i] == args[i].GetType())
+                    {
+                        jobParams.Add(paramNames[i], args[i]);
+                    }
+                    else
+                    {
+                        throw new ArgumentException("Parametr {paramName} nie pasuje do typu {paramType}", $"{nameof(args)}[{i}]");
+                    }
+                }
+            }
+            else if (paramTypes.Length > 0)
+            {
+                throw new ArgumentException("Ilość parametrów musi się zgadzać z ilością typów i nazw.", nameof(args));
+            }
+            return new JobDataMap(jobParams!);
+        }
+
+        /// <summary>
+        /// Callbacks are sent in order: Processing first (except for the Success lifecycle), then
+        /// Success, or Processing/Failed depending on whether a retry was scheduled.
+        /// </summary>
+        protected async Task SafeTaskExecuteAsync(
+            JobLifecycle jobLifecycle,
+            IJobExecutionContext context,
+            Func<Details, Task> service)
+        {
+            int agentId = Convert.ToInt32(context.MergedJobDataMap[AgentConstants.JobParams.AgentId]);
+            KSeFLinkContext linkContext = (KSeFLinkContext)context.MergedJobDataMap[AgentConstants.JobParams.KSeFLinkContext];
+
+            Details jobDetails = new Details();
+            _logger.LogDebug($"{context.JobDetail} started for Agent {agentId}");
+            jobDetails.AddInfo(AgentConstants.JobParams.AgentId, agentId);
+            // Result is set before the body runs, so info added later, including on failure, is
+            // visible through the same Details instance.
+            context.Result = jobDetails;
+
+            try
+            {
+                // Sending Processing for a Success job would mix its callbacks with the credential
+                // grant flow.
+                if (jobLifecycle != JobLifecycle.Success)
+                //Dla success nie tworzymy Processing bo to mogłoby mieszać logikę z CredentialGrant
+                {
+                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Processing, jobDetails, false);
+                }
+                await service(jobDetails);
+                // Reschedule is recorded as false only after the body completes; a throw skips it
+                // and the catch blocks set it instead.
+                jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, false);
+                //Sukces informujemy
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Success, jobDetails, false);
+            }
+            catch (RetryException ex)
+            {
+                jobDetails.AddInfo("RescheduleStatus", "Scheduled");
+                jobDetails.AddLinkError(ex.Error, ex.Message);
+                // A retry counts as scheduled only when an interval is returned; without one the
+                // callback reports Failed even though RescheduleStatus already reads "Scheduled".
+                Exception? scheduleException = ex.ScheduleRetry(context, out int? retryInterval);
+                if (retryInterval.HasValue)
+                {
+                    jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
+                }
+                jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryInterval.HasValue);
+                // The scheduling error is rethrown only after the callback is queued, so the
+                // caller still hears about the failure.
+                if (scheduleException != null)
+                {
+                    throw scheduleException;
+                }
+            }
+            catch (MissingCredentialsException ex)
+            {
+                jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
+                jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, false);
+                jobDetails.AddLinkError(ex.Error, ex.Message);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Failed, jobDetails, false);
+            }
+            catch (InsufficientPrivilegesException ex)
+            {
+                jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
+                jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, false);
+                jobDetails.AddLinkError(ex.Error, ex.Message);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Failed, jobDetails, false);
+            }
+            catch (TimeoutException ex)
+            {
+                jobDetails.AddInfo("RescheduleStatus", "Scheduled");
+                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.AgentJobTimeout, $"Przekroczono dopuszczalny czas wykonania operacji. Szczegóły: {ex.Message}");
+                Exception? scheduleException = ex.ScheduleRetry(context, out int? retryInterval);
+                if (retryInterval.HasValue)
+                {
+                    jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
+                }
+                jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryInterval.HasValue);
+                if (scheduleException != null)
+                {
+                    throw scheduleException;
+                }
+            }
+            catch (TaskCanceledException ex)
+            {
+                jobDetails.AddInfo("RescheduleStatus", "Scheduled");
+                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.AgentJobTimeout, $"Anulowano realizację operacji przez REST API, najpeiwrw przekroczenie czasu wykonania operacji. Szczegóły: {ex.Message}");
+                Exception? scheduleException = ex.ScheduleRetry(context, out int? retryInterval);
+                if (retryInterval.HasValue)
+                {
+                    jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
+                }
+                jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryInterval.HasValue);
+                if (scheduleException != null)
+                {
+                    throw scheduleException;
+                }
+            }
+            catch (KSeFException ex)
+            {
+                bool retryAction = false;
+                bool reloginAction = false;
+
+                foreach ((int category, string message) in ex.Details)
+                {
+                    retryAction = retryAction || KsefConstants.KsefRetryErrors.Contains(category);
+                    reloginAction = reloginAction || KsefConstants.KsefSessionErrors.Contains(category);
+                    jobDetails.AddKsefError(category, message);
+                }
+
+                if (reloginAction)
+                {
+                    // The session token is deleted before any retry, so the next run has to open a
+                    // new session.
+                    await _sessionManager.DeleteSessionTokenAsync();
+                }
+
+                if (retryAction)
+                {
+                    jobDetails.AddInfo("RescheduleStatus", "Scheduled");
+                    Exception? scheduleException = ex.ScheduleRetry(context, out int? retryInterval);
+                    if (retryInterval.HasValue)
+                    {
+                        jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
+                    }
+                    jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
+                    // Inside this branch retryAction is always true, so the callback is Processing
+                    // even when no interval was returned.
+                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryAction);
+                    if (scheduleException != null)
+                    {
+                        throw scheduleException;
+                    }
+                    // Returning here keeps the NotScheduled path below from running as well.
+                    return;
+                }
+
+                jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
+                // Here retryAction is always false, so this always reports Failed.
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryAction);
+            }
+            catch (Exception ex)
+            {
+                jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
+                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.LinkAgentProcessingError, ex.Message);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Failed, jobDetails, false);
+                ex.ToExceptionless()
+                    .MarkAsCritical()
+                    .SetSource("BaseAgentJob.TryExecuteAsync")
+                    .AddObject(jobLifecycle)
+                    .AddObject(jobDetails)
+                    .Submit();
+            }
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Agent.Abstraction.Jobs;
+using KSeF.Link.Agent.Models.Attributes;
+using KSeF.Link.Agent.Models.Jobs;
+using KSeF.Link.Abstraction.KSeF.Models.Responses;
+using KSeF.Link.Common.Models.Callback;
+using KSeF.Link.KSeF.Utils;
+using Microsoft.Extensions.Logging;
+using Quartz;
+using System;
+using System.Linq;
+using System.Security.Authentication;
+using System.Threading.Tasks;
+using KSeF.Link.Agent.Models.Contexts;
+using KSeF.Link.Infrastructure.Exceptions;
+
+namespace KSeF.Link.Agent.Jobs.Payment;
+
+/// <summary>
+/// Úloha pro žádost o identifikátor plateb
+/// </summary>
+public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJob
+{
+	public IdentifierRequestJob(ILogger<IdentifierRequestJob> logger, IKSeFSessionManager sessionManager) : base(logger, sessionManager)
+	{
+	}
+
+	/// <summary>
+	/// Název úlohy
+	/// </summary>
+	public static string Name => JobLifecycle.PaymentIdentifierRequest.GetJobName();
+
+	/// <summary>
+	/// Skupina úloh
+	/// </summary>
+	public static string Group => GROUP;
+
+	/// <summary>
+	/// Klíč úlohy
+	/// </summary>
+	public static JobKey Key => new(Name, Group);
+
+	/// <summary>
+	/// Seznam parametrů
+	/// </summary>
+	public static Type[] ParamTypes => [typeof(string[])];
+
+	/// <summary>
+	/// Seznam názvů parametrů
+	/// </summary>
+	public static string[] ParamNames => [PARAM_REFERENCE_NUMBERS];
+
+	/// <summary>
+	/// Vrací parametry úlohy
+	/// </summary>
+	public static JobDataMap Params(KSeFLinkContext context, params object[] parameters)
+	{
+		// ParamTypes declares a single string array, so the reference numbers are passed as one
+		// array argument.
+		return GetParams(0, context, ParamTypes, ParamNames, parameters);
+	}
+
+	public Task Execute(IJobExecutionContext context)
+	{
+		// Results are added to x inside SafeTaskExecuteAsync for the callback.
+		return SafeTaskExecuteAsync(JobLifecycle.PaymentIdentifierRequest, context, async (x) =>
+		{
+			string[] referenceNumbers = context.Param<string[]>(PARAM_REFERENCE_NUMBERS);
+			var aCtx = context.Param<KSeFLinkContext>(PARAM_CONTEXT);
+
+			// Joining referenceNumbers would throw on null, so the job data must contain the
+			// array.
+			_logger.LogInformation($"Vyžádání platebního identifikátoru pro '{string.Join(',', referenceNumbers)}'. {aCtx}");
+
+			// Requesting a payment identifier uses a session for the Invoice role, not the Payment
+			// role used for reference numbers.
+			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.Invoice);
+
+			var paymentRequestResponse = await _sessionManager.KsefClient.PaymentIdentifierRequestAsync(session, referenceNumbers);
+
+			x.AddInfo(CALLBACK_PROPERTY_UTCTIME, DateTime.UtcNow);
+			// Only the payment identifier from the response is reported, together with the time
+			// and the session reference.
+			x.AddInfo(CALLBACK_PROPERTY_PAYMENT_IDENTIFIER, paymentRequestResponse.PaymentIdentifier);
+			x.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
+		});
+	}
+}

@@ -1,0 +1,6 @@
+namespace KSeF.Link.Agent.Models;
+
+/// <summary>
+/// Odświerzanie tokenem dostępowym
+/// </summary>
+public record RefreshToken(string Token, DateTimeOffset Expires);

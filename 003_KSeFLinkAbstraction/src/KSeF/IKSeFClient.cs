@@ -1,0 +1,56 @@
+using KSeF.Link.Abstraction.KSeF.Models.Requests;
+using KSeF.Link.Abstraction.KSeF.Models.Responses;
+using KSeF.Link.Abstraction.KSeF.Models.Sessions;
+using System.Threading.Tasks;
+
+namespace KSeF.Link.Abstraction.KSeF
+{
+    /// <summary>
+    /// Low-level calls to the invoicing service; every call after sign-in takes the SessionResponse
+    /// returned by InitSignedAsync or InitTokenAsync.
+    /// </summary>
+    public interface IKSeFClient
+    {
+        /// <summary>
+        /// First step of sign-in: the returned challenge feeds the init XML built by IKSeFDocument.
+        /// </summary>
+        Task<AuthChallengeResponse> AuthorisationChallengeAsync(string contextIdentifier);
+        Task<SessionResponse> InitSignedAsync(string signedInitTokenXml);
+        /// <summary>
+        /// Encryption is optional; when null, no encryption settings are passed.
+        /// </summary>
+        Task<SessionResponse> InitTokenAsync(string signedInitTokenXml, Models.Encryption encryption = null);
+        /// <summary>
+        /// Issues an authorisation token inside an open session; seriaNumber is passed through as
+        /// given.
+        /// </summary>
+        Task<TokenResponse> GenerateTokenAsync(SessionResponse session, string subjectIdentifier, int seriaNumber);
+        Task<ResponseBase> CredentialsStatusAsync(SessionResponse session, string authorisationChallulangeServiceContextIdentifierValue);
+        Task<ResponseBase> SessionStatusAsync(SessionResponse session);
+        Task<ResponseBase> SessionTerminateAsync(SessionResponse session);
+        Task<ResponseBase> InvoiceSendAsync(SessionResponse session, string invoiceXml);
+        /// <summary>
+        /// Query criteria are carried in the request object rather than separate parameters.
+        /// </summary>
+        Task<InvoiceQueryResponse> InvoiceQueryAsync(SessionResponse session, InvoiceQueryRequests requests);
+        Task<InvoiceStatusResponse> InvoiceStatusAsync(SessionResponse session, string invoiceReferenceNumber);
+        Task<ResponseBase> InvoiceGetAsync(SessionResponse session, string ksefReferenceNumber);
+        /// <summary>
+        /// Hide and show both identify the invoice by its own number and its reference number in
+        /// the service.
+        /// </summary>
+        Task<InvoiceVisibilityResponse> InvoiceHideAsync(SessionResponse session, string invoiceNumber, string ksefReferenceNumber);
+        Task<InvoiceVisibilityResponse> InvoiceShowAsync(SessionResponse session, string invoiceNumber, string ksefReferenceNumber);
+        Task<PaymentIdentifierResponse> PaymentIdentifierRequestAsync(SessionResponse session, string[] contractNumbers);
+        Task<PaymentGetReferenceNumbersResponse> PaymentGetReferenceNumbersAsync(SessionResponse session, string paymentIdentificator);
+        /// <summary>
+        /// Grant, revoke and query share one request type, so the same criteria describe all three
+        /// operations.
+        /// </summary>
+        Task<ResponseBase> CredentialGrantAsync(SessionResponse session, CredentialPermissionRequests requests);
+        Task<ResponseBase> CredentialRevokeAsync(SessionResponse session, CredentialPermissionRequests requests);
+        Task<CredentialQueryResponse> CredentialQueryAsync(SessionResponse session, CredentialPermissionRequests requests);
+        Task<ResponseBase> GenerateInternalIdAsync(SessionResponse session, string subjectIdentifier);
+        Task<ResponseBase> GetUpoAsync(SessionResponse session, string invoiceReferenceNumber);
+    }
+}

@@ -1,0 +1,17 @@
+using KSeF.Link.Abstraction.KSeF.Models.Responses;
+
+namespace KSeF.Link.Abstraction.KSeF
+{
+    public interface IKSeFDocument
+    {
+        /// <summary>
+        /// Builds the XML that InitSignedAsync expects from the challenge just obtained.
+        /// </summary>
+        string GetInitSignedXml(AuthChallengeResponse authChallenge);
+        /// <summary>
+        /// Token variant also needs the tax identifier and target environment; encryption is
+        /// optional as in InitTokenAsync.
+        /// </summary>
+        string GetInitTokenXml(AuthChallengeResponse authChallenge, string nip, KSeFEnvironment environment, Models.Encryption encryption = null);
+    }
+}

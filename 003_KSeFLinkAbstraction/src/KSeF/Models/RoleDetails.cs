@@ -1,0 +1,43 @@
+using System;
+
+namespace KSeF.Link.Abstraction.KSeF.Models;
+
+/// <summary>
+/// Every property is nullable and settable, so an absent role element leaves fields null rather
+/// than failing; RoleType and CredentialsAssignmentType are plain strings, so values outside the
+/// listed ones pass through unchecked.
+/// </summary>
+public record RoleDetails()
+{
+    /// <summary>
+    /// WartoĹ›Ä‡ atrybutu xsi:type
+    /// </summary>
+    public string? Type { get; set; }
+
+    /// <summary>
+    /// Typ roli.
+    /// Dopuszczalne wartoĹ›ci: Owner, Tax consultant, Employee, Commissioner, Court bailiff, Local government unit, Local government submitter
+    /// </summary>
+    public string? RoleType { get; set; }
+
+    /// <summary>
+    /// Opis roli.
+    /// </summary>
+    public string? RoleDescription { get; set; }
+
+    /// <summary>
+    /// Data nadania lub aktualizacji roli.
+    /// </summary>
+    public DateTime? StartTimestamp { get; set; }
+
+    /// <summary>
+    /// RodzĹ‚j nadania uprawnieĹ„.
+    /// DostÄ™pne wartoĹ›ci: DelegatedByParent, DelegatedToEntity, SelfAssigned
+    /// </summary>
+    public string? CredentialsAssignmentType { get; set; }
+
+    /// <summary>
+    /// Identyfikator organu administracji publicznej, ktĂłry nadaĹ‚ lub zaktualizowaĹ‚ uprawnienia dla podmiotu, w przypadku uprawnieĹ„ nadanych przez podatnika dla przedstawiciela i jego pracownikĂłw.
+    /// </summary>
+    public IdentifierDetails? RoleAssigningAuthorIdentifier { get; set; }
+}

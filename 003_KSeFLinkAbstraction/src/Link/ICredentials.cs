@@ -1,0 +1,10 @@
+using KSeF.Link.Abstraction.Link.Models;
+
+namespace KSeF.Link.Abstraction.Link
+{
+    public interface ICredentials
+    {
+        KsefCredential Ksef { get; }
+        LinkCredential Link { get; }
+    }
+}

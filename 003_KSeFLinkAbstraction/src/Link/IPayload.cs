@@ -1,0 +1,12 @@
+namespace KSeF.Link.Abstraction.Link
+{
+    public interface IPayload
+    {
+        /// <summary>
+        /// The key and IV are set here before Wrap or Unwrap is called.
+        /// </summary>
+        void SetAesPair(string aesKey, string aesIV);
+        string Wrap(string signedPublicKey);
+        string Unwrap(string encryptedMessage);
+    }
+}

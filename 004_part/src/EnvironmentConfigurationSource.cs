@@ -1,0 +1,12 @@
+/// <summary>
+/// Acts as both configuration source and provider; Build returns the same instance, and Load copies
+/// all process environment variables.
+/// </summary>
+public sealed class EnvironmentConfigurationSource : Microsoft.Extensions.Configuration.ConfigurationProvider, Microsoft.Extensions.Configuration.IConfigurationSource
+{
+    public EnvironmentConfigurationSource() { }
+
+    public override void Load() => this.Set(Environment.GetEnvironmentVariables());
+
+    public Microsoft.Extensions.Configuration.IConfigurationProvider Build(Microsoft.Extensions.Configuration.IConfigurationBuilder builder) => this;
+}

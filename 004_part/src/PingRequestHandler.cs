@@ -1,0 +1,29 @@
+using System.Reflection;
+using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Daemon.Models.Requests;
+using KSeF.Link.Daemon.Models.Responses;
+using Microsoft.Extensions.Logging;
+using Rebus.Handlers;
+
+public sealed class PingRequestHandler : IHandleMessages<PingRequest>
+{
+    private readonly ILogger<PingRequestHandler> _logger;
+    private readonly IBusService _serviceBus;
+
+    public PingRequestHandler(ILogger<PingRequestHandler> logger, IBusService serviceBus)
+    {
+        _logger = logger;
+        _serviceBus = serviceBus;
+    }
+
+    public async Task Handle(PingRequest req)
+    {
+        _logger.LogInformation($"{_serviceBus.Bus()}:: Recived PING request on timestamp: {req.Timestamp}");
+        await _serviceBus.Bus().Reply(new PingResponse()
+        {
+            PingTimestamp = req.Timestamp,
+            PongTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+            Version = Assembly.GetExecutingAssembly().GetName().Version.ToString()
+        });
+    }
+}

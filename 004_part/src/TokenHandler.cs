@@ -1,0 +1,42 @@
+using KSeF.Link.Common.Models.Settings;
+using KSeF.Link.Daemon.Models.Requests;
+using KSeF.Link.Daemon.Models.Responses;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Options;
+using Rebus.Handlers;
+
+/// <summary>
+/// Replies with the link token and the taxpayer identifiers; credential tokens are not included in
+/// the reply.
+/// </summary>
+public sealed class TokenHandler : IHandleMessages<GetTokenRequest>
+{
+    private readonly ILogger<TokenHandler> _logger;
+    private readonly LinkContext _linkContext;
+    private readonly IOptionsSnapshot<Credentials> _credentials;
+
+    public TokenHandler(ILogger<TokenHandler> logger, LinkContext linkContext, IOptionsSnapshot<Credentials> credentials)
+    {
+        _logger = logger;
+        _linkContext = linkContext;
+        _credentials = credentials;
+    }
+
+    public async Task Handle(GetTokenRequest message)
+    {
+        _logger.LogInformation($"{nameof(TokenHandler)} triggered by {_linkContext.GetBus()}");
+
+        // There is no try/catch, so an exception escapes to the bus's own error handling and no
+        // reply is sent.
+        await _linkContext.GetBus().Reply(new TokenResponse
+        {
+            Token = _credentials.Value?.Link?.Token,
+            Identifiers = _credentials.Value?.KSeF?.Select(x => new Identifier
+            {
+                Value = x.Value,
+                Description = x.Description,
+                Role = x.Role.ToString()
+            }).ToArray()
+        });
+    }
+}
