@@ -6,7 +6,13 @@ public sealed class EnvironmentConfigurationSource : Microsoft.Extensions.Config
 {
     public EnvironmentConfigurationSource() { }
 
-    public override void Load() => this.Set(Environment.GetEnvironmentVariables());
+    public override void Load()
+    {
+        foreach (System.Collections.DictionaryEntry e in Environment.GetEnvironmentVariables())
+        {
+            Set((string)e.Key, (string?)e.Value);
+        }
+    }
 
     public Microsoft.Extensions.Configuration.IConfigurationProvider Build(Microsoft.Extensions.Configuration.IConfigurationBuilder builder) => this;
 }

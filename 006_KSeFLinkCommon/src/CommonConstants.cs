@@ -7,9 +7,9 @@ namespace KSeF.Link.Common
 {
     public static partial class CommonConstants
     {
-        public static byte[] KsefLink_Get2FASecretKey(string? m, string? id, string? d, KSeFEnvironment option) => ComputeKeyHash(MagicString.S_2FASecretKey, option, $"{m}{Sep}{id}{Sep}{d}");
-        public static byte[] KsefLink_GetAesIV(string? m, string? id, string? d, KSeFEnvironment option) => ComputeKeyHash(MagicString.S_AesIV, option, $"{m}{Sep}{id}{Sep}{d}").Where((a, i) => i % 2 == 0).Cast<byte>().ToArray();
-        public static byte[] KsefLink_GetAesKey(string? m, string? id, string? d, KSeFEnvironment option) => ComputeKeyHash(MagicString.S_AesKey, option, $"{m}{Sep}{id}{Sep}{d}");
+        public static byte[] KsefLink_Get2FASecretKey(string? m, string? id, string? d, KSeFEnvironment option) => ComputeKeyHash(MagicString.TwoFA, option, $"{m}{Sep}{id}{Sep}{d}");
+        public static byte[] KsefLink_GetAesIV(string? m, string? id, string? d, KSeFEnvironment option) => ComputeKeyHash(MagicString.AesIV, option, $"{m}{Sep}{id}{Sep}{d}").Where((a, i) => i % 2 == 0).Cast<byte>().ToArray();
+        public static byte[] KsefLink_GetAesKey(string? m, string? id, string? d, KSeFEnvironment option) => ComputeKeyHash(MagicString.AesKey, option, $"{m}{Sep}{id}{Sep}{d}");
         public static string CacheKeySessionToken(KSeFEnvironment option, string userNip) => $"{MagicString.SessionToken}{option}{Sep}{userNip}";
 
         public static Abstraction.Link.IPayload KsefLinkAes(this Abstraction.Link.IPayload ipayload, KSeFEnvironment env = KSeFEnvironment.Prod)

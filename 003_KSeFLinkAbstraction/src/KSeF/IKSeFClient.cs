@@ -1,6 +1,5 @@
 using KSeF.Link.Abstraction.KSeF.Models.Requests;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
-using KSeF.Link.Abstraction.KSeF.Models.Sessions;
 using System.Threading.Tasks;
 
 namespace KSeF.Link.Abstraction.KSeF
@@ -21,11 +20,10 @@ namespace KSeF.Link.Abstraction.KSeF
         /// </summary>
         Task<SessionResponse> InitTokenAsync(string signedInitTokenXml, Models.Encryption encryption = null);
         /// <summary>
-        /// Issues an authorisation token inside an open session; seriaNumber is passed through as
-        /// given.
+        /// Issues an authorisation token inside an open session with the roles of rolesMask.
         /// </summary>
-        Task<TokenResponse> GenerateTokenAsync(SessionResponse session, string subjectIdentifier, int seriaNumber);
-        Task<ResponseBase> CredentialsStatusAsync(SessionResponse session, string authorisationChallulangeServiceContextIdentifierValue);
+        Task<TokenResponse> GenerateTokenAsync(SessionResponse session, string description, int rolesMask);
+        Task<ResponseBase> CredentialsStatusAsync(SessionResponse session, string referenceNumber);
         Task<ResponseBase> SessionStatusAsync(SessionResponse session);
         Task<ResponseBase> SessionTerminateAsync(SessionResponse session);
         Task<ResponseBase> InvoiceSendAsync(SessionResponse session, string invoiceXml);
@@ -36,11 +34,10 @@ namespace KSeF.Link.Abstraction.KSeF
         Task<InvoiceStatusResponse> InvoiceStatusAsync(SessionResponse session, string invoiceReferenceNumber);
         Task<ResponseBase> InvoiceGetAsync(SessionResponse session, string ksefReferenceNumber);
         /// <summary>
-        /// Hide and show both identify the invoice by its own number and its reference number in
-        /// the service.
+        /// Hide and show both take the reason and the invoice's reference number in the service.
         /// </summary>
-        Task<InvoiceVisibilityResponse> InvoiceHideAsync(SessionResponse session, string invoiceNumber, string ksefReferenceNumber);
-        Task<InvoiceVisibilityResponse> InvoiceShowAsync(SessionResponse session, string invoiceNumber, string ksefReferenceNumber);
+        Task<InvoiceVisibilityResponse> InvoiceHideAsync(SessionResponse session, string hidingReason, string ksefReferenceNumber);
+        Task<InvoiceVisibilityResponse> InvoiceShowAsync(SessionResponse session, string hidingCancelationReason, string ksefReferenceNumber);
         Task<PaymentIdentifierResponse> PaymentIdentifierRequestAsync(SessionResponse session, string[] contractNumbers);
         Task<PaymentGetReferenceNumbersResponse> PaymentGetReferenceNumbersAsync(SessionResponse session, string paymentIdentificator);
         /// <summary>
@@ -50,7 +47,7 @@ namespace KSeF.Link.Abstraction.KSeF
         Task<ResponseBase> CredentialGrantAsync(SessionResponse session, CredentialPermissionRequests requests);
         Task<ResponseBase> CredentialRevokeAsync(SessionResponse session, CredentialPermissionRequests requests);
         Task<CredentialQueryResponse> CredentialQueryAsync(SessionResponse session, CredentialPermissionRequests requests);
-        Task<ResponseBase> GenerateInternalIdAsync(SessionResponse session, string subjectIdentifier);
-        Task<ResponseBase> GetUpoAsync(SessionResponse session, string invoiceReferenceNumber);
+        Task<ResponseBase> GenerateInternalIdAsync(SessionResponse session, string digits);
+        Task<ResponseBase> GetUpoAsync(SessionResponse session, string sessionReferenceNumber);
     }
 }

@@ -9,9 +9,9 @@ namespace KSeF.Link.Abstraction.KSeF
         /// </summary>
         string GetInitSignedXml(AuthChallengeResponse authChallenge);
         /// <summary>
-        /// Token variant also needs the tax identifier and target environment; encryption is
-        /// optional as in InitTokenAsync.
+        /// Token variant also needs the authorisation token and target environment; the tax
+        /// identifier comes from the challenge; encryption is optional as in InitTokenAsync.
         /// </summary>
-        string GetInitTokenXml(AuthChallengeResponse authChallenge, string nip, KSeFEnvironment environment, Models.Encryption encryption = null);
+        string GetInitTokenXml(AuthChallengeResponse authChallenge, string token, KSeFEnvironment environment, Models.Encryption encryption = null);
     }
 }

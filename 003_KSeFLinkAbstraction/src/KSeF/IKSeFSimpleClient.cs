@@ -8,22 +8,12 @@ namespace KSeF.Link.Abstraction.KSeF
     /// </summary>
     public interface IKSeFSimpleClient
     {
-        Task<string> GetInitSignedXmlAsync(KSeFEnvironment environment, string nip);
-        Task<string> GetInitTokenXmlAsync(KSeFEnvironment environment, string nip, string contextIdentifier);
-
-        /// <summary>
-        /// Returns only the session reference number and invoice handle, so later calls here
-        /// identify the session by that string.
-        /// </summary>
-        Task<(string SessionReferenceNumber, int InvoiceHandleReference)> InitSignedAsync(KSeFEnvironment environment, string nip);
-        Task<(string SessionReferenceNumber, int InvoiceHandleReference)> InitTokenAsync(KSeFEnvironment environment, string nip);
-
-        Task<string> CloseSessionAsync(KSeFEnvironment environment, string sessionReferenceNumber);
-
-        Task<(string AuthorisationToken, int TokenSerialNumber, string Challenge)> GenerateTokenAsync(KSeFEnvironment environment, string subjectIdentifier, string sessionReferenceNumber, int seriaNumber);
-        /// <summary>
-        /// The description may be null even when a status code is returned.
-        /// </summary>
-        Task<(int statusCode, string? statusDescription)> CredentialsStatusAsync(KSeFEnvironment environment, string nip, string sessionReferenceNumber);
+        Task<(string sessionToken, int rolesMask)> KSeFInitTokenAsync(KSeFEnvironment environment, string nip, string initTokenXml);
+        Task<string> AuthorisationChallengeAsync(KSeFEnvironment environment, string nip);
+        Task<(string sessionToken, int rolesMask)> InitSignedAsync(KSeFEnvironment environment, string _, string signedData);
+        Task<string> KSeFInitTokenGetDataAsync(KSeFEnvironment environment, string nip, string tokenKsef);
+        Task<(int processingCode, string processingDescription)> CredentialsStatusAsync(KSeFEnvironment environment, string ksefToken, string referenceNumber);
+        Task<(string sessionToken, int rolesMask, string ksefGeneratedToken)> KSeFGenerateTokenAsync(KSeFEnvironment environment, string ksefToken, string operationDescription, int tokenPermissions);
+        Task<string> KSeFSessionTerminateAsync(KSeFEnvironment environment, string ksefToken);
     }
 }

@@ -5,7 +5,7 @@ namespace KSeF.Link.Abstraction.Link
         /// <summary>
         /// The key and IV are set here before Wrap or Unwrap is called.
         /// </summary>
-        void SetAesPair(string aesKey, string aesIV);
+        void SetAesPair(string iv, string key);
         string Wrap(string signedPublicKey);
         string Unwrap(string encryptedMessage);
     }

@@ -15,8 +15,8 @@ namespace KSeF.Link.Abstraction.Link
         void ValidateInvoiceQuery(InvoiceQuery queryType, InvoiceQueryParamsBase parameters);
         void ValidateSessionReferenceNumber(string sessionReferenceNumber, string paramName);
         void ValidateVisibilityReason(bool visibility, string paramNameReason);
-        (string invoiceReferenceNumber, DateTime permanentStorageDate) ValidateKsefReferenceNumber(string ksefReferenceNumber, string paramName);
-        (string documentType, string documentSchema) ValidateFa1Xml(string fa1Xml);
-        (string documentType, string documentSchema) ValidateFa2Xml(string fa2Xml);
+        (string ksefReferenceNumber, DateTime issueDate) ValidateKsefReferenceNumber(string ksefReferenceNumber, string paramName);
+        (string ksefReferenceNumber, string invoicingDate) ValidateFa1Xml(string fa1Xml);
+        (string ksefReferenceNumber, string invoicingDate) ValidateFa2Xml(string fa2Xml);
     }
 }

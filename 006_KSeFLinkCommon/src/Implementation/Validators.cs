@@ -115,7 +115,7 @@ public class Validators : IValidators
         {
             switch (role)
             {
-                case Role.TaxPayer:
+                case Role.Owner:
                     if (!isNipMandatory)
                     {
                         throw new ValidationException("Możliwe jest podanie wyłącznie jednego typu podmiotu.");
@@ -127,28 +127,10 @@ public class Validators : IValidators
                         throw new ValidationException("Zaimplementowano ograniczenie, że jeżeli jako jeden z podmiotów uprawnionych podany jest przedstawiciel podatkowy, to mogą równolegle istnieć wyłącznie podmioty uprawnione będące podatnikiem.");
                     }
                     break;
-                case Role.LocalGovernmentUnitInitiated:
+                case Role.LocalGovernmentUnit:
                     if (!isNipMandatory)
                     {
                         throw new ValidationException("Role jednostek samorządu terytorialnego wymagają numeru NIP.");
-                    }
-                    break;
-                case Role.EUEntityInsuringTransMidas:
-                    if (!isNipMandatory)
-                    {
-                        throw new ValidationException("Role podmiotów UE wymagają numeru NIP.");
-                    }
-                    break;
-                case Role.EUEntityRepresentative:
-                    if (isNipMandatory)
-                    {
-                        throw new ValidationException("Rola przedstawiciela podmiotu UE nie może wymagać numeru NIP.");
-                    }
-                    break;
-                case Role.Other:
-                    if (isNipMandatory)
-                    {
-                        throw new ValidationException("Rola innego podmiotu nie może wymagać numeru NIP.");
                     }
                     break;
             }
@@ -182,13 +164,13 @@ public class Validators : IValidators
                     throw new ValidationException($"Dla podanego typu zapytania należy podac odpowiedni typ parametrów. Otrzymano: {@params.GetType().Name}.");
                 }
                 break;
-            case InvoiceQuery.EntryTimestamp:
+            case InvoiceQuery.Incremental:
                 if (@params is not InvoiceQueryParamsIncremental)
                 {
                     throw new ValidationException($"Dla podanego typu zapytania należy podac odpowiedni typ parametrów. Otrzymano: {@params.GetType().Name}.");
                 }
                 break;
-            case InvoiceQuery.IssueDateRange:
+            case InvoiceQuery.Range:
                 if (@params is not InvoiceQueryParamsRange)
                 {
                     throw new ValidationException($"Dla podanego typu zapytania należy podac odpowiedni typ parametrów. Otrzymano: {@params.GetType().Name}.");
@@ -309,10 +291,10 @@ public class Validators : IValidators
         var match = Regex.Match(ksefReferenceNumber, ksefNumberPattern);
         if (match.Success)
         {
-            // On a match, coincidencePart and timePart are the only groups read; a number matched
-            // by the long dashed alternative leaves timePart empty, so the parse needs the
-            // MMddHHmm group to have matched.
-            return (match.Groups["coincidencePart"].Value, DateTime.ParseExact(match.Groups["timePart"].Value, "MMddHHmm", null));
+            // On a match, coincidencePart and timePart are the only groups read; the bare and the
+            // dashed alternatives leave timePart empty, and then no date is given.
+            var timePart = match.Groups["timePart"];
+            return (match.Groups["coincidencePart"].Value, timePart.Success ? DateTime.ParseExact(timePart.Value, "MMddHHmm", null) : default);
         }
         else
         {

@@ -9,5 +9,6 @@ public enum MagicString
     TwoFA = 1,
     AesIV = 2,
     AesKey = 3,
-    CredentialKey = 4
+    CredentialKey = 4,
+    SessionToken = 5
 }

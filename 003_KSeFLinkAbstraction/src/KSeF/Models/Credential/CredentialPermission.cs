@@ -8,6 +8,9 @@ namespace KSeF.Link.Abstraction.KSeF.Models.Credential
         Unknown,
         NIP,
         PESEL,
-        Token
+        Token,
+        All,
+        ByIdentifier,
+        Context
     }
 }

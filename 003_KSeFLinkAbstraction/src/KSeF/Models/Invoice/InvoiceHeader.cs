@@ -1,4 +1,3 @@
-using KSeF.Link.Abstraction.KSeF.Models.Incremental;
 using System;
 
 namespace KSeF.Link.Abstraction.KSeF.Models.Invoice;

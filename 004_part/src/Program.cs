@@ -1,0 +1,5 @@
+using Microsoft.Extensions.Hosting;
+
+var builder = Host.CreateApplicationBuilder(args);
+HostingConfiguration.Configure(builder);
+await builder.Build().RunAsync();
