@@ -25,6 +25,14 @@ public static class Extensions
         return mask;
     }
 
+    /// <summary>
+    /// Mask of the roles named by RoleType (their EnumMember value); unknown names and a null list give no bits.
+    /// </summary>
+    public static int ToRolesMask(this IEnumerable<RoleDetails>? roles)
+        => (roles ?? []).Select(r => Enum.GetValues<Role>().FirstOrDefault(role =>
+            typeof(Role).GetField(role.ToString())!.GetCustomAttributes(typeof(EnumMemberAttribute), true)
+                .OfType<EnumMemberAttribute>().Any(a => a.Value == r.RoleType))).ToRolesMask();
+
     public static List<Role> ToRoleList(this int mask) {
         var roles = new List<Role>();
         Type roleType = typeof(Role);

@@ -1,6 +1,6 @@
 namespace KSeF.Link.KSeF
 {
-    public sealed class KsefConstants
+    public sealed partial class KsefConstants
     {
         /// <summary>
         /// Labels used when composing messages; the two empty ones stay blank unless assigned

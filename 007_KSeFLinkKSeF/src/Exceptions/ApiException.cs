@@ -22,7 +22,7 @@ namespace KSeF.Link.KSeF.Exceptions
       string standardName,
       string details)
       : base(
-         Error.KSeFApi,
+         Error.KSeF_Api,
             statusCode,
             new ExceptionDefinition()
             {

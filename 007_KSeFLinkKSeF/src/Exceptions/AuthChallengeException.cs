@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public AuthChallengeException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFAuthChallenge, statusCode, exception)
+      : base(Error.KSeF_AuthChallenge, statusCode, exception)
     { }
   }
 }

@@ -15,7 +15,7 @@ namespace KSeF.Link.KSeF.Exceptions
     /// </summary>
     /// <param name="environment"></param>
     public BadEnvironmentException(KSeFEnvironment environment)
-      : base(Error.BadEnvironment, HttpStatusCode.Continue, new ExceptionDefinition()
+      : base(Error.Agent_BadEnvironment, HttpStatusCode.Continue, new ExceptionDefinition()
       {
         ExceptionDetailList =
         [

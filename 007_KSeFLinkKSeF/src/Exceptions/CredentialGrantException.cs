@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public CredentialGrantException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFCredentialGrant, statusCode, exception)
+      : base(Error.KSeF_CredentialGrant, statusCode, exception)
     { }
   }
 }

@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public CredentialQueryException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFCredentialQuery, statusCode, exception)
+      : base(Error.KSeF_CredentialQuery, statusCode, exception)
     { }
   }
 }

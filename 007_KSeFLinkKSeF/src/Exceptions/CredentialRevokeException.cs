@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public CredentialRevokeException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFCredentialRevoke, statusCode, exception)
+      : base(Error.KSeF_CredentialRevoke, statusCode, exception)
     { }
   }
 }

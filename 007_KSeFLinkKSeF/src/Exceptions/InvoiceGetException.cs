@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public InvoiceGetException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFInvoiceGet, statusCode, exception)
+      : base(Error.KSeF_InvoiceGet, statusCode, exception)
     { }
   }
 }

@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public InvoiceQueryException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFInvoiceQuery, statusCode, exception)
+      : base(Error.KSeF_InvoiceQuery, statusCode, exception)
     { }
   }
 }

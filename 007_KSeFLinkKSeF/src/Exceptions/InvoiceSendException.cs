@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public InvoiceSendException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFInvoiceSend, statusCode, exception)
+      : base(Error.KSeF_InvoiceSend, statusCode, exception)
     { }
   }
 }

@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public InvoiceStatusException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFInvoiceStatus, statusCode, exception)
+      : base(Error.KSeF_InvoiceStatus, statusCode, exception)
     { }
   }
 }

@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public InvoiceVisibilityRequestException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFInvoiceVisibilityRequest, statusCode, exception)
+      : base(Error.KSeF_InvoiceVisibility, statusCode, exception)
     { }
   }
 }

@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public OtherInternalIdException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFOtherInternalId, statusCode, exception)
+      : base(Error.KSeF_OtherInternalId, statusCode, exception)
     { }
   }
 }

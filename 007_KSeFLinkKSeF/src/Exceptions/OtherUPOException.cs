@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public OtherUPOException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFOtherUPO, statusCode, exception)
+      : base(Error.KSeF_OtherUPO, statusCode, exception)
     { }
   }
 }

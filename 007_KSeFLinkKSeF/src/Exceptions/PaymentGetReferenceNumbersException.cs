@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public PaymentGetReferenceNumbersException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFPaymentGetReferenceNumbers, statusCode, exception)
+      : base(Error.KSeF_PaymentGetReferenceNumbers, statusCode, exception)
     { }
   }
 }

@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public PaymentIdentifierRequestException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFPaymentIdentifierRequest, statusCode, exception)
+      : base(Error.KSeF_PaymentIdentifierRequest, statusCode, exception)
     { }
   }
 }

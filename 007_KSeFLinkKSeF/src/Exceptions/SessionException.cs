@@ -17,7 +17,7 @@ namespace KSeF.Link.KSeF.Exceptions
     public SessionException(
       HttpStatusCode statusCode,
       ExceptionDefinition exception)
-      : base(Error.KSeFGenerateToken, statusCode, exception)
+      : base(Error.KSeF_Session, statusCode, exception)
     { }
   }
 }

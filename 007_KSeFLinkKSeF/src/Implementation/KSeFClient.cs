@@ -1,5 +1,4 @@
 using KSeF.Link.Abstraction;
-using KSeF.Link.Abstraction.Exceptions;
 using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.KSeF.Models.Invoice;
 using KSeF.Link.Abstraction.KSeF.Models.Requests;
@@ -8,6 +7,7 @@ using KSeF.Link.KSeF.Exceptions;
 using KSeF.Link.KSeF.REST.Models;
 using KSeF.Link.KSeF.REST.Requests;
 using KSeF.Link.KSeF.REST.Responses;
+using KSeF.Link.Common;
 using Microsoft.Extensions.Logging;
 using Role = KSeF.Link.Abstraction.KSeF.Models.Role;
 
@@ -145,7 +145,7 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
         switch (invoice.Query)
         {
             // Metadane faktury
-            case InvoiceQuery.Invoice:
+            case InvoiceQuery.Detail:
                 // The "as" cast yields null when QueryParams is not the detail type, and the
                 // initializer below then throws NullReferenceException. Query and QueryParams must
                 // therefore match.
@@ -154,9 +154,9 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
                 invoiceQueryRequest = new InvoiceQueryCriteriaDetail
                 {
                     SubjectType = subjectType,
-                    AmountFrom = invoiceQueryParamsDetail.AmountType == Abstraction.KSeF.Models.Invoice.AmountType.None ? null : invoiceQueryParamsDetail.AmountFrom,
-                    AmountTo = invoiceQueryParamsDetail.AmountType == Abstraction.KSeF.Models.Invoice.AmountType.None ? null : invoiceQueryParamsDetail.AmountTo,
-                    AmountType = invoiceQueryParamsDetail.AmountType == Abstraction.KSeF.Models.Invoice.AmountType.None ? null : invoiceQueryParamsDetail.AmountType.ToString().ToLower(),
+                    AmountFrom = invoiceQueryParamsDetail.AmountType == Abstraction.KSeF.Models.Invoice.AmountType.NotSpecified ? null : invoiceQueryParamsDetail.AmountFrom,
+                    AmountTo = invoiceQueryParamsDetail.AmountType == Abstraction.KSeF.Models.Invoice.AmountType.NotSpecified ? null : invoiceQueryParamsDetail.AmountTo,
+                    AmountType = invoiceQueryParamsDetail.AmountType == Abstraction.KSeF.Models.Invoice.AmountType.NotSpecified ? null : invoiceQueryParamsDetail.AmountType.ToString().ToLower(),
                     CurrencyCodes = invoiceQueryParamsDetail.CurrencyCodes == null ? null : invoiceQueryParamsDetail.CurrencyCodes.Distinct().Select(x => x.ToString()).ToArray(),
                     FaP17Annotation = invoiceQueryParamsDetail.FaP17Annotation,
                     InvoiceNumber = string.IsNullOrEmpty(invoiceQueryParamsDetail.InvoiceNumber) ? null : invoiceQueryParamsDetail.InvoiceNumber,
@@ -664,17 +664,17 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
                 // This branch adds its roles without a Contains check, so duplicates appear if a
                 // detailed role came earlier in the enumeration.
                 case Role.CredentialsManage:
-                    roles.Add(Role.CredentialsRead);
+                    roles.Add(Role.CredentialRead);
                     roles.Add(Role.InvoiceWrite);
                     roles.Add(Role.InvoiceRead);
-                    roles.Add(Role.PaymentAccessRead);
+                    roles.Add(Role.PaymentConfirmationWrite);
                     roles.Add(Role.Introspection);
                     break;
 
-                case Role.CredentialsRead:
+                case Role.CredentialRead:
                 case Role.InvoiceWrite:
                 case Role.InvoiceRead:
-                case Role.PaymentAccessRead:
+                case Role.PaymentConfirmationWrite:
                 // Roles not listed in these cases are dropped from the token.
                 case Role.Introspection:
                     if (!roles.Contains(role))
@@ -687,12 +687,13 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
 
         _logger.LogDebug($"Szczegółowe prawa sesji: [{string.Join(" | ", roles.Select(x => x.ToString()))}]");
 
-        var request = new GenerateTokenRequest();
-
-        request.GenerateToken = new GenerateToken
+        var request = new GenerateTokenRequest
         {
-            Description = $"{sessionData.Identifier}{description}{roles.ToRolesMask()}",
-            CredentialsRoleList = roles.ToRoleDefinitionList(true)
+            GenerateToken = new GenerateToken
+            {
+                Description = $"{sessionData.Identifier}{description}{roles.ToRolesMask()}",
+                CredentialsRoleList = roles.ToRoleDefinitionList(true)
+            }
         };
 
         var response = await ProcessPostJsonRequest<GenerateTokenRequest, TokenResponse, GenerateTokenException>(AppRoutes.GenerateToken, request,

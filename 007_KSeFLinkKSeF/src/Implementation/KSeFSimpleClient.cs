@@ -163,7 +163,7 @@ namespace KSeF.Link.KSeF.Implementation
             {
                 return await function();
             }
-            catch (AuthChallengeException e) when (e.Details.Any(x => x.ProcessingCode == 21121))
+            catch (AuthChallengeException e) when (e.Details.Any(x => x.Code == 21121))
             {
                 throw new Exception($"Brak uprawnień uwierzytelniających wskazane dla użytego certyfikatu.");
             }
@@ -172,7 +172,7 @@ namespace KSeF.Link.KSeF.Implementation
                 _logger.LogError(e, e.Message);
                 // Only the first detail entry is reported; with no details the message ends after
                 // "Wystąpił kod" with nothing appended.
-                throw new Exception($"Wystąpił kod {e.Details.Select(x => $"{x.description} - kod {x.ProcessingCode}").FirstOrDefault()}");
+                throw new Exception($"Wystąpił kod {e.Details.Select(x => $"{x.Description} - kod {x.Code}").FirstOrDefault()}");
             }
             catch (Exception e)
             {

@@ -21,7 +21,7 @@ namespace KSeF.Link.KSeF.REST.Models
             var key = Convert.FromBase64String(encryption.Key);
             // IV and key arrive as Base64; malformed values make FromBase64String throw before
             // anything is set.
-            var encrypted = xml.EncryptAES256CBC_PKCS7(iv, key);
+            var encrypted = xml.AesEncrypt(iv, key);
 
             this.Type = "Encrypted";
             // The hash and size are taken over the ciphertext, not the original XML.

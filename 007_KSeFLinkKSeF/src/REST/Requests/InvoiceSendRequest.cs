@@ -49,7 +49,7 @@ public record InvoiceSendRequest
     {
         // The bytes are produced once and shared, so the hash definition and the payload are built
         // from the same data and cannot disagree.
-        var invoiceBytes = invoice.AsSha256Bytes();
+        var invoiceBytes = invoice.GetBytes();
         InvoiceHash = new InvoiceHashDefinition(invoiceBytes);
         InvoicePayload = new InvoicePayload(invoiceBytes, encryption);
     }
