@@ -9,7 +9,7 @@ using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Implementation;
 using KSeF.Link.Agent.Implementation.LiteDB;
-using KSeF.Link.Agent.Jobs.Invoice;
+using KSeF.Link.Agent.Jobs.Main;
 using KSeF.Link.Agent.Models;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Common;
@@ -21,7 +21,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Http;
-using Microsoft.IdentityModel.Tokens;
 using Polly;
 using Polly.Extensions.Http;
 using Quartz;
@@ -34,6 +33,11 @@ using System.Net.Http;
 using System.Threading;
 using KSeF.Link.Agent.Jobs.All;
 using KSeF.Link.Agent.Exceptions;
+using KSeF.Link.Abstraction.Link.Models;
+using KSeF.Link.Agent.Options;
+using Microsoft.Extensions.Options;
+using Rebus.Transport.InMem;
+using ICredentials = KSeF.Link.Abstraction.Link.ICredentials;
 
 namespace KSeF.Link.Agent;
 
@@ -85,32 +89,39 @@ public static partial class AgentExtensions
 
         //add dependencies
         services.AddSingleton<IValidators, Validators>();
-        services.AddSingleton<IPayload, KSeFLinkPayload>();
+        // Set up front with the pair the callback client sets, so unwrapping works before any client exists.
+        services.AddSingleton<IPayload>(_ => new KSeFLinkPayload().KsefLinkAes(KSeFEnvironment.Demo));
 
         services.AddSingleton<IKSeFLinkDbContext, KSeFLinkDbContext>();
-        services.AddSingleton<IKSeFSessionManager, KSeFSessionManager>();
+        // The session manager lives in each identifier's host (KSeFLinkJobScope), beside its KSeF client.
         services.AddSingleton<IKSeFLinkCredentialManager, KSeFLinkCredentialManager>();
 
+        //bus: one in-memory network that the integration side can reach, the Link part of the credentials
+        services.AddSingleton<InMemNetwork>();
+        services.AddSingleton<ConfigureRebusConfigurer>();
+        services.AddSingleton<ICredentials>(sp => new KSeFCredentials
+        {
+            Link = sp.GetRequiredService<IOptionsMonitor<Credentials>>().CurrentValue.Link
+        });
+
         services.AddSingleton<IJobStore, LiteDBJobStore>();
-        // One store context for the whole process, backed by the file "jobs.litedb" relative to
-        // the working directory.
-        services.AddSingleton<IJobStoreContext>(new LiteDBJobStoreContext("jobs.litedb"));
+        // The root scheduler's store context; the database file is the LiteDB options' one.
+        services.AddSingleton<IJobStoreContext>(new LiteDBJobStoreContext(AgentConstants.RootSchedulerName));
 
         services.AddSingleton<ITypeLoadHelper, TypeLoadHelper>();
 
         //add quartz job scheduling
+        // The root scheduler holds the Link-wide jobs; KSeF jobs run on each identifier's scheduler.
         services.AddQuartz(q =>
         {
-            q.AddTriggerListener<KSeFLinkTriggerListener>();
+            q.SchedulerName = AgentConstants.RootSchedulerName;
 
-            q.AddJob<QueryInvoiceStatusJob>(ConfigureJob<QueryInvoiceStatusJob>);
-            q.AddJob<QueryInvoiceCountJob>(ConfigureJob<QueryInvoiceCountJob>);
-            q.AddJob<QueryInvoiceListJob>(ConfigureJob<QueryInvoiceListJob>);
-            q.AddJob<QueryInvoiceDetailJob>(ConfigureJob<QueryInvoiceDetailJob>);
-            q.AddJob<CredentialGrantJob>(ConfigureJob<CredentialGrantJob>);
-            q.AddJob<CredentialQueryJob>(ConfigureJob<CredentialQueryJob>);
-            q.AddJob<AllJob>(ConfigureJob<AllJob>);
-            q.AddJob<CallbackJob>(ConfigureJob<CallbackJob>);
+            q.AddJob<HeartbeatJob>(ConfigureJob<HeartbeatJob>);
+            q.AddJob<RefreshTokenJob>(ConfigureJob<RefreshTokenJob>);
+            q.AddJob<LinkBackgroundJob>(ConfigureJob<LinkBackgroundJob>);
+            ScheduleEvery<HeartbeatJob>(q, configuration, AgentConstants.Settings.HeartbeatIntervalSeconds, 300);
+            ScheduleEvery<RefreshTokenJob>(q, configuration, AgentConstants.Settings.RefreshTokenIntervalSeconds, 86400);
+            ScheduleEvery<LinkBackgroundJob>(q, configuration, AgentConstants.Settings.LinkBackgroundIntervalSeconds, 86400);
         });
 
         // On shutdown the host waits for running jobs to finish instead of interrupting them.
@@ -137,7 +148,7 @@ public static partial class AgentExtensions
         services.AddHttpClient<IKSeFLinkCallbackClient, KSeFLinkCallbackClient>((_, c) =>
         {
             //set base address for client
-            c.BaseAddress = new Uri(KSeFLinkCallbackClient.CallbackUrl);
+            c.BaseAddress = new Uri(configuration[AgentConstants.Settings.CallbackUrl] ?? KSeFLinkCallbackClient.CallbackUrl);
         })
         .SetHandlerLifetime(Timeout.InfiniteTimeSpan)
         .ConfigurePrimaryHttpMessageHandler(key =>
@@ -246,7 +257,7 @@ public static partial class AgentExtensions
     #endregion
     #region KSeF api
 
-    public static Encryption NewEncryption(KsefCredential credential)
+    public static Encryption NewEncryption(this KsefCredential credential)
     {
         var guid = Guid.NewGuid().ToString();
         var iv = CommonConstants.KsefLink_GetAesIV(
@@ -315,17 +326,17 @@ public static partial class AgentExtensions
                 break;
         }
         return new LinkDetails
-        {
-            SN = claims["LinkSerialNumber"].ToString(),
-            Env = claims["LinkEnvironment"],
-            Via = claims["LinkIssuer"],
-            Id = identifier,
-            NS = credential.NS,
-            Secret = credential.Secret,
-            AesIV = claims["LinkAesIV"],
-            AesKey = claims["LinkAesKey"],
-            Result = result
-        };
+        (
+            SN: claims["LinkSerialNumber"].ToString(),
+            Env: claims["LinkEnvironment"],
+            Via: claims["LinkIssuer"],
+            Id: identifier,
+            NS: credential.NS,
+            Secret: credential.Secret,
+            AesIV: claims["LinkAesIV"],
+            AesKey: claims["LinkAesKey"],
+            Result: result
+        );
     }
 
     #endregion
@@ -365,7 +376,7 @@ public static partial class AgentExtensions
     /// Schedule job retry corresponding to the re-fire counter: _retryDelayTable[n] seconds, 
     /// or not at all when the MaxRefireCount has been reached.
     /// </summary>
-    public static Exception? ScheduleRetry(Exception exception, IJobExecutionContext context, out int? delta)
+    public static Exception? ScheduleRetry(this Exception exception, IJobExecutionContext context, out int? delta)
     {
         try
         {
@@ -389,7 +400,7 @@ public static partial class AgentExtensions
             {
                 // The clone keeps the current trigger's data unchanged. The new trigger carries
                 // the incremented count and the identity of the trigger that failed.
-                var map = context.MergedJobDataMap.Clone();
+                var map = (JobDataMap)context.MergedJobDataMap.Clone();
                 map[KSeFLinkContextKeys.RetryCount] = ++n;
                 map.Put(KSeFLinkContextKeys.Retry_TriggerName, context.Trigger.Key.Name);
                 map.Put(KSeFLinkContextKeys.Retry_TriggerGroup, context.Trigger.Key.Group);
@@ -404,9 +415,8 @@ public static partial class AgentExtensions
                               .WithPriority(Interlocked.Decrement(ref _jobPriorityCounter))
                               .StartAt(DateTimeOffset.UtcNow.AddSeconds(delta.Value))
                               .UsingJobData(map).Build();
-                // The returned task is not awaited, so a scheduling failure is not observed here
-                // and never reaches the catch.
-                context.Scheduler.ScheduleJob(trigger);
+                // Waited for, so a scheduling failure reaches the catch.
+                context.Scheduler.ScheduleJob(trigger).GetAwaiter().GetResult();
                 // refireImmediately is false because the retry is handled by the new trigger
                 // rather than by Quartz refiring the job.
                 return new JobExecutionException(exception, refireImmediately: false);

@@ -16,7 +16,7 @@ public interface IKSeFLinkCallbackClient
     /// <summary>
     /// Uploads content as a file and returns a string from the callback service.
     /// </summary>
-    Task<string> FileAsync(string fileName, string contentType, string content, KSeFLinkContext context);
+    Task<string> FileAsync(string fileName, string content, string contentType, KSeFLinkContext context);
 
     Task<bool> HeartbeatAsync(LinkDetails linkDetails, string[] identifiers);
 }

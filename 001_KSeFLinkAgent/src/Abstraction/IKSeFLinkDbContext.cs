@@ -45,19 +45,19 @@ public interface IKSeFLinkDbContext
     /// Stores the result for the specified task identifier, bus message identifier, status, and details.
     /// </summary>
     /// <param name="id">The task identifier.</param>
-    /// <param name="messageId">The message identifier got from service bus.</param>
+    /// <param name="identifier">The KSeF identifier the result belongs to.</param>
     /// <param name="status">The status of the result callback, could be Success or Faiulure.</param>
     /// <param name="details">The details of the result callback.</param>
     /// <returns>A task that represents the asynchronous operation containing whether the result was stored.</returns>
-    Task<bool> StoreResultAsync(string id, string messageId, CallbackStatus status, Details details);
+    Task<bool> StoreResultAsync(string id, string identifier, CallbackStatus status, Details details);
 
     /// <summary>
     /// Retrieves the result for the specified identifier and archive status.
     /// </summary>
     /// <param name="id">The identifier of the result.</param>
-    /// <param name="movedToArchive">The archive status of the result.</param>
+    /// <param name="includeDetails">Whether the details are read too.</param>
     /// <returns>A task that represents the asynchronous operation containing the result values.</returns>
-    Task<(string Id, string MessageId, CallbackStatus Status, Details Details)> GetResultAsync(string id, bool movedToArchive);
+    Task<(string? ResultId, string? Identifier, CallbackStatus Status, Details? details)> GetResultAsync(string id, bool includeDetails);
 
     /// <summary>
     /// Delete the results older than the specified number of days.
@@ -72,17 +72,17 @@ public interface IKSeFLinkDbContext
     /// <summary>
     /// Stores the file in the database.
     /// </summary>
-    /// <param name="payload">The encoded payload content.</param>
-    /// <param name="contentType">The MIME type of the payload content.</param>
-    /// <param name="sha256">The SHA256 hash value of the payload content.</param>
+    /// <param name="resultId">The result the file belongs to.</param>
+    /// <param name="fileName">The file name.</param>
+    /// <param name="content">The file content.</param>
     /// <returns>A task that represents the asynchronous operation containing identifier in the database.</returns>
-    Task<string> StoreFileAsync(string payload, string contentType, string sha256);
+    Task<string> StoreFileAsync(string resultId, string fileName, string content);
 
     /// <summary>
     /// Retrieves the file from the database by the specified identifiers.
     /// </summary>
     /// <param name="ids">The collection of db identifiers.</param>
     /// <returns>A task that represents the asynchronous operation containing the decoded files content.</returns>
-    Task<(string Id, string ContentType, byte[] Content)[]> GetFilesAsync(string[] ids);
+    Task<(string? fileId, string fileName, byte[] content)[]> GetFilesAsync(string[] ids);
     #endregion
 }

@@ -12,7 +12,7 @@ public class MissingCredentialsException : KSeFLinkException
     /// Create new exception.
     /// </summary>
     /// <param name="message"></param>
-    public MissingCredentialsException(string message) : base(Error.CredentialsMissing, message)
+    public MissingCredentialsException(string message) : base(Error.Agent_MissingCredentials, message)
     {
     }
 }

@@ -16,7 +16,12 @@ public class RetryException : KSeFLinkException
     /// <summary>
     /// Create new exception.
     /// </summary>
-    public RetryException() : base(Error.JobSheduleRetry,
+    public RetryException() : base(Error.Agent_Retry,
             "KSeF.Link agent job has been sheduled for retry execution."
         ){ }
+
+    /// <summary>
+    /// Create new exception with a custom retry delay.
+    /// </summary>
+    public RetryException(int retrySeconds) : this() { RetrySeconds = retrySeconds; }
 }

@@ -1,4 +1,3 @@
-using KSeF.Link.Agent.Extensions;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Jobs.Main;
 using KSeF.Link.Common.Models.Settings;
@@ -93,7 +92,7 @@ public class KSeFLinkAgentService : BackgroundService
 
         // remove jobs for removed credential
         var removedIdentifiers = _credentialManager.Identifiers.Where(id =>
-            !credentials.KSeF.Any(c => c.ContextIdentifier.Identifier == id));
+            !credentials.KSeF.Any(c => c.Identifier == id));
         foreach (var removedIdentifier in removedIdentifiers)
         {
             schedulersChanged |= _credentialManager.RemoveCredentials(removedIdentifier);

@@ -10,6 +10,7 @@ using KSeF.Link.Common;
 using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Common.Models.Settings;
 using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using System.Net;
 using Callback = KSeF.Link.Common.Models.Callback;
@@ -30,6 +31,11 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
     /// belongs to.
     /// </summary>
     private readonly IPayload aesPayload = CommonConstants.KsefLinkAes(payload, KSeFEnvironment.Demo);
+
+    /// <summary>
+    /// Base address of the Link callback service when the setting CallbackUrl is not given.
+    /// </summary>
+    public static string CallbackUrl = "https://callback.link.example/";
 
     public static string Version = Assembly.GetExecutingAssembly().GetName().Version?.ToString();
 
@@ -60,9 +66,9 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
                     ? await dbContext.StoreResultAsync(context.Id, context.Identifier, status, details)
                     : await UploadCallbackAsync(new Callback.Callback
                     {
-                        SN = context.SN,
+                        Sender = context.SN,
                         Id = context.Id,
-                        NS = context.NS,
+                        Namespace = context.NS,
                         Secret = context.Secret,
                         Identifier = context.Identifier,
                         Status = status,
@@ -87,9 +93,9 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
             ? await dbContext.StoreFileAsync(context.Id, filename, content)
             : await UploadFileAsync(new Callback.File
             {
-                SN = context.SN,
+                Sender = context.SN,
                 Id = context.Id,
-                NS = context.NS,
+                Namespace = context.NS,
                 Secret = context.Secret,
                 Identifier = context.Identifier,
                 Filename = filename,
@@ -103,9 +109,9 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
     /// </summary>
     public Task<bool> HeartbeatAsync(LinkDetails? details, string[] identifiers) => UploadHeartbeatAsync(new Heartbeat
     {
-        SN = details.SN,
+        Sender = details.SN,
         Id = details.Id,
-        NS = details.NS,
+        Namespace = details.NS,
         Updated = DateTime.UtcNow,
         Identifiers = identifiers ?? [],
         Version = Version,
@@ -121,7 +127,7 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
             callback.Checksum = callback.GetChecksum();
             logger.LogDebug(c.fg(-548203136) + callback);
 
-            string url = c.fg(-548203088) + callback.NS + c.fg(-548203069);
+            string url = c.fg(-548203088) + callback.Namespace + c.fg(-548203069);
             var response = await httpClient.PostAsJsonAsync(url, callback);
             // Only 200 and 201 count as success; other codes and any exception yield false.
             return response.StatusCode is HttpStatusCode.OK or HttpStatusCode.Created;
@@ -140,7 +146,7 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
             file.Checksum = file.GetChecksum();
             logger.LogDebug(c.fg(-548203259) + file);
 
-            string url = c.fg(-548203088) + file.NS + c.fg(-548203207);
+            string url = c.fg(-548203088) + file.Namespace + c.fg(-548203207);
             var response = await httpClient.PostAsJsonAsync(url, file);
             // The response body is the returned value on success; any other outcome returns null.
             var respContent = await response.Content.ReadAsStringAsync();
@@ -160,7 +166,7 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
             heartbeat.Checksum = heartbeat.GetChecksum();
             logger.LogDebug(c.fg(-548203165) + heartbeat);
 
-            string url = c.fg(-548203088) + heartbeat.NS + c.fg(-548202864);
+            string url = c.fg(-548203088) + heartbeat.Namespace + c.fg(-548202864);
             var response = await httpClient.PostAsJsonAsync(url, heartbeat);
             return response.StatusCode is HttpStatusCode.OK or HttpStatusCode.Created;
         }

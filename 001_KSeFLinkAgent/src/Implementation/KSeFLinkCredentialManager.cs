@@ -4,6 +4,7 @@ using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Common;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 
 namespace KSeF.Link.Agent.Implementation;
 

@@ -82,9 +82,9 @@ namespace KSeF.Link.Agent.Implementation
                 {
                     logger.LogDebug($"Session found for session {session2} last used {session2.LastUsed}");
 
-                    // Role.None skips the privilege check. Otherwise the stored role mask must
+                    // Role.Unknown skips the privilege check. Otherwise the stored role mask must
                     // contain the requested role.
-                    if (role != Role.None && (session2.RolesMask.HasRole(role) == false))
+                    if (role != Role.Unknown && (session2.RolesMask.HasRole(role) == false))
                     {
                         // This exception is caught by the handler below, so the caller gets null
                         // rather than the exception, the same as for a missing session.
@@ -176,15 +176,15 @@ namespace KSeF.Link.Agent.Implementation
                 var details = includeDetails ? Database.GetCollection<Details>("results_details").FindById(resultId) : null;
                 // This lookup's result is never used in the returned tuple.
                 var update = Database.GetCollection<ResultUpdate>("results_update").FindById(resultId);
-                // An unknown resultId gives null identifiers with status Undefined, which is the
+                // An unknown resultId gives null identifiers with status Unknown, which is the
                 // same value the error path returns.
-                return Task.FromResult((resultStatus?.ResultId, resultStatus?.Identifier, resultStatus?.Status ?? CallbackStatus.Undefined, details));
+                return Task.FromResult((resultStatus?.ResultId, resultStatus?.Identifier, resultStatus?.Status ?? CallbackStatus.Unknown, details));
             }
             catch (Exception ex)
             {
                 ex.ToExceptionless().AddObject(resultId).Submit();
             }
-            return Task.FromResult<(string? ResultId, string? Identifier, CallbackStatus Status, Details? details)>((null, null, CallbackStatus.Undefined, null));
+            return Task.FromResult<(string? ResultId, string? Identifier, CallbackStatus Status, Details? details)>((null, null, CallbackStatus.Unknown, null));
         }
 
         /// <summary>
@@ -205,9 +205,9 @@ namespace KSeF.Link.Agent.Implementation
             {
                 // The cutoff is measured in UTC. For example, with days = 31, a result last
                 // updated 32 days ago matches and one updated 30 days ago does not.
-                var due = Query.LTE("LastUpdate", DateTime.UtcNow.AddDays(-days));
+                var due = Query.LTE(nameof(ResultUpdate.Updated), DateTime.UtcNow.AddDays(-days));
                 var removeIds = Database.GetCollection<ResultUpdate>("results_update")
-                    .Find(due, 0, int.MaxValue).Select(s => (BsonValue)s.Id!).ToArray();
+                    .Find(due, 0, int.MaxValue).Select(s => (BsonValue)s.ResultId!).ToArray();
                 // One id-list query is used for the status, details and update collections,
                 // because all three are keyed by the same resultId.
                 var query = Query.In("_id", removeIds);

@@ -4,19 +4,12 @@ using Microsoft.Extensions.Configuration;
 using KSeF.Link.Agent.Jobs;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
-using Polly;
 using Microsoft.Extensions.Caching.Memory;
 using KSeF.Link.Agent.Models.Options;
-using KSeF.Link.Abstraction.Link.Implementation;
 using KSeF.Link.Abstraction;
-using Rebus.Config;
-using Rebus.Routing.TransportMessages;
-using Rebus.ServiceProvider;
-using Rebus.Serialization.Json;
 using Quartz;
-using KSeF.Link.Abstraction.KSeF.Implementation;
-using KSeF.Link.Agent.Configurations;
-using KSeF.Link.Common.Configuration;
+using Quartz.Spi;
+using KSeF.Link.Agent.Jobs.All;
 using KSeF.Link.Agent.Exceptions;
 using KSeF.Link.KSeF;
 using KSeF.Link.Abstraction.KSeF;
@@ -40,87 +33,47 @@ namespace KSeF.Link.Agent.Implementation
 
         public void Dispose()
         {
+            // Stopping shuts the scheduler down, which takes it out of the shared repository.
+            host.StopAsync().GetAwaiter().GetResult();
             host.Dispose();
         }
 
         private IHost CreateHost(IServiceProvider sourceServiceProvider, IConfiguration configuration, KsefCredential credential, LinkCredential linkCredential)
         {
-            // Each credential gets its own host with its own container. Singletons registered
-            // here, such as the database context and the memory cache, are therefore separate for
-            // each scope.
+            // Each credential gets its own host with its own container, reading the root's
+            // settings. The database context, payload, callback client and result publisher are
+            // the root's, handed on; the KSeF client, session manager and scheduler are its own.
             var host2 = Host.CreateDefaultBuilder()
+                .ConfigureAppConfiguration(c => c.AddConfiguration(configuration))
                 .ConfigureServices(services =>
                 {
-                    
-                    var builder = services.AddOptions<LiteDBOptions>()
-                        .Bind(configuration.GetSection("LiteDBOptions"))
-                        .PostConfigure(o =>
-                        {
-                            // This runs after the section has been bound, so Initialize sees the
-                            // configured values together with the application base directory.
-                            o.Initialize(AppDomain.CurrentDomain.BaseDirectory);
-                        });
+                    services.AddSingleton<IKSeFLinkDbContext>(sourceServiceProvider.GetRequiredService<IKSeFLinkDbContext>());
+                    services.AddSingleton<IPayload>(sourceServiceProvider.GetRequiredService<IPayload>());
+                    // Root services of any lifetime come from a root scope that lives as long as
+                    // the child's scope (one per job run).
+                    services.AddScoped(_ => sourceServiceProvider.CreateScope());
+                    services.AddScoped(sp => sp.GetRequiredService<IServiceScope>().ServiceProvider.GetRequiredService<IKSeFLinkCallbackClient>());
+                    services.AddScoped(sp => sp.GetRequiredService<IServiceScope>().ServiceProvider.GetRequiredService<IKSeFLinkResultPublisher>());
 
-                    services.AddOptions<LinkServiceOptions>()
-                        .Bind(configuration.GetSection("LinkService"));
+                    services.AddSingleton<ICredentials>(new KSeFCredentials { Ksef = credential, Link = linkCredential });
+                    services.AddKSeFClient(credential.Environment);
+                    services.ConfigureOptions<Options.ConfigureJsonSerializerOptions>();
 
-                    services.AddOptions<KSeFOptions>()
-                        .Bind(configuration.GetSection("KSeF"))
-                        .PostConfigure(o =>
-                        {
-                            // Values from the credential override the shared KSeF section only
-                            // when they are not blank. Blank values leave the configured password
-                            // and certificate path in place.
-                            if (!string.IsNullOrWhiteSpace(credential.Password)) o.Password = credential.Password;
-                            if (!string.IsNullOrWhiteSpace(credential.Path)) o.CertificatePath = credential.Path;
-                        });
+                    // Entries of this cache carry no size, so the cache has no size limit.
+                    services.AddMemoryCache();
+                    services.AddSingleton<IKSeFSessionManager, KSeFSessionManager>();
 
-                    services.AddSingleton<IKSeFLinkDbContext, KSeFLinkDbContext>();
-
-                    services.AddKeyedSingleton<IKSeFService, KSeFService>(credential.Environment);
-                    services.AddKeyedSingleton<ILinkService, LinkService>(credential.Environment);
-
-                    services.AddHttpClient<KSeFService, KSeFService>(o =>
-                    {
-                        o.BaseAddress = new Uri(KSeFURLs.GetURL(credential.Environment));
-                    })
-                        .AddTransientHttpErrorPolicy(p => p.WaitAndRetryAsync(KSeFLink.KSeFRetryCount, _ => TimeSpan.FromSeconds(KSeFLink.KSeFRetryTimeout)));
-
-
-                    services.AddHttpClient<LinkService, LinkService>(o =>
-                    {
-                        o.BaseAddress = new Uri(linkCredential.ApiURL);
-                        o.DefaultRequestHeaders.Add(LinkHeaderNames.API, linkCredential.APIKey);
-                    })
-                        .AddTransientHttpErrorPolicy(p => p.WaitAndRetryAsync(KSeFLink.KSeFRetryCount, _ => TimeSpan.FromSeconds(KSeFLink.KSeFRetryTimeout)));
-
-                    // SizeLimit turns on size accounting, so every entry added to this cache has
-                    // to declare a size.
-                    services.AddMemoryCache(o => o.SizeLimit = 200000);
-                    services.AddSingleton<IKSeFLinkSessionManager, KSeFLinkSessionManager>();
-
-                    var messageArea = configuration.GetValue<string>("MessageArea");
-                    if (string.IsNullOrWhiteSpace(messageArea)) messageArea = string.Empty;
-                    // This adds a dot separator only when an area is given. For example, "area"
-                    // with environment Test gives "area.Test", which the next line turns into the
-                    // queue name "area-Test".
-                    if (messageArea.EndsWith('.') == false && messageArea.Length > 0) messageArea = $"{messageArea}.";
-                    var queueName = $"{messageArea}{credential.Environment}".Replace(".", "-");
-                    var connectionString2 = configuration.GetConnectionString("AzureQueue");
-                    services.AddRebus((configure, p) =>
-                    {
-                        // The session manager is resolved from the outer provider, not from this
-                        // host, so forwarding targets come from the application-wide instance.
-                        var sessionManager = sourceServiceProvider.GetRequiredService<IKSeFLinkSessionManager>();
-                        return configure
-                            .Logging(l => l.MicrosoftExtensionsLogging(p.GetRequiredService<ILoggerFactory>()))
-                            .Routing(o => o.AddTransportMessageForwarding(_ => Task.FromResult(ForwardAction.ForwardTo(sessionManager.SendTo(credential.Environment)))))
-                            .Transport(o => o.UseAzureStorageQueues(connectionString2, queueName));
-                    });
-
+                    // The root's scheduler repository, so the root's scheduler factory finds this
+                    // scheduler by the identifier.
+                    services.AddSingleton(sourceServiceProvider.GetRequiredService<ISchedulerRepository>());
                     services.AddQuartz(o =>
                     {
-                        o.AddBaseJobs(q => q.Environment = credential.Environment, null);
+                        o.SchedulerName = credential.Identifier;
+                        o.AddJob<CallbackJob>(AgentExtensions.ConfigureJob<CallbackJob>);
+                        // TODO(next issue): the KSeF jobs (SendJob, CheckStatusJob, GetJob, VisibilityJob,
+                        // QueryStartJob, QueryGetPageJob, QueryDoneJob, GrantJob, RevokeJob, QueryJob,
+                        // StatusJob, IdentifierRequestJob, GetReferenceNumbersJob, InternalIdJob, UPOJob)
+                        // are added here as o.AddJob<T>(AgentExtensions.ConfigureJob<T>) once they compile.
                     });
                     // WaitForJobsToComplete makes shutdown wait for running jobs to finish instead
                     // of interrupting them.

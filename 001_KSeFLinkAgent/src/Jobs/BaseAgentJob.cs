@@ -17,7 +17,7 @@ namespace KSeF.Link.Agent.Jobs
     /// Shared base for agent jobs: runs the job body and reports each outcome through CallbackJob,
     /// deciding per exception type whether a retry is scheduled.
     /// </summary>
-    public abstract class BaseAgentJob : IAgentJobParams
+    public abstract class BaseAgentJob : IAgentJobParams, IJob
     {
         protected readonly ILogger<BaseAgentJob> _logger;
         protected readonly IKSeFSessionManager _sessionManager;
@@ -29,13 +29,18 @@ namespace KSeF.Link.Agent.Jobs
         }
 
         /// <summary>
+        /// The job's body; jobs declare their own Execute.
+        /// </summary>
+        public virtual Task Execute(IJobExecutionContext context) => Task.CompletedTask;
+
+        /// <summary>
         /// Builds the job data map with agent id and link context always present. With no param
         /// types, args are ignored; otherwise counts must match and each non-null arg must be
         /// exactly the declared type (a subclass is rejected).
         /// </summary>
         public static JobDataMap GetParams(int agentId, KSeFLinkContext linkContext, Type[] paramTypes, string[] paramNames, params object[] args)
         {
-            Dictionary<string, object?> jobParams = new Dictionary<string, object?>();
+            Dictionary<string, object> jobParams = new Dictionary<string, object>();
             jobParams.Add(AgentConstants.JobParams.AgentId, agentId);
             jobParams.Add(AgentConstants.JobParams.KSeFLinkContext, linkContext);
             // Null args skip the type check, so a null can be stored under any declared name.
@@ -57,7 +62,7 @@ namespace KSeF.Link.Agent.Jobs
             {
                 throw new ArgumentException("Ilość parametrów musi się zgadzać z ilością typów i nazw.", nameof(args));
             }
-            return new JobDataMap(jobParams!);
+            return new JobDataMap((IDictionary<string, object>)jobParams);
         }
 
         /// <summary>
@@ -83,17 +88,17 @@ namespace KSeF.Link.Agent.Jobs
             {
                 // Sending Processing for a Success job would mix its callbacks with the credential
                 // grant flow.
-                if (jobLifecycle != JobLifecycle.Success)
+                if (jobLifecycle.Processing != jobLifecycle.Success)
                 //Dla success nie tworzymy Processing bo to mogłoby mieszać logikę z CredentialGrant
                 {
-                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Processing, jobDetails, false);
+                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Processing, jobDetails, false);
                 }
                 await service(jobDetails);
                 // Reschedule is recorded as false only after the body completes; a throw skips it
                 // and the catch blocks set it instead.
                 jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, false);
                 //Sukces informujemy
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Success, jobDetails, false);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Success, jobDetails, false);
             }
             catch (RetryException ex)
             {
@@ -107,7 +112,7 @@ namespace KSeF.Link.Agent.Jobs
                     jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
                 }
                 jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryInterval.HasValue);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryInterval.HasValue);
                 // The scheduling error is rethrown only after the callback is queued, so the
                 // caller still hears about the failure.
                 if (scheduleException != null)
@@ -120,26 +125,26 @@ namespace KSeF.Link.Agent.Jobs
                 jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
                 jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, false);
                 jobDetails.AddLinkError(ex.Error, ex.Message);
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Failed, jobDetails, false);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Failed, jobDetails, false);
             }
             catch (InsufficientPrivilegesException ex)
             {
                 jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
                 jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, false);
                 jobDetails.AddLinkError(ex.Error, ex.Message);
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Failed, jobDetails, false);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Failed, jobDetails, false);
             }
             catch (TimeoutException ex)
             {
                 jobDetails.AddInfo("RescheduleStatus", "Scheduled");
-                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.AgentJobTimeout, $"Przekroczono dopuszczalny czas wykonania operacji. Szczegóły: {ex.Message}");
+                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.Agent_Timeout, $"Przekroczono dopuszczalny czas wykonania operacji. Szczegóły: {ex.Message}");
                 Exception? scheduleException = ex.ScheduleRetry(context, out int? retryInterval);
                 if (retryInterval.HasValue)
                 {
                     jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
                 }
                 jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryInterval.HasValue);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryInterval.HasValue);
                 if (scheduleException != null)
                 {
                     throw scheduleException;
@@ -148,14 +153,14 @@ namespace KSeF.Link.Agent.Jobs
             catch (TaskCanceledException ex)
             {
                 jobDetails.AddInfo("RescheduleStatus", "Scheduled");
-                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.AgentJobTimeout, $"Anulowano realizację operacji przez REST API, najpeiwrw przekroczenie czasu wykonania operacji. Szczegóły: {ex.Message}");
+                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.Agent_Timeout, $"Anulowano realizację operacji przez REST API, najpeiwrw przekroczenie czasu wykonania operacji. Szczegóły: {ex.Message}");
                 Exception? scheduleException = ex.ScheduleRetry(context, out int? retryInterval);
                 if (retryInterval.HasValue)
                 {
                     jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
                 }
                 jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryInterval.HasValue);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryInterval.HasValue);
                 if (scheduleException != null)
                 {
                     throw scheduleException;
@@ -191,7 +196,7 @@ namespace KSeF.Link.Agent.Jobs
                     jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
                     // Inside this branch retryAction is always true, so the callback is Processing
                     // even when no interval was returned.
-                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryAction);
+                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryAction);
                     if (scheduleException != null)
                     {
                         throw scheduleException;
@@ -202,13 +207,13 @@ namespace KSeF.Link.Agent.Jobs
 
                 jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
                 // Here retryAction is always false, so this always reports Failed.
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? JobLifecycle.Processing : JobLifecycle.Failed, jobDetails, retryAction);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryAction);
             }
             catch (Exception ex)
             {
                 jobDetails.AddInfo("RescheduleStatus", "NotScheduled");
-                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.LinkAgentProcessingError, ex.Message);
-                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, JobLifecycle.Failed, jobDetails, false);
+                jobDetails.AddLinkError(global::KSeF.Link.Abstraction.Link.Models.Error.Agent_Unhandled, ex.Message);
+                await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Failed, jobDetails, false);
                 ex.ToExceptionless()
                     .MarkAsCritical()
                     .SetSource("BaseAgentJob.TryExecuteAsync")

@@ -8,9 +8,7 @@ public class ConfigureQuartzOptions : IConfigureOptions<global::Quartz.QuartzOpt
 {
     public void Configure(global::Quartz.QuartzOptions options)
     {
-        // Points Quartz's driver delegate at the LiteDB job store assembly, with no version in the
-        // name, so the type still resolves after the assembly version changes.
-        options.Add("quartz.jobStore.driverDelegateType", typeof(LiteDBJobStore).AssemblyQualifiedNameWithoutVersion());
+        // The job store (LiteDBJobStore) comes from the container; a store other than RAM needs a serializer.
         options.Add("quartz.serializer.type", "json");
     }
 }

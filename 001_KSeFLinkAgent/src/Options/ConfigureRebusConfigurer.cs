@@ -13,17 +13,22 @@ using Rebus.Transport.InMem;
 
 namespace KSeF.Link.Agent.Options;
 
-public class ConfigureRebusConfigurer: IConfigureOptions<RebusConfigurer>
+/// <summary>
+/// Sets up the bus; AddRebus calls Configure (a RebusConfigurer cannot be built as an option).
+/// </summary>
+public class ConfigureRebusConfigurer
 {
     private readonly ILoggerFactory _loggerFactory;
     private readonly IOptions<System.Text.Json.JsonSerializerOptions>? _options;
     private readonly ICredentials? _credentials;
+    private readonly InMemNetwork _network;
 
-    public ConfigureRebusConfigurer(IOptions<System.Text.Json.JsonSerializerOptions> options, ILoggerFactory loggerFactory, ICredentials credentials)
+    public ConfigureRebusConfigurer(IOptions<System.Text.Json.JsonSerializerOptions> options, ILoggerFactory loggerFactory, ICredentials credentials, InMemNetwork network)
     {
         _options = options;
         _loggerFactory = loggerFactory;
         _credentials = credentials;
+        _network = network;
     }
 
     public void Configure(RebusConfigurer options)
@@ -32,23 +37,16 @@ public class ConfigureRebusConfigurer: IConfigureOptions<RebusConfigurer>
         // must not be null.
         var linkDetails = _credentials!.Link.GetLinkDetails();
         options
-            // Podaj dostawcę logów dla biblioteki Rebus
-            // https://rebus.fm/2-configuring-rebus
-            .Logging(console => RebusConfigureLoggerFactory.Configure(console, _loggerFactory))
             // Ustaw niestandandowy serializator
             // https://docs.rebus.fm/usage/serialization/#breaking-news-brand-new-serializer-in-2-0-0-beta
-            .Serialization(static s => s.Register(_ => new RebusJsonSerializer(o => o.ConfigureJsonSerializerOptions())))
-            // Wymagany dla niektórych rozszerzeń
-            // https://github.com/rebus-org/Rebus/pull/876#issuecomment-1776349072
-            .Options(opt => opt.AutomaticallyRetryTransportExceptions = true)
-            // Ustaw lokalną pamięć dla kolejki
+            .Serialization(s => s.UseSystemTextJson(_options!.Value))
+            // Ustaw lokalną pamięć dla kolejki (wspólna sieć z kontenera)
             // https://docs.rebus.fm/patterns/early-message-retrieval
-            .Transport(t => t.UseInMemoryTransport(new InMemNetwork(), linkDetails.Id!))
+            .Transport(t => t.UseInMemoryTransport(_network, linkDetails.Id!))
             // Routowanie do systemu integracja dla każdego polecenia
             // https://docs.rebus.fm/routing
             .Routing(r => r.TypeBased()
-                .AddIXMLTypeMappings()
-                .AddKSeFTypeMappings()
+                .AddKSeFTypeMappings(linkDetails.Id!)
             );
     }
 }

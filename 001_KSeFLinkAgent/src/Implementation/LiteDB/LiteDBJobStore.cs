@@ -17,7 +17,7 @@ namespace KSeF.Link.Agent.Implementation.LiteDB
     /// Job store that keeps Quartz's in-memory store as the working copy and mirrors every job,
     /// trigger and calendar change into LiteDB collections, so state survives a restart.
     /// </summary>
-    public class LiteDBJobStore : RAMJobStore
+    public class LiteDBJobStore : RAMJobStore, IJobStore
     {
         private readonly ILogger<LiteDBJobStore> _logger;
 
@@ -250,17 +250,17 @@ namespace KSeF.Link.Agent.Implementation.LiteDB
 
         /// <summary>
         /// Every exception raised under the lock is rethrown as JobPersistenceException with the
-        /// same message, which keeps the original as the inner exception.
+        /// same message, which keeps the original as the inner exception. The lock is held until
+        /// the action's task has finished.
         /// </summary>
-        private Task CallLockAction(LockType lockType, Action<LockType> action)
+        private async Task CallLockAction(LockType lockType, Func<LockType, Task> action)
         {
             try
             {
                 using (ThreadSafeLocker.AcquireLock(this, lockType))
                 {
-                    action(lockType);
+                    await action(lockType);
                 }
-                return Task.CompletedTask;
             }
             catch (Exception ex)
             {
@@ -386,10 +386,9 @@ namespace KSeF.Link.Agent.Implementation.LiteDB
             return CallLockAction(LockType.Trigger, async (lockType) =>
             {
                 IReadOnlyCollection<IOperableTrigger> result = await base.AcquireNextTriggers(noLaterThan, maxCount, timeWindow, cancellationToken);
-                // Triggers are persisted only when the returned collection can be viewed as
-                // SimpleTriggerImpl instances. Any other result is returned without being
-                // mirrored.
-                IEnumerable<SimpleTriggerImpl>? triggerImplList = (result as IEnumerable<SimpleTriggerImpl>);
+                // The simple triggers among the acquired ones are persisted; other kinds are
+                // returned without being mirrored.
+                IEnumerable<SimpleTriggerImpl>? triggerImplList = result.OfType<SimpleTriggerImpl>();
                 if ((triggerImplList != null) && triggerImplList.Any())
                 {
                     foreach (var triggerImpl in triggerImplList)

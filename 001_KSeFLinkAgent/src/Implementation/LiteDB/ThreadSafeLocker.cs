@@ -5,21 +5,21 @@ namespace KSeF.Link.Agent.Implementation.LiteDB;
 
 /// <summary>
 /// Process-wide named lock: instances sharing a key wait on each other through the static
-/// dictionary.
+/// dictionary. It is not tied to a thread, so it may be released after an await.
 /// </summary>
 public class ThreadSafeLocker : IDisposable
 {
-    private static readonly ConcurrentDictionary<string, object> _locks = [];
+    private static readonly ConcurrentDictionary<string, SemaphoreSlim> _locks = [];
     private static readonly int timeoutMs = 100;
     private readonly string _key;
-    private readonly object _lockObject;
+    private readonly SemaphoreSlim _lockObject;
     private readonly DateTime startTime;
     private readonly DateTime deadlineTime;
 
     private ThreadSafeLocker(string key)
     {
         _key = key;
-        _lockObject = new object();
+        _lockObject = _locks.GetOrAdd(key, _ => new SemaphoreSlim(1, 1));
         startTime = DateTime.UtcNow;
         // The deadline is fixed at construction, so retries share one wait budget of
         // LockWaitSeconds.
@@ -37,43 +37,21 @@ public class ThreadSafeLocker : IDisposable
 
     private void TryLock(int attempt = 0)
     {
-        // Throws once the deadline passes, with the elapsed time in milliseconds.
-        if (DateTime.UtcNow >= deadlineTime)
-            throw new JobPersistenceException($"Cannot find lock for {_key}. Time out: {(int)DateTime.UtcNow.Subtract(startTime).TotalMilliseconds} ms");
-        if (_locks.TryGetValue(_key, out var currentValue) == true)
+        // Waits up to 100 ms at a time; throws once the deadline passes, with the elapsed time in
+        // milliseconds.
+        while (!_lockObject.Wait(timeoutMs))
         {
-            // Waits up to 100 ms on the current holder's object before trying again.
-            if (!Monitor.TryEnter(currentValue, timeoutMs))
-            {
-                TryLock(++attempt);
-                return;
-            }
-            // Acquiring the holder's monitor does not claim the key; the key only changes hands by
-            // adding this instance's own object.
-            if (_locks.TryAdd(_key, _lockObject) == true)
-            {
-                Monitor.Enter(_lockObject);
-                return;
-            }
-            TryLock(++attempt);
-        }
-        else
-        {
-            if (_locks.TryAdd(_key, _lockObject) == true)
-            {
-                Monitor.Enter(_lockObject);
-                return;
-            }
-            TryLock(++attempt);
+            if (DateTime.UtcNow >= deadlineTime)
+                throw new JobPersistenceException($"Cannot find lock for {_key}. Time out: {(int)DateTime.UtcNow.Subtract(startTime).TotalMilliseconds} ms");
+            attempt++;
         }
     }
 
     /// <summary>
-    /// Removes the key before exiting so waiters can add their own object.
+    /// Lets the next waiter for the key in.
     /// </summary>
     public void Dispose()
     {
-        _locks.TryRemove(_key, out _);
-        Monitor.Exit(_lockObject);
+        _lockObject.Release();
     }
 }

@@ -53,9 +53,9 @@ public class HeartbeatJob : BaseAgentJob, IAgentJob, IAgentJobParams
             {
                 LinkDetails linkDetails = link.GetLinkDetails();
 
-                // Every configured KSeF entry contributes its tenant, duplicates included; an
+                // Every configured KSeF entry contributes its identifier, duplicates included; an
                 // empty list still sends a heartbeat.
-                var tenants = _credentials.Value.KSeF.Select(k => k.Tenant).ToArray();
+                var tenants = _credentials.Value.KSeF.Select(k => k.Identifier).ToArray();
 
                 var result = await _callbackClient.HeartbeatAsync(linkDetails, tenants);
                 if (result)

@@ -3,6 +3,7 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Reflection;
 
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 
@@ -11,7 +12,6 @@ using Quartz;
 using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Models;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Common.Models.Jobs;
 using KSeF.Link.Common.Models.Settings;
 using KSeF.Link.Abstraction.Link;
 
@@ -32,17 +32,19 @@ public class RefreshTokenJob : BaseAgentJob, IAgentJob
     /// Writable view used only to persist the renewed token after a successful call.
     /// </summary>
     private readonly IWritableOptions<Common.Models.Settings.Credentials> _credentialsSettings;
+    private readonly IConfiguration _configuration;
 
     /// <inheritdoc/>
-    public RefreshTokenJob(ILogger<RefreshTokenJob> logger, IOptionsSnapshot<Common.Models.Settings.Credentials> settings, IWritableOptions<Common.Models.Settings.Credentials> credentialsSettings) : base(logger, null)
+    public RefreshTokenJob(ILogger<RefreshTokenJob> logger, IOptionsSnapshot<Common.Models.Settings.Credentials> settings, IWritableOptions<Common.Models.Settings.Credentials> credentialsSettings, IConfiguration configuration) : base(logger, null)
     {
         _settings = settings;
         _credentialsSettings = credentialsSettings;
+        _configuration = configuration;
     }
 
     /// <summary>
-    /// Maps the token's "kid" claim to the service base address for that environment; only these
-    /// four values are recognised.
+    /// Maps the token's "kid" claim to the service base address for that environment when the
+    /// setting RefreshTokenUrl is not given; only these four values are recognised.
     /// </summary>
     private static (string Environment, string Value)[] entryPointRefreshToken =
     [
@@ -55,7 +57,7 @@ public class RefreshTokenJob : BaseAgentJob, IAgentJob
     /// <inheritdoc/>
     public static string Name { get { return nameof(RefreshTokenJob); } }
     /// <inheritdoc/>
-    public static string Group { get { return jobGroupMain; } }
+    public static string Group { get { return nameof(Jobs.Main); } }
     /// <inheritdoc/>
     public static JobKey Key { get { return new JobKey(Name, Group); } }
     /// <inheritdoc/>
@@ -71,7 +73,7 @@ public class RefreshTokenJob : BaseAgentJob, IAgentJob
     public static JobDataMap Params(KSeFLinkContext context, params object[] values)
     {
         // The job takes no parameters of its own, so only the context is stored in the map.
-        return GetParams((int)ParseLifecyclePosition.Both, context, ParamTypes, ParamNames, values);
+        return GetParams(0, context, ParamTypes, ParamNames, values);
     }
 
     /// <summary>
@@ -96,9 +98,9 @@ public class RefreshTokenJob : BaseAgentJob, IAgentJob
                         .Where(c => c.Type == "kid")
                         .Select(c => c.Value)
                         .FirstOrDefault();
-                // A missing "kid" or an unknown value leaves envUrl null, which leads to the
-                // warning branch and no request.
-                var envUrl = entryPointRefreshToken
+                // Without the setting, a missing "kid" or an unknown value leaves envUrl null,
+                // which leads to the warning branch and no request.
+                var envUrl = _configuration[AgentConstants.Settings.RefreshTokenUrl] ?? entryPointRefreshToken
                         .Where(c => c.Environment == kid)
                         .Select(c => c.Value)
                         .FirstOrDefault();
@@ -132,7 +134,7 @@ public class RefreshTokenJob : BaseAgentJob, IAgentJob
                         {
                             if (settings?.Link != null)
                             {
-                                settings.Link.Token = refreshToken?.AccessToken.Token;
+                                settings.Link.Token = refreshToken?.Token;
                             }
                         });
                     }

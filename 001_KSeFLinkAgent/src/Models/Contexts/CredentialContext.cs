@@ -10,7 +10,7 @@ public record CredentialGrantContext
 	/// <summary>
 	/// Oprávnění
 	/// </summary>
-	public CredentialPermission Permission { get; set; } = CredentialPermission.Invoice;
+	public CredentialPermission Permission { get; set; } = CredentialPermission.ByIdentifier;
 	/// <summary>
 	/// Parametry
 	/// </summary>
@@ -50,7 +50,7 @@ public record CredentialRevokeContext
 	/// <summary>
 	/// Oprávnění
 	/// </summary>
-	public CredentialPermission Permission { get; set; } = CredentialPermission.Invoice;
+	public CredentialPermission Permission { get; set; } = CredentialPermission.ByIdentifier;
 	/// <summary>
 	/// Parametry
 	/// </summary>

@@ -15,17 +15,17 @@ public record InvoiceQueryContext
     /// <summary>
     /// Zapytanie parametry detail
     /// </summary>
-    public Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsDetail? ParamsDetail { get; set; }
+    public InvoiceQueryParamsDetail? ParamsDetail { get; set; }
     
     /// <summary>
     /// Zapytanie parametry incremental
     /// </summary>
-    public Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsIncremental? ParamsIncremental { get; set; }
+    public InvoiceQueryParamsIncremental? ParamsIncremental { get; set; }
     
     /// <summary>
     /// Zapytanie parametry range
     /// </summary>
-    public Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsRange? ParamsRange { get; set; }
+    public InvoiceQueryParamsRange? ParamsRange { get; set; }
     
     /// <summary>
     /// Informacje o paginacji
