@@ -108,7 +108,14 @@ public static partial class AgentExtensions
         // The root scheduler's store context; the database file is the LiteDB options' one.
         services.AddSingleton<IJobStoreContext>(new LiteDBJobStoreContext(AgentConstants.RootSchedulerName));
 
-        services.AddSingleton<ITypeLoadHelper, TypeLoadHelper>();
+        // Quartz logs through a static provider, which would keep an earlier (disposed) host's
+        // logger factory; it is set to this host's before the scheduler factory is built, whose
+        // first need is the type load helper.
+        services.AddSingleton<ITypeLoadHelper>(sp =>
+        {
+            Quartz.Logging.LogContext.SetCurrentLogProvider(sp.GetRequiredService<Microsoft.Extensions.Logging.ILoggerFactory>());
+            return new TypeLoadHelper();
+        });
 
         //add quartz job scheduling
         // The root scheduler holds the Link-wide jobs; KSeF jobs run on each identifier's scheduler.

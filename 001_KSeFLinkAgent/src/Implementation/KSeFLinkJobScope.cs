@@ -47,6 +47,9 @@ namespace KSeF.Link.Agent.Implementation
                 .ConfigureAppConfiguration(c => c.AddConfiguration(configuration))
                 .ConfigureServices(services =>
                 {
+                    // The root's logger factory: Quartz keeps the last one in a static, which must
+                    // outlive this host.
+                    services.AddSingleton<ILoggerFactory>(sourceServiceProvider.GetRequiredService<ILoggerFactory>());
                     services.AddSingleton<IKSeFLinkDbContext>(sourceServiceProvider.GetRequiredService<IKSeFLinkDbContext>());
                     services.AddSingleton<IPayload>(sourceServiceProvider.GetRequiredService<IPayload>());
                     // Root services of any lifetime come from a root scope that lives as long as

@@ -33,10 +33,10 @@ public class ConfigureLiteDBOptions: IConfigureOptions<LiteDBOptions>
         _configuration = configuration;
         _storeContext = storeContext;
         _hostEnvironment = hostEnvironment;
-        // Both process exit and application stopping close the database; the handler tolerates the
-        // second call because it clears the singleton.
+        // Both process exit and application stopped (after the schedulers' last writes) close the
+        // database; the handler tolerates the second call because it clears the singleton.
         AppDomain.CurrentDomain.ProcessExit += CurrentDomainOnProcessExit;
-        lifetime.ApplicationStopping.Register(CurrentDomainOnProcessExit);
+        lifetime.ApplicationStopped.Register(CurrentDomainOnProcessExit);
     }
     /// <inheritdoc />
     public void Configure(LiteDBOptions options)

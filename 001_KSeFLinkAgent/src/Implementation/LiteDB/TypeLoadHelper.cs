@@ -14,7 +14,8 @@ public class TypeLoadHelper : ITypeLoadHelper
 
     public Type? LoadType(string name)
     {
-        // Type.GetType returns null when the name cannot be resolved.
-        return Type.GetType(name);
+        // Type.GetType returns null when the name cannot be resolved; no name (an optional type the
+        // scheduler factory asks for) is no type.
+        return string.IsNullOrWhiteSpace(name) ? null : Type.GetType(name);
     }
 }
