@@ -10,6 +10,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Quartz;
 using Quartz.Impl.Matchers;
+using Rebus.Transport.InMem;
 
 namespace KSeF.Link.Tests.Agent;
 
@@ -98,7 +99,7 @@ public class AgentTests
     }
 
     [Fact]
-    public async Task LiteDBJobStore_writes_the_root_schedulers_jobs_and_triggers()
+    public async Task The_root_scheduler_is_kept_in_LiteDB_and_the_bus_listens_on_the_Link_queue()
     {
         await using var agent = await AgentHost.RunAsync([]);
         var database = agent.Services.GetRequiredService<IOptions<LiteDBOptions>>().Value.Database!;
@@ -107,6 +108,7 @@ public class AgentTests
         string[] keys = ["Main_|_HeartbeatJob", "Main_|_RefreshTokenJob", "Main_|_LinkBackgroundJob"];
         Assert.Subset(database.GetCollection("IJobDetail").FindAll().Select(d => d["_id"].AsString).ToHashSet(), keys.ToHashSet());
         Assert.Subset(database.GetCollection("IOperableTrigger").FindAll().Select(d => d["_id"].AsString).ToHashSet(), keys.ToHashSet());
+        Assert.True(agent.Services.GetRequiredService<InMemNetwork>().HasQueue(AgentHost.LocalLink));
     }
 
     [Fact]

@@ -8,6 +8,11 @@ namespace KSeF.Link.Agent.Models.Contexts;
 public record KSeFLinkContext
 {
     /// <summary>
+    /// Klucz kontekstu w danych zadania
+    /// </summary>
+    public const string Key = AgentConstants.JobParams.KSeFLinkContext;
+
+    /// <summary>
     /// Nr seryjny certyfikatu
     /// </summary>
     public string? SN { get; set; }
