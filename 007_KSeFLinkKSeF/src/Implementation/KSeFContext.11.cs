@@ -246,8 +246,6 @@ public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSe
         global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
         writer.WriteString(sx, value.ProcessingDescription);
         writer.WriteString(sy, value.ElementReferenceNumber);
-        // InternalIdentifier is written under the same key as the "ReferenceNumber" property in
-        // the metadata, not under the key used for value.ReferenceNumber above.
         writer.WriteString(sz, value.InternalIdentifier);
         writer.WriteString(ta, value.Upo);
         writer.WriteBase64String(tb, value.OctetStream!);

@@ -1,7 +1,6 @@
 using System.Text.Json.Serialization;
 using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.KSeF.Models;
-using KSeF.Link.Abstraction.KSeF.Models.Authorization;
 using KSeF.Link.Abstraction.KSeF.Models.Invoice;
 using KSeF.Link.Abstraction.KSeF.Models.Requests;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;

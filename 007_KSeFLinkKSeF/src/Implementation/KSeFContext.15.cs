@@ -11,8 +11,8 @@ namespace KSeF.Link.KSeF.Implementation
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> Create_ContextName(global::System.Text.Json.JsonSerializerOptions options)
         {
-            // Runtime customization means the options carry a resolver or modifiers. In that case
-            // the library-built info is reused and only OriginatingResolver is stamped, and the
+            // Runtime customization means the options carry a converter for this type. In that case
+            // the converter's info is used and only OriginatingResolver is stamped, and the
             // fast-path handler below is not attached.
             if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> jsonTypeInfo))
             {
@@ -116,7 +116,7 @@ namespace KSeF.Link.KSeF.Implementation
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> Create_CredentialAlter(global::System.Text.Json.JsonSerializerOptions options)
         {
-            // Same flow as for ContextName: the custom-resolver path keeps the existing info and
+            // Same flow as for ContextName: the custom-converter path keeps the converter's info and
             // only sets the resolver link.
             if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> jsonTypeInfo))
             {
@@ -211,7 +211,7 @@ namespace KSeF.Link.KSeF.Implementation
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> Create_CredentialQueryCriteriaAll(global::System.Text.Json.JsonSerializerOptions options)
         {
-            // Same flow as for ContextName: the custom-resolver path keeps the existing info and
+            // Same flow as for ContextName: the custom-converter path keeps the converter's info and
             // only sets the resolver link.
             if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> jsonTypeInfo))
             {

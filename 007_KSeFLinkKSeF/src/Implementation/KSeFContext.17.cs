@@ -2,16 +2,16 @@
 #pragma warning disable IDE1006
 #pragma warning disable CA1050
 namespace KSeF.Link.KSeF.Implementation;
-using KSeF.Link.Abstraction.KSeF;
-using KSeF.Link.Abstraction.Link;
-using KSeF.Link.Abstraction.KSeF.Models;
-using KSeF.Link.Abstraction.KSeF.Models.Invoice;
-using KSeF.Link.Abstraction.KSeF.Models.Requests;
-using KSeF.Link.Abstraction.KSeF.Models.Responses;
-using Error = KSeF.Link.Abstraction.Link.Models.Error;
-using KSeF.Link.KSeF.REST.Models;
-using KSeF.Link.KSeF.REST.Requests;
-using KSeF.Link.KSeF.REST.Responses;
+using global::KSeF.Link.Abstraction.KSeF;
+using global::KSeF.Link.Abstraction.Link;
+using global::KSeF.Link.Abstraction.KSeF.Models;
+using global::KSeF.Link.Abstraction.KSeF.Models.Invoice;
+using global::KSeF.Link.Abstraction.KSeF.Models.Requests;
+using global::KSeF.Link.Abstraction.KSeF.Models.Responses;
+using Error = global::KSeF.Link.Abstraction.Link.Models.Error;
+using global::KSeF.Link.KSeF.REST.Models;
+using global::KSeF.Link.KSeF.REST.Requests;
+using global::KSeF.Link.KSeF.REST.Responses;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 #pragma warning restore CS8669

@@ -7,20 +7,10 @@ namespace KSeF.Link.KSeF.Implementation
     // Source-generated System.Text.Json context for the service's request, response and model
     // types. Every type passed to the serializer through this context must have a JsonSerializable
     // entry here; a type left out has no generated metadata, so serializing it through this
-    // context fails at run time instead of at compile time. Both Serialization and Metadata modes
-    // are generated, so the same context serves writing request bodies and reading response
-    // bodies. Property names are written in camelCase, and enums go out and come back as their
-    // member names rather than as numbers, so renaming an enum member changes the JSON sent and
-    // accepted. PropertyNameCaseInsensitive applies when reading, which lets response properties
-    // match regardless of the casing the service uses. Derived criteria types are listed next to
+    // context fails at run time instead of at compile time. The context's options are set once,
+    // in KSeFContext.12.cs. Derived criteria types are listed next to
     // their base types so each one gets its own metadata; a new criteria or request type needs its
     // own entry as well.
-    [JsonSourceGenerationOptions(
-        PropertyNameCaseInsensitive = true,
-        PropertyNamingPolicy = JsonKnownNamingPolicy.CamelCase,
-        GenerationMode = JsonSourceGenerationMode.Serialization | JsonSourceGenerationMode.Metadata,
-        UseStringEnumConverter = true
-        )]
     [JsonSerializable(typeof(Abstraction.KSeF.Models.Requests.CredentialPermissionRequests))]
     [JsonSerializable(typeof(Abstraction.KSeF.Models.Responses.InvoiceQueryResponse))]
     [JsonSerializable(typeof(InvoiceQueryRequest))]

@@ -6,7 +6,7 @@ using KSeF.Link.Abstraction.Link;
 using KSeF.Link.Abstraction.KSeF.Models.Invoice;
 using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
-using KSeF.Link.Abstraction.Extensions;
+using static KSeF.Link.Abstraction.Extensions;
 using KSeF.Link.Abstraction.KSeF.Models.Requests;
 using KSeF.Link.Abstraction.KSeF.Models;
 
@@ -15,7 +15,6 @@ namespace KSeF.Link.KSeF.Implementation;
 /// <summary>
 /// KSeF REST API source generated context
 /// </summary>
-[JsonSourceGenerationOptions(PropertyNamingPolicy = JsonKnownNamingPolicy.CamelCase, UseStringEnumConverter = true, GenerationMode = JsonSourceGenerationMode.Metadata)]
 [JsonSerializable(typeof(AuthChallengeResponse))]
 [JsonSerializable(typeof(REST.Requests.AuthorisationChallengeRequest))]
 [JsonSerializable(typeof(REST.Models.Context))]

@@ -187,7 +187,7 @@ namespace KSeF.Link.KSeF.Implementation
                 var objectInfo = new JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.InvoicePayload>
                 {
                     ObjectCreator = null,
-                    ObjectWithParameterizedConstructorCreator = static args => new global::KSeF.Link.KSeF.REST.Models.InvoicePayload((string?)args[0], (string?)args[1], (global::KSeF.Link.KSeF.REST.Models.InvoiceHashDefinition?)args[2], (string?)args[3]),
+                    ObjectWithParameterizedConstructorCreator = null,
                     PropertyMetadataInitializer = _ => _InvoicePayload_PropInit(options),
                     ConstructorParameterMetadataInitializer = InvoicePayloadCtorParamInit,
                     SerializeHandler = _InvoicePayload_Serialize

@@ -16,7 +16,6 @@ namespace KSeF.Link.KSeF.Implementation
     using global::System.Text.Encodings.Web;
     using global::System.Text.Json;
     using global::System.Text.Json.Serialization;
-    using global::System.Text.Json.Serialization.Converters;
     using global::System.Text.Json.Serialization.Metadata;
 
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext, global::System.Text.Json.Serialization.Metadata.IJsonTypeInfoResolver
@@ -27,7 +26,7 @@ namespace KSeF.Link.KSeF.Implementation
             {
                 global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Responses.ExceptionResponse> objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Responses.ExceptionResponse>
                 {
-                    ObjectCreator = () => new global::KSeF.Link.KSeF.REST.Responses.ExceptionResponse(),
+                    ObjectCreator = () => new global::KSeF.Link.KSeF.REST.Responses.ExceptionResponse { Exception = null },
                     ObjectWithParameterizedConstructorCreator = null,
                     PropertyMetadataInitializer = _ => KSeFContextPropInit_ExceptionResponse_Properties(options),
                     ConstructorParameterMetadataInitializer = null,
@@ -95,7 +94,7 @@ namespace KSeF.Link.KSeF.Implementation
             {
                 global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse> objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse>
                 {
-                    ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse(),
+                    ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse { Timestamp = default, ReferenceNumber = null, SessionToken = null },
                     ObjectWithParameterizedConstructorCreator = null,
                     PropertyMetadataInitializer = _ => KSeFContextPropInit_InitSessionResponse_Properties(options),
                     ConstructorParameterMetadataInitializer = null,

@@ -1,15 +1,15 @@
 namespace KSeF.Link.KSeF.Implementation
 {
-    using KSeF.Link.Abstraction.KSeF.Models.Invoice;
-    using KSeF.Link.Abstraction.KSeF.Models.Responses;
-    using KSeF.Link.Abstraction.KSeF;
-    using KSeF.Link.Abstraction.Link.Models;
-    using KSeF.Link.Abstraction.KSeF.Models;
-    using KSeF.Link.Abstraction.KSeF.Models.Requests;
-    using KSeF.Link.Abstraction.Link;
-    using KSeF.Link.KSeF.REST.Models;
-    using KSeF.Link.KSeF.REST.Requests;
-    using KSeF.Link.KSeF.REST.Responses;
+    using global::KSeF.Link.Abstraction.KSeF.Models.Invoice;
+    using global::KSeF.Link.Abstraction.KSeF.Models.Responses;
+    using global::KSeF.Link.Abstraction.KSeF;
+    using global::KSeF.Link.Abstraction.Link.Models;
+    using global::KSeF.Link.Abstraction.KSeF.Models;
+    using global::KSeF.Link.Abstraction.KSeF.Models.Requests;
+    using global::KSeF.Link.Abstraction.Link;
+    using global::KSeF.Link.KSeF.REST.Models;
+    using global::KSeF.Link.KSeF.REST.Requests;
+    using global::KSeF.Link.KSeF.REST.Responses;
     using System.Text.Json;
     using System.Text.Json.Serialization;
     using System.Text.Json.Serialization.Metadata;

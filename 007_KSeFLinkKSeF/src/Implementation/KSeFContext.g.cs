@@ -15,7 +15,6 @@ namespace KSeF.Link.KSeF.Implementation
     using global::System.Runtime.CompilerServices;
     using global::System.Text.Json;
     using global::System.Text.Json.Serialization;
-    using global::System.Text.Json.Serialization.Converters;
     using global::System.Text.Json.Serialization.Metadata;
 
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext
