@@ -1,3 +1,4 @@
+using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.Link;
 using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.Common.Models.Settings;
@@ -7,67 +8,67 @@ using Microsoft.Extensions.Logging;
 using Rebus.Handlers;
 
 /// <summary>
-/// Adds a credential, or overwrites the one whose Value matches the identifier exactly
-/// (case-sensitive).
+/// Adds a credential, or overwrites the one whose Identifier matches exactly (case-sensitive) when
+/// the request asks to override it.
 /// </summary>
-public sealed class AddCredentialsHandler : IHandleMessages<AddCredentialsRequest>
+public sealed class AddCredentialsHandler : IHandleMessages<AddIdentifierRequest>
 {
     private readonly ILogger<AddCredentialsHandler> _logger;
-    private readonly LinkContext _linkContext;
+    private readonly AbstractHandler _linkContext;
     private readonly IWritableOptions<Credentials> _credentials;
 
-    public AddCredentialsHandler(ILogger<AddCredentialsHandler> logger, LinkContext linkContext, IWritableOptions<Credentials> credentials)
+    public AddCredentialsHandler(ILogger<AddCredentialsHandler> logger, AbstractHandler linkContext, IWritableOptions<Credentials> credentials)
     {
         _logger = logger;
         _linkContext = linkContext;
         _credentials = credentials;
     }
 
-    public async Task Handle(AddCredentialsRequest message)
+    public async Task Handle(AddIdentifierRequest message)
     {
         _logger.LogInformation($"{nameof(AddCredentialsHandler)} triggered by {_linkContext.GetBus()}");
 
         try
         {
+            var present = false;
+
             _credentials.Update(credentials =>
             {
                 // Find returns only the first match, so with duplicate identifiers only the first
                 // is updated.
-                var currentCredential = credentials.KSeF?.Find(x => x.Value == message.Identifier);
+                var currentCredential = credentials.KSeF?.Find(x => x.Identifier == message.Identifier);
                 if (currentCredential is null)
                 {
                     // A missing list is created here so the first credential can be added.
                     credentials.KSeF ??= [];
                     credentials.KSeF.Add(new KsefCredential
                     {
-                        Value = message.Identifier,
-                        Token = message.Token,
-                        Role = message.Role switch
-                        {
-                            var role when string.Equals(role, KSeF.Link.Abstraction.KSeF.Models.Role.AdministratorFaktur.ToString(), StringComparison.OrdinalIgnoreCase) => KSeF.Link.Abstraction.KSeF.Models.Role.AdministratorFaktur,
-                            _ => KSeF.Link.Abstraction.KSeF.Models.Role.WystawcaFaktur
-                        },
-                        Description = message.Description
+                        Identifier = message.Identifier,
+                        AuthorisationToken = message.AuthorisationToken,
+                        Environment = Enum.Parse<KSeFEnvironment>(message.Environment, true),
+                        CreationDate = DateTime.UtcNow
                     });
+                }
+                else if (!message.Override)
+                {
+                    // A present identifier is left as it is unless the request overrides it.
+                    present = true;
                 }
                 else
                 {
                     // This assignment keeps the same value, because the entry was found by this
                     // identifier.
-                    currentCredential.Value = message.Identifier;
-                    currentCredential.Token = message.Token;
-                    currentCredential.Role = message.Role switch
-                    {
-                        var role when string.Equals(role, KSeF.Link.Abstraction.KSeF.Models.Role.AdministratorFaktur.ToString(), StringComparison.OrdinalIgnoreCase) => KSeF.Link.Abstraction.KSeF.Models.Role.AdministratorFaktur,
-                        _ => KSeF.Link.Abstraction.KSeF.Models.Role.WystawcaFaktur
-                    };
-                    currentCredential.Description = message.Description;
+                    currentCredential.Identifier = message.Identifier;
+                    currentCredential.AuthorisationToken = message.AuthorisationToken;
+                    currentCredential.Environment = Enum.Parse<KSeFEnvironment>(message.Environment, true);
+                    currentCredential.CreationDate = DateTime.UtcNow;
                 }
             });
 
             await _linkContext.GetBus().Reply(new OperationResultResponse
             {
-                Success = true
+                Success = !present,
+                ErrorMessage = present ? $"Identyfikator {message.Identifier} już istnieje." : default
             });
         }
         catch (Exception exception)

@@ -13,10 +13,10 @@ using Rebus.Handlers;
 /// <param name="logger">Logger</param>
 /// <param name="_bus">Bus</param>
 /// <param name="webhooks">Webhooks</param>
-public sealed class AddResultWebhookHandler(ILogger<AddResultWebhookHandler> logger, Bus _bus, IWritableOptions<KSeF.Link.Common.Models.Settings.Webhooks> webhooks) : IHandleMessages<AddResultWebhookRequest>
+public sealed class AddResultWebhookHandler(ILogger<AddResultWebhookHandler> logger, AbstractHandler _bus, IWritableOptions<KSeF.Link.Common.Models.Settings.Webhooks> webhooks) : IHandleMessages<AddResultWebhookRequest>
 {
     private readonly ILogger<AddResultWebhookHandler> _logger = logger;
-    private readonly Bus _bus = _bus;
+    private readonly AbstractHandler _bus = _bus;
     private readonly IWritableOptions<KSeF.Link.Common.Models.Settings.Webhooks> _webhooks = webhooks;
 
     /// <summary>
@@ -32,33 +32,12 @@ public sealed class AddResultWebhookHandler(ILogger<AddResultWebhookHandler> log
             // update webhook
             if (message.Webhook != null)
             {
-                // All eleven webhook addresses are set to the same URL; the null check is repeated
-                // per property, so a null Url leaves every address unchanged while still replying
-                // with success.
+                // The webhook replaces any with the same Id, so adding again updates it.
                 _webhooks.Update(opt =>
                 {
-                    if (message.Webhook.Url != null)
-                        opt.ServiceStarted = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.ServiceStopping = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.ServiceRestarting = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.ServiceTerminatingOnError = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.ServiceErrorDuringStart = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.ServiceErrorDuringStop = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.CifDifference = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.IncorrectInvoiceCounter = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.FileFromKSeFOrderWrongFormat = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.FileFromKSeFOrderNotFoundOnKsef = message.Webhook.Url;
-                    if (message.Webhook.Url != null)
-                        opt.FileFromKSeFOrderNoInvoices = message.Webhook.Url;
+                    opt.ResultWebhooks ??= [];
+                    opt.ResultWebhooks.RemoveAll(x => x.Id == message.Webhook.Id);
+                    opt.ResultWebhooks.Add(message.Webhook);
                 });
             }
             // A success reply is sent even when the request carries no Webhook, so the caller

@@ -1,3 +1,7 @@
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using Microsoft.Extensions.Configuration;
 
 /// <summary>
@@ -32,5 +36,23 @@ internal static class AppDataPaths
         {
             File.WriteAllText(path, "{}");
         }
+    }
+
+    /// <summary>
+    /// The folder of the native libraries shipped for this platform.
+    /// </summary>
+    public static string RuntimesPath() => Path.Combine(AppContext.BaseDirectory, "runtimes", RuntimeInformation.RuntimeIdentifier, "native");
+
+    /// <summary>
+    /// Gives the current user read and write access to the data folder and all below it.
+    /// </summary>
+    [SupportedOSPlatform("windows")]
+    public static void EnsureReadWriteAccessIsSetForCurrentUser()
+    {
+        var folder = Directory.CreateDirectory(GetAppEnvironmentPath());
+        var security = folder.GetAccessControl();
+        security.AddAccessRule(new FileSystemAccessRule(WindowsIdentity.GetCurrent().User!, FileSystemRights.Modify,
+            InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None, AccessControlType.Allow));
+        folder.SetAccessControl(security);
     }
 }

@@ -7,7 +7,6 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Rebus.Handlers;
-using Throw;
 
 public sealed class CloseRequestHandler(
     ILogger<CloseRequestHandler> logger,
@@ -17,37 +16,37 @@ public sealed class CloseRequestHandler(
     IKSeFLinkCredentialManager credentialManager) : IHandleMessages<CloseRequest>
 {
     /// <summary>
-    /// Teardown order is database, credentials, then host stop, so nothing holds the database or
-    /// credentials while the process exits.
+    /// The reply leaves when this handler returns, so the teardown runs after it, apart from the
+    /// handler. Teardown order is database, credentials, then host stop, so nothing holds the
+    /// database or credentials while the process exits.
     /// </summary>
     public async Task Handle(CloseRequest message)
     {
         logger.LogInformation(Localization.HandleRequest_LogInformation, handler.GetBus());
 
-        try
+        await handler.GetBus().Reply(new OperationResultResponse { Success = true, ErrorMessage = null });
+
+        _ = Task.Run(async () =>
         {
-            liteDbOptions.Value?.Database?.Dispose();
+            try
+            {
+                liteDbOptions.Value?.Database?.Dispose();
             
-            credentialManager?.Dispose();
+                credentialManager?.Dispose();
 
-            lifetime.StopApplication();
+                lifetime.StopApplication();
 
-            // Gives hosted services a second to react to the stop request before the process is
-            // terminated.
-            await Task.Delay(1000);
+                // Gives hosted services a second to react to the stop request before the process is
+                // terminated.
+                await Task.Delay(1000);
 
-            Environment.Exit(0);
+                Environment.Exit(0);
 
-        }
-        catch (Exception ex)
-        {
-            logger.LogError(Localization.HandleCloseRequest_LogError, ex);
-        }
-        finally
-        {
-            // The reply sent here always reports success, even when the catch block logged an
-            // error.
-            await handler.GetBus().Reply(new OperationResultResponse { Success = true, ErrorMessage = null });
-        }
+            }
+            catch (Exception ex)
+            {
+                logger.LogError(Localization.HandleCloseRequest_LogError, ex);
+            }
+        });
     }
 }

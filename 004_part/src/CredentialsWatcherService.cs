@@ -17,15 +17,15 @@ internal sealed class CredentialsWatcherService : BackgroundService
     private readonly ILogger<CredentialsWatcherService> _logger;
     private readonly IConfiguration _configuration;
     private readonly IServiceProvider _serviceProvider;
-    private readonly IOptionsSnapshot<Credentials> _credentials;
+    private readonly IOptionsMonitor<Credentials> _credentials;
     private readonly IWritableOptions<Credentials> _writableCredentials;
 
-    private LinkContext? _linkContext;
+    private AbstractHandler? _linkContext;
     private IBusResultPublisher? _resultPublisher;
 
     public CredentialsWatcherService(ILogger<CredentialsWatcherService> logger,
         IConfiguration configuration, IServiceProvider serviceProvider,
-        IOptionsSnapshot<Credentials> credentials, IWritableOptions<Credentials> writableCredentials)
+        IOptionsMonitor<Credentials> credentials, IWritableOptions<Credentials> writableCredentials)
     {
         _logger = logger;
         _configuration = configuration;
@@ -44,7 +44,7 @@ internal sealed class CredentialsWatcherService : BackgroundService
         {
             _writableCredentials.Update(credentials =>
             {
-                credentials.Link ??= new KsefLink
+                credentials.Link ??= new LinkCredential
                 {
                     Token = $"{Guid.NewGuid()}-{Guid.NewGuid()}-{Guid.NewGuid()}-{Guid.NewGuid()}-{Guid.NewGuid()}"
                 };
@@ -54,7 +54,7 @@ internal sealed class CredentialsWatcherService : BackgroundService
         else
         {
             // The bus context and result publisher are resolved only when no settings files exist.
-            _linkContext = _serviceProvider.GetRequiredService<LinkContext>();
+            _linkContext = _serviceProvider.GetRequiredService<AbstractHandler>();
             _resultPublisher = _serviceProvider.GetRequiredService<IBusResultPublisher>();
         }
 

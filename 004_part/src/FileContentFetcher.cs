@@ -23,6 +23,31 @@ public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOpti
     private readonly HttpClient _client = client;
 
     /// <summary>
+    /// Posts the result to each result webhook that matches it: a webhook with an Identifier or
+    /// Status takes only results of that identifier or status name. A failed post is logged, not
+    /// retried, and does not stop the others.
+    /// </summary>
+    public async Task NotifyCallback(CallbackStatus status, Details details, KSeFLinkContext context)
+    {
+        foreach (var webhook in _webhooks.CurrentValue?.ResultWebhooks ?? [])
+        {
+            if (string.IsNullOrEmpty(webhook?.Url)
+                || (!string.IsNullOrEmpty(webhook.Identifier) && webhook.Identifier != context.Identifier)
+                || (!string.IsNullOrEmpty(webhook.Status) && webhook.Status != status.ToString()))
+                continue;
+
+            try
+            {
+                await Post(context, status, details, webhook);
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, $"{WebhookConst.CALLBACK_TIMEOUT}{webhook.Url}");
+            }
+        }
+    }
+
+    /// <summary>
     /// Get file content, downloaded from an address or read from the database.
     /// </summary>
     /// <param name="source">Address or file identifier</param>
@@ -71,7 +96,7 @@ public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOpti
     /// <param name="status">CallbackStatus</param>
     /// <param name="details">Details</param>
     /// <param name="resultWebhook">Result webhook</param>
-    public async void Post(KSeFLinkContext context, CallbackStatus status, Details details, ResultWebhook resultWebhook)
+    public async Task Post(KSeFLinkContext context, CallbackStatus status, Details details, ResultWebhook resultWebhook)
     {
         // Placeholders in the configured URL are filled from the context, the status and the error
         // counts; for example, 3 KSeF errors and no link errors give "3" and "0".

@@ -1,13 +1,15 @@
 using Microsoft.Extensions.Logging;
 using Rebus.Handlers;
 using Rebus.ServiceProvider;
+using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Daemon.Common;
 using KSeF.Link.Daemon.Models.Requests;
 using KSeF.Link.Daemon.Models.Responses;
 
 public sealed class GetFilesRequestHandler(
     ILogger<GetFilesRequestHandler> logger,
-    AbstractHandler handler) : IHandleMessages<GetFilesRequest>
+    AbstractHandler handler,
+    IKSeFLinkDbContext db) : IHandleMessages<GetFilesRequest>
 {
     /// <summary>
     /// Each stored file arrives as a tuple of id, name and content bytes.
@@ -19,7 +21,7 @@ public sealed class GetFilesRequestHandler(
         try
         {
             // The ids are passed on exactly as the caller sent them.
-            var registeredFiles = await handler.GetBus().GetFilesAsync(message.FileIds);
+            var registeredFiles = await db.GetFilesAsync(message.FileIds);
 
             // The content is base64-encoded so binary data fits in the message.
             await handler.GetBus()
@@ -29,7 +31,7 @@ public sealed class GetFilesRequestHandler(
                     {
                         FileId = x.Item1,
                         FileName = x.Item2,
-                        Base64 = Convert.ToBase64String(x.Item3)
+                        FileData = Convert.ToBase64String(x.Item3)
                     }).ToArray()
                 });
         }

@@ -1,4 +1,3 @@
-using KSeF.Link.Abstraction.Publisher;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Daemon.Models.Requests;
 using KSeF.Link.Daemon.Models.Responses;
@@ -8,43 +7,45 @@ using Rebus.Handlers;
 public sealed class GetResultRequestHandler : IHandleMessages<GetResultRequest>
 {
     private readonly ILogger<GetResultRequestHandler> _logger;
-    private readonly IBusService _serviceBus;
+    private readonly AbstractHandler _serviceBus;
+    private readonly IKSeFLinkDbContext _db;
 
-    public GetResultRequestHandler(ILogger<GetResultRequestHandler> logger, IBusService serviceBus)
+    public GetResultRequestHandler(ILogger<GetResultRequestHandler> logger, AbstractHandler serviceBus, IKSeFLinkDbContext db)
     {
         _logger = logger;
         _serviceBus = serviceBus;
+        _db = db;
     }
 
     public async Task Handle(GetResultRequest message)
     {
-        _logger.LogInformation($"{_serviceBus.Bus()}:: Recived GET message on resultId: {message.ResultId}");
+        _logger.LogInformation($"{_serviceBus.GetBus()}:: Recived GET message on resultId: {message.ResultId}");
 
         try
         {
-            var result = await _serviceBus.Bus().GetResultAsync(message.ResultId, message.IncludeDetails);
+            var result = await _db.GetResultAsync(message.ResultId, message.IncludeDetails);
 
-            if (result.status == KSeF.Link.Common.Models.Callback.CallbackStatus.NotFound)
+            if (result.Status == KSeF.Link.Common.Models.Callback.CallbackStatus.Unknown)
             {
-                await _serviceBus.Bus().Reply(new ResultResponse()
+                await _serviceBus.GetBus().Reply(new ResultResponse()
                 {
                     ResultId = message.ResultId,
-                    Status = nameof(KSeF.Link.Common.Models.Callback.CallbackStatus.NotFound)
+                    Status = "NotFound"
                 });
                 return;
             }
 
-            await _serviceBus.Bus().Reply(new ResultResponse()
+            await _serviceBus.GetBus().Reply(new ResultResponse()
             {
                 ResultId = message.ResultId,
-                Identifier = result.identifier,
-                Status = result.status.ToString(),
+                Identifier = result.Item2,
+                Status = result.Status.ToString(),
                 Details = new Details()
                 {
-                    Info = result.details?.Info != null ? new(result.details.Info) : new Dictionary<string, object>(),
-                    Files = result.details?.Files != null ? new(result.details.Files) : new Dictionary<string, string>(),
-                    KsefErrors = result.details?.KsefErrors != null ? new(result.details.KsefErrors) : new Dictionary<int, string>(),
-                    LinkErrors = result.details?.LinkErrors != null ? new(result.details.LinkErrors) : new Dictionary<int, string>()
+                    Info = result.Item4?.Info != null ? new(result.Item4.Info) : new Dictionary<string, object>(),
+                    Files = result.Item4?.Files != null ? new(result.Item4.Files) : new Dictionary<string, string>(),
+                    KsefErrors = result.Item4?.KsefErrors != null ? new(result.Item4.KsefErrors) : new Dictionary<int, string>(),
+                    LinkErrors = result.Item4?.LinkErrors != null ? new(result.Item4.LinkErrors) : new Dictionary<int, string>()
                 }
             });
         }

@@ -11,10 +11,10 @@ using Rebus.Handlers;
 /// <param name="logger">Logger</param>
 /// <param name="_bus">Bus</param>
 /// <param name="xmlProcessorOptions">Xml processor Settings</param>
-public sealed class GetXmlProcessorHandler(ILogger<GetXmlProcessorHandler> logger, Bus _bus, IOptionsSnapshot<XmlProcessor> xmlProcessorOptions) : IHandleMessages<GetXmlProcessorRequest>
+public sealed class GetXmlProcessorHandler(ILogger<GetXmlProcessorHandler> logger, AbstractHandler _bus, IOptionsSnapshot<XmlProcessor> xmlProcessorOptions) : IHandleMessages<GetXmlProcessorRequest>
 {
     private readonly ILogger<GetXmlProcessorHandler> _logger = logger;
-    private readonly Bus _bus = _bus;
+    private readonly AbstractHandler _bus = _bus;
     private readonly IOptionsSnapshot<XmlProcessor> _xmlProcessorSettings = xmlProcessorOptions;
 
     /// <summary>

@@ -8,9 +8,9 @@ using Rebus.Handlers;
 public sealed class PingRequestHandler : IHandleMessages<PingRequest>
 {
     private readonly ILogger<PingRequestHandler> _logger;
-    private readonly IBusService _serviceBus;
+    private readonly AbstractHandler _serviceBus;
 
-    public PingRequestHandler(ILogger<PingRequestHandler> logger, IBusService serviceBus)
+    public PingRequestHandler(ILogger<PingRequestHandler> logger, AbstractHandler serviceBus)
     {
         _logger = logger;
         _serviceBus = serviceBus;
@@ -18,8 +18,8 @@ public sealed class PingRequestHandler : IHandleMessages<PingRequest>
 
     public async Task Handle(PingRequest req)
     {
-        _logger.LogInformation($"{_serviceBus.Bus()}:: Recived PING request on timestamp: {req.Timestamp}");
-        await _serviceBus.Bus().Reply(new PingResponse()
+        _logger.LogInformation($"{_serviceBus.GetBus()}:: Recived PING request on timestamp: {req.Timestamp}");
+        await _serviceBus.GetBus().Reply(new PingResponse()
         {
             PingTimestamp = req.Timestamp,
             PongTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),

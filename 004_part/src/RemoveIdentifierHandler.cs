@@ -6,15 +6,15 @@ using Microsoft.Extensions.Logging;
 using Rebus.Handlers;
 
 /// <summary>
-/// Removes every credential whose Value exactly matches the identifier, including duplicates.
+/// Removes every credential whose Identifier exactly matches the identifier, including duplicates.
 /// </summary>
 public sealed class RemoveIdentifierHandler : IHandleMessages<RemoveIdentifierRequest>
 {
     private readonly ILogger<RemoveIdentifierHandler> _logger;
-    private readonly LinkContext _linkContext;
+    private readonly AbstractHandler _linkContext;
     private readonly IWritableOptions<Credentials> _credentials;
 
-    public RemoveIdentifierHandler(ILogger<RemoveIdentifierHandler> logger, LinkContext linkContext, IWritableOptions<Credentials> credentials)
+    public RemoveIdentifierHandler(ILogger<RemoveIdentifierHandler> logger, AbstractHandler linkContext, IWritableOptions<Credentials> credentials)
     {
         _logger = logger;
         _linkContext = linkContext;
@@ -36,7 +36,7 @@ public sealed class RemoveIdentifierHandler : IHandleMessages<RemoveIdentifierRe
                 while (true)
                 {
                     // A null list gives -1, so the loop ends at once without throwing.
-                    var index = credentials.KSeF?.FindIndex(x => x.Value == message.Identifier) ?? -1;
+                    var index = credentials.KSeF?.FindIndex(x => x.Identifier == message.Identifier) ?? -1;
                     if (index > -1)
                     {
                         credentials.KSeF!.RemoveAt(index);

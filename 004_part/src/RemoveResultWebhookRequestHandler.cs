@@ -5,7 +5,6 @@ using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Common.Models.Settings;
 using KSeF.Link.Daemon.Models.Requests;
 using KSeF.Link.Daemon.Models.Responses;
-using WebhooksName = KSeF.Link.Abstraction.Link.Constants.Name;
 using System;
 using KSeF.Link.Daemon.Common;
 
@@ -23,10 +22,9 @@ public sealed class RemoveResultWebhookRequestHandler(
             // Persists the change through the writable options, so the removal outlives a restart.
             options.Update(o =>
             {
-                // Removes only specialized result entries whose URL matches exactly, including
-                // duplicates. A null list or no match changes nothing and still succeeds.
-                _ = o.ResultUrls?.RemoveAll(x => x is { Name: WebhooksName.Specialized, UrlType: UrlType.Result }
-                                                 && x.Url == message.Url);
+                // Removes the result webhooks whose Id matches exactly, including duplicates. A null
+                // list or no match changes nothing and still succeeds.
+                _ = o.ResultWebhooks?.RemoveAll(x => x.Id == message.Id);
             });
 
             await handler.GetBus().Reply(new OperationResultResponse { Success = true, ErrorMessage = null });

@@ -19,6 +19,8 @@ public sealed class ResultPublisher : IBusResultPublisher, IKSeFLinkResultPublis
         _serviceBusClient = serviceBusClient;
     }
 
+    public IBus GetBus() => _serviceBusClient;
+
     public async Task PublishResultAsync(CallbackStatus status, KSeF.Link.Common.Models.Callback.Details details,
         KSeFLinkContext context)
     {

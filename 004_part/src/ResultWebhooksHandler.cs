@@ -11,10 +11,10 @@ using Rebus.Handlers;
 public sealed class ResultWebhooksHandler : IHandleMessages<GetResultWebhooksRequest>
 {
     private readonly ILogger<ResultWebhooksHandler> _logger;
-    private readonly LinkContext _linkContext;
+    private readonly AbstractHandler _linkContext;
     private readonly IOptionsSnapshot<Webhooks> _webhooks;
 
-    public ResultWebhooksHandler(ILogger<ResultWebhooksHandler> logger, LinkContext linkContext, IOptionsSnapshot<Webhooks> webhooks)
+    public ResultWebhooksHandler(ILogger<ResultWebhooksHandler> logger, AbstractHandler linkContext, IOptionsSnapshot<Webhooks> webhooks)
     {
         _logger = logger;
         _linkContext = linkContext;

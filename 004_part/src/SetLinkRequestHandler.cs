@@ -1,8 +1,9 @@
 using KSeF.Link.Abstraction.Link;
-using KSeF.Link.Abstraction.Rest;
+using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Common.Models.Settings;
 using KSeF.Link.Daemon.Models.Requests;
+using KSeF.Link.Daemon.Models.Responses;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Rebus.Handlers;
@@ -10,10 +11,10 @@ using Rebus.Handlers;
 public sealed class SetLinkRequestHandler : IHandleMessages<SetLinkRequest>
 {
     private readonly ILogger<SetLinkRequestHandler> _logger;
-    private readonly IBusService _serviceBus;
+    private readonly AbstractHandler _serviceBus;
     private readonly IWritableOptions<Credentials> _credentials;
 
-    public SetLinkRequestHandler(ILogger<SetLinkRequestHandler> logger, IBusService serviceBus, IWritableOptions<Credentials> credentials)
+    public SetLinkRequestHandler(ILogger<SetLinkRequestHandler> logger, AbstractHandler serviceBus, IWritableOptions<Credentials> credentials)
     {
         _logger = logger;
         _serviceBus = serviceBus;
@@ -22,34 +23,18 @@ public sealed class SetLinkRequestHandler : IHandleMessages<SetLinkRequest>
 
     public async Task Handle(SetLinkRequest message)
     {
+        // The token is kept as given, not encrypted: the agent reads it as the Link's JWT.
         _credentials.Update((c) =>
         {
-            message.SelectedCredentialId ??= c.SelectedCredentialId;
-
-            return c with
+            c.Link = new LinkCredential
             {
-                SelectedCredentialId = message.SelectedCredentialId,
-                Credentials =
-                    c.Credentials.Concat(
-                            message.Credentials.
-                                Where(entry => !c.Credentials.ContainsKey(entry.Key)))
-                    .ToDictionary(
-                            k => k.Key,
-                            v => v.Value with
-                            {
-                                Token = v.Value.Token != null ? v.Value.Token.Encrypt() : c.Credentials[v.Key]?.Token
-                            })
+                NS = message.NS,
+                Service = message.Service,
+                Token = message.Token,
+                Secret = message.Secret
             };
         });
-        if(message.IpRange != null)
-        {
-            byte[] ipFilter = Convert.FromBase64String(message.IpRange);
-            IPRange ipRange = IPRange.CreateFromBytes(ipFilter);
-            _logger.LogInformation("r: {r}", ipRange);
-            await File.WriteAllBytesAsync(BasePathProvider.IpFilterPath(),
-            Convert.FromBase64String(message.IpRange));
-        }
 
-        await _serviceBus.Bus().Reply(new { Status = "OK" });
+        await _serviceBus.GetBus().Reply(new OperationResultResponse { Success = true });
     }
 }

@@ -6,15 +6,15 @@ using Rebus.Handlers;
 
 /// <summary>
 /// Handles a request to set the five XML folders, creating any that are missing before the paths
-/// are saved to settings.
+/// are saved to settings with the send and retrieve switches.
 /// </summary>
 public sealed class SetXmlProcessorHandler : IHandleMessages<SetXmlProcessorRequest>
 {
     private readonly ILogger<SetXmlProcessorHandler> _logger;
-    private readonly LinkContext _linkContext;
+    private readonly AbstractHandler _linkContext;
     private readonly IWritableOptions<XmlProcessor> _options;
 
-    public SetXmlProcessorHandler(ILogger<SetXmlProcessorHandler> logger, LinkContext linkContext, IWritableOptions<XmlProcessor> options)
+    public SetXmlProcessorHandler(ILogger<SetXmlProcessorHandler> logger, AbstractHandler linkContext, IWritableOptions<XmlProcessor> options)
     {
         _logger = logger;
         _linkContext = linkContext;
@@ -78,6 +78,9 @@ public sealed class SetXmlProcessorHandler : IHandleMessages<SetXmlProcessorRequ
                 options.ProcessingPath = message.XmlProcessor.ProcessingPath;
                 options.SentPath = message.XmlProcessor.SentPath;
                 options.RetrievePath = message.XmlProcessor.RetrievePath;
+                options.SendEnabled = message.XmlProcessor.SendEnabled;
+                options.RetrieveEnabled = message.XmlProcessor.RetrieveEnabled;
+                options.RetrieveFrequency = message.XmlProcessor.RetrieveFrequency;
             });
 
             await _linkContext.GetBus().Reply(new OperationResultResponse

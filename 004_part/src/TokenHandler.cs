@@ -1,3 +1,4 @@
+using KSeF.Link.Abstraction;
 using KSeF.Link.Common.Models.Settings;
 using KSeF.Link.Daemon.Models.Requests;
 using KSeF.Link.Daemon.Models.Responses;
@@ -12,10 +13,10 @@ using Rebus.Handlers;
 public sealed class TokenHandler : IHandleMessages<GetTokenRequest>
 {
     private readonly ILogger<TokenHandler> _logger;
-    private readonly LinkContext _linkContext;
+    private readonly AbstractHandler _linkContext;
     private readonly IOptionsSnapshot<Credentials> _credentials;
 
-    public TokenHandler(ILogger<TokenHandler> logger, LinkContext linkContext, IOptionsSnapshot<Credentials> credentials)
+    public TokenHandler(ILogger<TokenHandler> logger, AbstractHandler linkContext, IOptionsSnapshot<Credentials> credentials)
     {
         _logger = logger;
         _linkContext = linkContext;
@@ -33,9 +34,9 @@ public sealed class TokenHandler : IHandleMessages<GetTokenRequest>
             Token = _credentials.Value?.Link?.Token,
             Identifiers = _credentials.Value?.KSeF?.Select(x => new Identifier
             {
-                Value = x.Value,
-                Description = x.Description,
-                Role = x.Role.ToString()
+                NIP = x.Identifier,
+                Environment = x.Environment.ToString(),
+                Roles = x.RolesMask.ToRoleList().Select(r => r.ToString()).ToArray()
             }).ToArray()
         });
     }

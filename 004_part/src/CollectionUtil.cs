@@ -1,0 +1,4 @@
+internal static class CollectionUtil
+{
+    public static bool HasItems<T>(IEnumerable<T>? items) => items != null && items.Any();
+}
