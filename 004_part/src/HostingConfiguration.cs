@@ -34,5 +34,8 @@ internal sealed class HostingConfiguration
             return configurer;
         });
         builder.Services.AutoRegisterHandlersFromAssemblyOf<BaseHandler>();
+
+        // The daemon: XML processor settings, result publisher and webhooks, request handlers, watcher.
+        builder.Services.AddDaemon(builder.Configuration);
     }
 }

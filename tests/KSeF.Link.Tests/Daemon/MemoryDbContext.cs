@@ -21,7 +21,7 @@ internal sealed class MemoryDbContext : IKSeFLinkDbContext
         return Task.FromResult(true);
     }
 
-    public Task<(string Id, string MessageId, CallbackStatus Status, Details Details)> GetResultAsync(string id, bool movedToArchive)
+    public Task<(string? ResultId, string? Identifier, CallbackStatus Status, Details? details)> GetResultAsync(string id, bool movedToArchive)
         => Task.FromResult<(string, string, CallbackStatus, Details)>(_results.TryGetValue(id, out var r) ? r : (null!, null!, CallbackStatus.Unknown, null!));
 
     public Task<string> StoreFileAsync(string payload, string contentType, string sha256)
@@ -31,7 +31,7 @@ internal sealed class MemoryDbContext : IKSeFLinkDbContext
         return Task.FromResult(id);
     }
 
-    public Task<(string Id, string ContentType, byte[] Content)[]> GetFilesAsync(string[] ids)
+    public Task<(string? fileId, string fileName, byte[] content)[]> GetFilesAsync(string[] ids)
         => Task.FromResult(ids.Where(_files.ContainsKey).Select(i => _files[i]).ToArray());
 
     public Task<int> DeleteResultsAsync(int days = 31) => Task.FromResult(0);
