@@ -9,7 +9,6 @@ using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Common.Models.Callback;
 using File = System.IO.File;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Hosting;
 using Quartz;
 
@@ -68,8 +67,6 @@ internal sealed class AgentHost : IAsyncDisposable
         builder.Configuration[AppDataPaths.AppsettingsJsonPath] = agent.SettingsPath;
         HostingConfiguration.Configure(builder);
         if (Environment.GetEnvironmentVariable("AGENT_TEST_LOG") != null) Microsoft.Extensions.Logging.ConsoleLoggerExtensions.AddConsole(builder.Logging);
-        // Until the daemon's result publisher is in the composition.
-        builder.Services.TryAddSingleton<IKSeFLinkResultPublisher, NoPublisher>();
 
         agent.Host = builder.Build();
         await agent.Host.StartAsync();
@@ -131,11 +128,6 @@ internal sealed class AgentHost : IAsyncDisposable
         Host.Dispose();
         Link.Dispose();
         try { Directory.Delete(Folder, true); } catch (IOException) { }
-    }
-
-    private sealed class NoPublisher : IKSeFLinkResultPublisher
-    {
-        public Task PublishResultAsync(CallbackStatus callbackResult, Details callbackDetails, KSeFLinkContext context) => Task.CompletedTask;
     }
 }
 
