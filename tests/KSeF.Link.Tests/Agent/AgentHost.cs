@@ -4,9 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Claims;
 using System.Text.Json.Nodes;
-using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Common.Models.Callback;
 using File = System.IO.File;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -66,7 +64,6 @@ internal sealed class AgentHost : IAsyncDisposable
         });
         builder.Configuration[AppDataPaths.AppsettingsJsonPath] = agent.SettingsPath;
         HostingConfiguration.Configure(builder);
-        if (Environment.GetEnvironmentVariable("AGENT_TEST_LOG") != null) Microsoft.Extensions.Logging.ConsoleLoggerExtensions.AddConsole(builder.Logging);
 
         agent.Host = builder.Build();
         await agent.Host.StartAsync();
@@ -127,6 +124,7 @@ internal sealed class AgentHost : IAsyncDisposable
         await Host.StopAsync();
         Host.Dispose();
         Link.Dispose();
+        Environment.SetEnvironmentVariable("KSEFLINK_DATA", null);
         try { Directory.Delete(Folder, true); } catch (IOException) { }
     }
 }
