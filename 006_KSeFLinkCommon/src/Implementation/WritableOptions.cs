@@ -13,6 +13,10 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
     private readonly IOptionsMonitor<T> _optionsMonitor;
     private readonly string _name;
     private static readonly object _lock = new();
+    /// <summary>
+    /// The file may hold enums by name (as configuration binding reads them) or by number.
+    /// </summary>
+    private static readonly JsonSerializerOptions ReadOptions = new() { Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } };
 
     public WritableOptions(IConfiguration configuration, IOptionsMonitor<T> optionsMonitor, string name)
     {
@@ -34,7 +38,7 @@ public class WritableOptions<T> : IWritableOptions<T> where T : class, new()
             var jsonObject = JsonNode.Parse(File.ReadAllText(appsettingsPath))!.AsObject();
             // Takes the section from the file when it is present; otherwise it starts from the
             // monitored value, or a new T if that is null.
-            var value = jsonObject!.TryGetPropertyValue(_name, out var node) ? JsonSerializer.Deserialize<T>(node) : Value ?? new T();
+            var value = jsonObject!.TryGetPropertyValue(_name, out var node) ? JsonSerializer.Deserialize<T>(node, ReadOptions) : Value ?? new T();
 
             applyChanges(value!);
             // Only this section is replaced; other top-level settings in the file are written back
