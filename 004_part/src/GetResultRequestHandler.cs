@@ -38,14 +38,14 @@ public sealed class GetResultRequestHandler : IHandleMessages<GetResultRequest>
             await _serviceBus.GetBus().Reply(new ResultResponse()
             {
                 ResultId = message.ResultId,
-                Identifier = result.Item2,
+                Identifier = result.Identifier,
                 Status = result.Status.ToString(),
                 Details = new Details()
                 {
-                    Info = result.Item4?.Info != null ? new(result.Item4.Info) : new Dictionary<string, object>(),
-                    Files = result.Item4?.Files != null ? new(result.Item4.Files) : new Dictionary<string, string>(),
-                    KsefErrors = result.Item4?.KsefErrors != null ? new(result.Item4.KsefErrors) : new Dictionary<int, string>(),
-                    LinkErrors = result.Item4?.LinkErrors != null ? new(result.Item4.LinkErrors) : new Dictionary<int, string>()
+                    Info = result.details?.Info != null ? new(result.details.Info) : new Dictionary<string, object>(),
+                    Files = result.details?.Files != null ? new(result.details.Files) : new Dictionary<string, string>(),
+                    KsefErrors = result.details?.KsefErrors != null ? new(result.details.KsefErrors) : new Dictionary<int, string>(),
+                    LinkErrors = result.details?.LinkErrors != null ? new(result.details.LinkErrors) : new Dictionary<int, string>()
                 }
             });
         }

@@ -1,25 +1,40 @@
 using System.Collections.Concurrent;
-using KSeF.Link.Agent.Abstraction;
-using KSeF.Link.Common;
-using KSeF.Link.Common.Models.Settings;
-using Microsoft.Extensions.Configuration;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using KSeF.Link.Tests.Agent;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Options;
 using Rebus.Activation;
 using Rebus.Bus;
 using Rebus.Config;
 using Rebus.Messages;
+using Rebus.Serialization.Json;
 using Rebus.Transport.InMem;
+using File = System.IO.File;
 
 namespace KSeF.Link.Tests.Daemon;
 
 /// <summary>
-/// The daemon in-process on its own settings file and data folder, with a client bus on the same
-/// InMemNetwork that sends requests and waits for their replies.
+/// Daemon hosts share process-wide state (the LiteDB singleton, KSEFLINK_DATA), so their tests run alone.
+/// </summary>
+[CollectionDefinition(Name, DisableParallelization = true)]
+public sealed class DaemonCollection
+{
+    public const string Name = "daemon";
+}
+
+/// <summary>
+/// The daemon in-process through its composition, on its own settings file and data folder, with a
+/// local listener playing the Link service and a client bus on the daemon's InMemNetwork that sends
+/// requests to the Link queue and waits for their replies.
 /// </summary>
 internal sealed class DaemonHost : IAsyncDisposable
 {
-    public const string Queue = "daemon";
+    /// <summary>
+    /// The daemon's queue: the LinkIdentifier of its Link token.
+    /// </summary>
+    public const string Queue = AgentHost.LocalLink;
 
     private readonly ConcurrentDictionary<string, TaskCompletionSource<object>> _pending = new();
     private readonly BuiltinHandlerActivator _activator = new();
@@ -27,36 +42,33 @@ internal sealed class DaemonHost : IAsyncDisposable
 
     public string Folder { get; } = Directory.CreateTempSubdirectory("ksef-daemon-").FullName;
     public string SettingsPath => Path.Combine(Folder, "appsettings.json");
+    public LinkListener Link { get; } = new();
+    public string LinkToken { get; private set; } = null!;
     public IHost Host { get; private set; } = null!;
     public IServiceProvider Services => Host.Services;
 
+    /// <summary>
+    /// Starts the daemon on the given settings, with a Link (token and service address) added.
+    /// </summary>
     public static async Task<DaemonHost> StartAsync(string settingsJson = "{}")
     {
         var daemon = new DaemonHost();
-        File.WriteAllText(daemon.SettingsPath, settingsJson);
+        var settings = JsonNode.Parse(settingsJson)!.AsObject();
+        var credentials = settings["Credentials"] ??= new JsonObject();
+        daemon.LinkToken = AgentHost.Token(Queue, daemon.Link.Url);
+        credentials["Link"] = new JsonObject { ["NS"] = "ns1", ["Service"] = "svc1", ["Token"] = daemon.LinkToken, ["Secret"] = "secret1" };
+        settings["CallbackUrl"] = daemon.Link.Url;
+        settings["RefreshTokenUrl"] = daemon.Link.Url;
+        File.WriteAllText(daemon.SettingsPath, settings.ToJsonString());
 
+        Environment.SetEnvironmentVariable("KSEFLINK_DATA", daemon.Folder);
         var builder = Microsoft.Extensions.Hosting.Host.CreateApplicationBuilder(new HostApplicationBuilderSettings
         {
             ContentRootPath = daemon.Folder,
             DisableDefaults = true
         });
         builder.Configuration[AppDataPaths.AppsettingsJsonPath] = daemon.SettingsPath;
-        builder.Configuration["Quartz:dataSource:DefaultLiteDB:ConnectionString"] = Path.Combine(daemon.Folder, "daemon.db");
         HostingConfiguration.Configure(builder);
-
-        // Until the composition has the agent and the bus: the settings, the database and the bus
-        // the daemon's handlers need.
-        var network = new InMemNetwork();
-        var services = builder.Services;
-        services.ConfigureWritable<Credentials>(CommonConstants.KsefLink_CredentialStoragePath, builder.Configuration);
-        services.ConfigureWritable<Webhooks>(CommonConstants.KsefLink_WebhookStoragePath, builder.Configuration);
-        services.AddOptions<Credentials>().BindConfiguration(CommonConstants.KsefLink_CredentialStoragePath);
-        services.AddOptions<Webhooks>().BindConfiguration(CommonConstants.KsefLink_WebhookStoragePath);
-        services.AddSingleton<IKSeFLinkDbContext, MemoryDbContext>();
-        services.AddSingleton(network);
-        services.AddRebus(c => c.Transport(t => t.UseInMemoryTransport(network, Queue)));
-        services.AddDaemon(builder.Configuration);
-
         daemon.Host = builder.Build();
         await daemon.Host.StartAsync();
 
@@ -66,8 +78,10 @@ internal sealed class DaemonHost : IAsyncDisposable
                 waiting.TrySetResult(reply);
             await Task.CompletedTask;
         });
+        var json = daemon.Services.GetRequiredService<IOptions<JsonSerializerOptions>>().Value;
         daemon._client = Configure.With(daemon._activator)
-            .Transport(t => t.UseInMemoryTransport(network, $"client-{Guid.NewGuid():N}"))
+            .Transport(t => t.UseInMemoryTransport(daemon.Services.GetRequiredService<InMemNetwork>(), $"client-{Guid.NewGuid():N}"))
+            .Serialization(s => s.UseSystemTextJson(json))
             .Start();
         return daemon;
     }
@@ -103,6 +117,8 @@ internal sealed class DaemonHost : IAsyncDisposable
         _activator.Dispose();
         await Host.StopAsync();
         Host.Dispose();
+        Link.Dispose();
+        Environment.SetEnvironmentVariable("KSEFLINK_DATA", null);
         try { Directory.Delete(Folder, true); } catch (IOException) { }
     }
 }

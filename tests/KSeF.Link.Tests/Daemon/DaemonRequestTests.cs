@@ -22,8 +22,7 @@ public sealed class DaemonRequestTests
     private const string Settings = """
         {
           "Credentials": {
-            "Link": { "NS": "ns", "Service": "svc", "Token": "link-token", "Secret": "s" },
-            "KSeF": [ { "Identifier": "5260250274", "Environment": 3, "RolesMask": 6, "AuthorisationToken": "t1" } ]
+            "KSeF": [ { "Identifier": "5260250274", "Environment": "Test", "RolesMask": 6, "AuthorisationToken": "t1" } ]
           },
           "Webhooks": {
             "ResultWebhooks": [
@@ -56,7 +55,7 @@ public sealed class DaemonRequestTests
 
         var reply = await daemon.RequestAsync<TokenResponse>(new GetTokenRequest());
 
-        Assert.Equal("link-token", reply.Token);
+        Assert.Equal(daemon.LinkToken, reply.Token);
         var identifier = Assert.Single(reply.Identifiers);
         Assert.Equal(Nip, identifier.NIP);
         Assert.Equal("Test", identifier.Environment);
@@ -224,13 +223,4 @@ public sealed class DaemonRequestTests
 
     [Fact(Skip = "CloseRequestHandler ends the process with Environment.Exit(0) after replying; that would end the test run.")]
     public Task Close_replies_then_stops() => Task.CompletedTask;
-}
-
-[CollectionDefinition(Name)]
-public sealed class DaemonCollection
-{
-    /// <summary>
-    /// Daemon hosts share process-wide state (the LiteDB singleton), so their tests run one at a time.
-    /// </summary>
-    public const string Name = "daemon";
 }
