@@ -31,6 +31,8 @@ internal static class DaemonServices
         services.AddSingleton<AbstractHandler, BusResultPublisher>();
 
         services.AddHostedService<CredentialsWatcherService>();
+        services.AddHttpClient(LogMessages.Text6);
+        services.AddHostedService<XmlProcessingWorker>();
 
         services.AutoRegisterHandlersFromAssemblyOf<PingRequestHandler>();
     }

@@ -12,6 +12,8 @@ using KSeF.Link.Daemon.Models.Responses;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
+using Details = KSeF.Link.Common.Models.Callback.Details;
+using File = System.IO.File;
 
 public sealed partial class XmlProcessingWorker : BackgroundService
 {
@@ -21,7 +23,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
     private readonly IHttpClientFactory _clientFactory;
 
-    private readonly IOptionsSnapshot<Credentials> _credentials;
+    private readonly IOptionsMonitor<Credentials> _credentials;
 
     private readonly IOptionsMonitor<KSeF.Link.Daemon.Models.Responses.XmlProcessor> _xmlProcessor;
 
@@ -51,7 +53,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
     private System.Timers.Timer? _backgroundSender;
 
-    public XmlProcessingWorker(ILogger<XmlProcessingWorker> logger, IKSeFLinkDbContext dbContext, IHttpClientFactory clientFactory, IOptionsSnapshot<Credentials> credentials, IOptionsMonitor<KSeF.Link.Daemon.Models.Responses.XmlProcessor> xmlProcessor, IOptions<JsonSerializerOptions> jsonOptions, IWritableOptions<KSeF.Link.Daemon.Models.Responses.XmlProcessor> xmlProcessorState)
+    public XmlProcessingWorker(ILogger<XmlProcessingWorker> logger, IKSeFLinkDbContext dbContext, IHttpClientFactory clientFactory, IOptionsMonitor<Credentials> credentials, IOptionsMonitor<KSeF.Link.Daemon.Models.Responses.XmlProcessor> xmlProcessor, IOptions<JsonSerializerOptions> jsonOptions, IWritableOptions<KSeF.Link.Daemon.Models.Responses.XmlProcessor> xmlProcessorState)
     {
         _logger = logger;
 
@@ -130,7 +132,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
             try
             {
-                var client = CreateInvoiceClient(_credentials.Value);
+                var client = CreateInvoiceClient(_credentials.CurrentValue);
 
                 var query = new InvoiceQueryIncremental()
                 {
@@ -147,7 +149,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
                 var callback = await PollCallback(result.Id, result.BlobUrl?.ToString(), 5, _cancellationToken, IsPending, int.MaxValue, 1000);
 
-                if (callback.Status == CallbackStatus.RetrieveInvoiceReady)
+                if (callback.Status == CallbackStatus.InvoiceQuery_Success)
                 {
                     if (callback.Details?.Files?.Any() == true)
                     {
@@ -219,7 +221,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                         _logger.LogInformation($"RetrieveInvoice({cred.Identifier}, {retrieveThresholdDate}, {stopwatch0.Start}) => [(Id: {callback.Details.Info?.GetValueOrDefault("Id")?.ToString()})]");
                     }
 
-                    // The threshold advances only when the callback reports RetrieveInvoiceReady.
+                    // The threshold advances only when the callback reports InvoiceQuery_Success.
                     // Any other status or exception leaves it unchanged, so the same window is
                     // queried again next time. Individual files that failed to save are not
                     // retried once it advances.
@@ -245,18 +247,18 @@ public sealed partial class XmlProcessingWorker : BackgroundService
     }
 
     /// <summary>
-    /// Returns null bytes when the status is not GetInvoiceReady or no file is listed. The caller
+    /// Returns null bytes when the status is not InvoiceGet_Success or no file is listed. The caller
     /// then saves nothing for that entry. Only the first listed file is used.
     /// </summary>
     private async Task<(string, string, string, byte[]?)> FetchInvoice(KsefCredential cred, string referenceNumber, string identifier, string name)
     {
-        var client = CreateInvoiceClient(_credentials.Value);
+        var client = CreateInvoiceClient(_credentials.CurrentValue);
 
         var result = await client.GetAsync(new InvoiceGet() { Identifier = cred.Identifier, KsefReferenceNumber = referenceNumber }, _cancellationToken);
 
         var callback = await PollCallback(result.Id, result.BlobUrl?.ToString(), 5, _cancellationToken, IsPending, int.MaxValue, 1000);
 
-        if (callback.Status == CallbackStatus.GetInvoiceReady)
+        if (callback.Status == CallbackStatus.InvoiceGet_Success)
         {
             var file = callback.Details?.Files?.Select(x => x.Value).FirstOrDefault();
 
@@ -447,7 +449,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
                 var contents = File.ReadAllText(filePath);
 
-                var client = CreateInvoiceClient(_credentials.Value);
+                var client = CreateInvoiceClient(_credentials.CurrentValue);
 
                 var serialInvoice = new InvoiceSend()
                 {
@@ -483,7 +485,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                     message = callback.Details?.Info?.GetValueOrDefault(StringTable.Get(-8506888))?.ToString() ?? callback.Details?.ToString();
                 }
 
-                if (callback.Status == CallbackStatus.SendInvoiceReady)
+                if (callback.Status == CallbackStatus.InvoiceCheckStatus_Success)
                 {
                     var state = callback.Details?.Info?.GetValueOrDefault(StringTable.Get(-8506980))?.ToString();
 
@@ -506,7 +508,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                         ReportFailure(filePath, $"{StringTable.Get(-8507380)}{state}{StringTable.Get(-8507181)}{callback.Details}");
                     }
                 }
-                else if (callback.Status == CallbackStatus.SessionFailed || callback.Status == CallbackStatus.SendInvoiceFailed)
+                else if (callback.Status == CallbackStatus.InvoiceCheckStatus_Failed || callback.Status == CallbackStatus.InvoiceSend_Failed)
                 {
                     ReportFailure(filePath, string.Concat(StringTable.Get(-8507194), message));
                 }
