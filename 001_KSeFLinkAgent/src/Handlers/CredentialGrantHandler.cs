@@ -2,7 +2,7 @@ using KSeF.Link.Abstraction.Link;
 using KSeF.Link.Abstraction.Link.Messages;
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
-using KSeF.Link.Agent.Jobs.All;
+using KSeF.Link.Agent.Jobs.Credential;
 using Microsoft.Extensions.Logging;
 using Quartz;
 using Rebus.Handlers;
@@ -40,9 +40,9 @@ public class CredentialGrantHandler : BaseHandler, IHandleMessages<CredentialGra
         // that ToString exposes.
         _logger.LogDebug($"Handling credential grant message: {message}");
         //queued message operation
-        await QueuedMessageAsync(message, Common.Models.Callback.CallbackStatus.CredentialGranted,
+        await QueuedMessageAsync(message, Common.Models.Callback.CallbackStatus.CredentialGrant_Queued,
             (scheduler, context) =>
-                scheduler.TriggerJob<CredentialGrantJob>(context, message.GetCredentialGrantContext())
+                scheduler.TriggerJob<GrantJob>(context, message.GetCredentialGrantContext())
         );
     }
 }

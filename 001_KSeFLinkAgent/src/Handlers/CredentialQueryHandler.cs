@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Credential;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,13 @@ public class CredentialQueryHandler(ILogger<CredentialQueryHandler> logger, ISch
     // debug log.
     _logger.LogDebug($"Handle for {message}");
 
-    // The base handler logs, reports the CredentialQueryQueued status and hands this callback a
+    // The base handler logs, reports the CredentialQuery_Queued status and hands this callback a
     // scheduler and context; the job is triggered only inside that callback.
-    await QueuedMessageAsync(message, CallbackStatus.CredentialQueryQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.CredentialQuery_Queued, async (schedulertest, context) =>
     {
-      // The job key is built from the call's message id, so the job must already be registered
-      // under that id or nothing runs.
-      await schedulertest.TriggerJob(JobIdentifiers.CredentialQuery(context.CallContext.MessageId));
+      // The job is stored durably under its own key; the message's id travels in the context, so
+      // the job's callbacks land on this request's result.
+      await schedulertest.TriggerJob<QueryJob>(context, message.GetCredentialQueryContext());
     });
   }
 }

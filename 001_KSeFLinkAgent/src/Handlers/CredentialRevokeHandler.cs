@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Credential;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,13 @@ public class CredentialRevokeHandler(ILogger<CredentialRevokeHandler> logger, IS
     // debug log.
     _logger.LogDebug($"Handle for {message}");
 
-    // The base handler reports CredentialRevokeQueued before or around running this callback; the
+    // The base handler reports CredentialRevoke_Queued before or around running this callback; the
     // status must match the revoke job triggered below.
-    await QueuedMessageAsync(message, CallbackStatus.CredentialRevokeQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.CredentialRevoke_Queued, async (schedulertest, context) =>
     {
-      // The job key comes from the call's message id; a job registered under a different id would
-      // never be started.
-      await schedulertest.TriggerJob(JobIdentifiers.CredentialRevoke(context.CallContext.MessageId));
+      // The job is stored durably under its own key; the revoke context built from the message is
+      // its only parameter.
+      await schedulertest.TriggerJob<RevokeJob>(context, message.GetCredentialRevokeContext());
     });
   }
 }

@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Invoice;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,13 @@ public class InvoiceGetHandler(ILogger<InvoiceGetHandler> logger, ISchedulerFact
     // debug log.
     _logger.LogDebug($"Handle for {message}");
 
-    // The base handler reports InvoiceGetQueued and passes the scheduler and context into this
+    // The base handler reports InvoiceGet_Queued and passes the scheduler and context into this
     // callback, which only triggers the job.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceGetQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceGet_Queued, async (schedulertest, context) =>
     {
-      // The job key is derived from the call's message id, so fetch jobs of separate requests stay
-      // distinct.
-      await schedulertest.TriggerJob(JobIdentifiers.InvoiceGet(context.CallContext.MessageId));
+      // The job is stored durably under its own key; the message's id travels in the context, so
+      // fetch jobs of separate requests report to their own results.
+      await schedulertest.TriggerJob<GetJob>(context, message.KsefReferenceNumber);
     });
   }
 }

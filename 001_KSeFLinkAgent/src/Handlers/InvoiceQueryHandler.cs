@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Invoice;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,13 @@ public class InvoiceQueryHandler(ILogger<InvoiceQueryHandler> logger, IScheduler
     // debug log.
     _logger.LogDebug($"Handle for {message}");
 
-    // The base handler reports InvoiceQueryQueued and passes the scheduler and context in; the
+    // The base handler reports InvoiceQuery_Queued and passes the scheduler and context in; the
     // status and job kind below must stay paired.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceQueryQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceQuery_Queued, async (schedulertest, context) =>
     {
-      // The job key is derived from the call's message id, which must be the id the query job was
-      // stored under.
-      await schedulertest.TriggerJob(JobIdentifiers.InvoiceQuery(context.CallContext.MessageId));
+      // The job is stored durably under its own key; the query context built from the message is
+      // its only parameter.
+      await schedulertest.TriggerJob<QueryStartJob>(context, message.GetInvoiceQueryContext());
     });
   }
 }

@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Invoice;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,13 @@ public class InvoiceSendHandler(ILogger<InvoiceSendHandler> logger, ISchedulerFa
     // out of the debug log.
     _logger.LogDebug("Handle for " + message.InvoiceNumber);
 
-    // The base handler reports InvoiceSendQueued and passes the scheduler and context in; the send
+    // The base handler reports InvoiceSend_Queued and passes the scheduler and context in; the send
     // job starts only from this callback.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceSendQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceSend_Queued, async (schedulertest, context) =>
     {
-      // The job key is derived from the call's message id, so each send request triggers its own
-      // job.
-      await schedulertest.TriggerJob(JobIdentifiers.InvoiceSend(context.CallContext.MessageId));
+      // The job is stored durably under its own key; each send request triggers it with its own
+      // invoice number and body.
+      await schedulertest.TriggerJob<SendJob>(context, message.InvoiceNumber, message.InvoiceBody);
     });
   }
 }

@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Invoice;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,13 @@ public class InvoiceVisibilityHandler(ILogger<InvoiceVisibilityHandler> logger, 
     // debug log.
     _logger.LogDebug($"Handle for {message}");
 
-    // The base handler reports InvoiceVisibilityQueued and passes the scheduler and context in;
+    // The base handler reports InvoiceVisibility_Queued and passes the scheduler and context in;
     // the status must match the visibility job triggered below.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceVisibilityQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceVisibility_Queued, async (schedulertest, context) =>
     {
-      // The job key is derived from the call's message id, so the visibility job has to be
-      // registered under that same id.
-      await schedulertest.TriggerJob(JobIdentifiers.InvoiceVisibility(context.CallContext.MessageId));
+      // The job is stored durably under its own key; its parameters are Hide, the KSeF number and
+      // the reason, in that order.
+      await schedulertest.TriggerJob<VisibilityJob>(context, message.Hide, message.KsefReferenceNumber, message.Reason);
     });
   }
 }

@@ -1,8 +1,7 @@
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Quartz.Jobs.KSeF;
-using KSeF.Link.Common.Extensions;
+using KSeF.Link.Agent.Jobs.Other;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Logging;
 using Quartz;
@@ -28,13 +27,12 @@ public class OtherInternalIdHandler(ILogger<OtherInternalIdHandler> logger, ISch
     // debug log.
     _logger.LogDebug($"Handle for {message}");
 
-    // The base handler reports OtherInternalIdQueued and passes the scheduler and context in; the
+    // The base handler reports OtherInternalId_Queued and passes the scheduler and context in; the
     // status must match the identifier job triggered below.
-    await QueuedMessageAsync(message, CallbackStatus.OtherInternalIdQueued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.OtherInternalId_Queued, async (schedulertest, context) =>
     {
-      // The job key is derived from the call's message id, so the identifier job has to be
-      // registered under that same id.
-      await schedulertest.TriggerJob(JobIdentifiers.OtherInternalId(context.CallContext.MessageId));
+      // The job is stored durably under its own key; the message's digits are its only parameter.
+      await schedulertest.TriggerJob<InternalIdJob>(context, message.Digits);
     });
   }
 }

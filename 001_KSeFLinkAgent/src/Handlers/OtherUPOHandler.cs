@@ -1,7 +1,6 @@
 using KSeF.Link.Agent.Abstraction;
-using KSeF.Link.Agent.Extensions;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Jobs.KSeF;
+using KSeF.Link.Agent.Jobs.Other;
 using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using Microsoft.Extensions.Logging;
@@ -31,7 +30,7 @@ public class OtherUPOHandler(
 
         // The base class reports the received status and then triggers the job; the lambda only
         // chooses which job runs with this message.
-        await QueuedMessageAsync(message, CallbackStatus.KSeFOtherUPORecieved,
-            (scheduler, context) => scheduler.TriggerJob<OtherUPOJob>(context, message));
+        await QueuedMessageAsync(message, CallbackStatus.OtherUPO_Queued,
+            (scheduler, context) => scheduler.TriggerJob<UPOJob>(context, message.SessionReferenceNumber));
     }
 }

@@ -1,7 +1,6 @@
 using KSeF.Link.Agent.Abstraction;
-using KSeF.Link.Agent.Extensions;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Jobs.KSeF;
+using KSeF.Link.Agent.Jobs.Payment;
 using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using Microsoft.Extensions.Logging;
@@ -31,7 +30,7 @@ public class PaymentGetReferenceNumbersHandler(
 
         // Received status and job start go through the shared base routine, so handlers that share
         // the same steps keep the same ordering and error handling.
-        await QueuedMessageAsync(message, CallbackStatus.KSeFPaymentGetReferenceNumbersReceived,
-            (scheduler, context) => scheduler.TriggerJob<PaymentGetReferenceNumbersJob>(context, message));
+        await QueuedMessageAsync(message, CallbackStatus.PaymentGetReferenceNumbers_Queued,
+            (scheduler, context) => scheduler.TriggerJob<GetReferenceNumbersJob>(context, message.PaymentIdentifier));
     }
 }

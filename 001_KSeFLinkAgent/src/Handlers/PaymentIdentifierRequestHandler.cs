@@ -1,7 +1,6 @@
 using KSeF.Link.Agent.Abstraction;
-using KSeF.Link.Agent.Extensions;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Agent.Jobs.KSeF;
+using KSeF.Link.Agent.Jobs.Payment;
 using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using Microsoft.Extensions.Logging;
@@ -31,7 +30,7 @@ public class PaymentIdentifierRequestHandler(
 
         // The status constant must match the message type; pairing the wrong status with this job
         // would report a receipt for a different request kind.
-        await QueuedMessageAsync(message, CallbackStatus.KSeFPaymentIdentifierRequestReceived,
-            (scheduler, context) => scheduler.TriggerJob<PaymentIdentifierRequestJob>(context, message));
+        await QueuedMessageAsync(message, CallbackStatus.PaymentIdentifierRequest_Queued,
+            (scheduler, context) => scheduler.TriggerJob<IdentifierRequestJob>(context, new object[] { message.KsefReferenceNumberList }));
     }
 }

@@ -10,6 +10,10 @@ using KSeF.Link.Abstraction;
 using Quartz;
 using Quartz.Spi;
 using KSeF.Link.Agent.Jobs.All;
+using KSeF.Link.Agent.Jobs.Credential;
+using KSeF.Link.Agent.Jobs.Invoice;
+using KSeF.Link.Agent.Jobs.Other;
+using KSeF.Link.Agent.Jobs.Payment;
 using KSeF.Link.Agent.Exceptions;
 using KSeF.Link.KSeF;
 using KSeF.Link.Abstraction.KSeF;
@@ -73,10 +77,22 @@ namespace KSeF.Link.Agent.Implementation
                     {
                         o.SchedulerName = credential.Identifier;
                         o.AddJob<CallbackJob>(AgentExtensions.ConfigureJob<CallbackJob>);
-                        // TODO(next issue): the KSeF jobs (SendJob, CheckStatusJob, GetJob, VisibilityJob,
-                        // QueryStartJob, QueryGetPageJob, QueryDoneJob, GrantJob, RevokeJob, QueryJob,
-                        // StatusJob, IdentifierRequestJob, GetReferenceNumbersJob, InternalIdJob, UPOJob)
-                        // are added here as o.AddJob<T>(AgentExtensions.ConfigureJob<T>) once they compile.
+                        // The KSeF jobs the handlers and the jobs themselves trigger by key.
+                        o.AddJob<SendJob>(AgentExtensions.ConfigureJob<SendJob>);
+                        o.AddJob<CheckStatusJob>(AgentExtensions.ConfigureJob<CheckStatusJob>);
+                        o.AddJob<GetJob>(AgentExtensions.ConfigureJob<GetJob>);
+                        o.AddJob<VisibilityJob>(AgentExtensions.ConfigureJob<VisibilityJob>);
+                        o.AddJob<QueryStartJob>(AgentExtensions.ConfigureJob<QueryStartJob>);
+                        o.AddJob<QueryGetPageJob>(AgentExtensions.ConfigureJob<QueryGetPageJob>);
+                        o.AddJob<QueryDoneJob>(AgentExtensions.ConfigureJob<QueryDoneJob>);
+                        o.AddJob<GrantJob>(AgentExtensions.ConfigureJob<GrantJob>);
+                        o.AddJob<RevokeJob>(AgentExtensions.ConfigureJob<RevokeJob>);
+                        o.AddJob<QueryJob>(AgentExtensions.ConfigureJob<QueryJob>);
+                        o.AddJob<StatusJob>(AgentExtensions.ConfigureJob<StatusJob>);
+                        o.AddJob<IdentifierRequestJob>(AgentExtensions.ConfigureJob<IdentifierRequestJob>);
+                        o.AddJob<GetReferenceNumbersJob>(AgentExtensions.ConfigureJob<GetReferenceNumbersJob>);
+                        o.AddJob<InternalIdJob>(AgentExtensions.ConfigureJob<InternalIdJob>);
+                        o.AddJob<UPOJob>(AgentExtensions.ConfigureJob<UPOJob>);
                     });
                     // WaitForJobsToComplete makes shutdown wait for running jobs to finish instead
                     // of interrupting them.

@@ -45,7 +45,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
                 _logger.LogInformation($"Encrypt & Send, CredentialGrantContext: {grantContext}, KSeFLinkContext:{linkContext}");
                 // The session is requested with the CredentialManager role, which the grant call
                 // needs.
-                SessionResponse sessionResponse = await _sessionManager.GetSessionTokenAsync(Role.CredentialManager);
+                SessionResponse sessionResponse = await _sessionManager.GetSessionTokenAsync(Role.CredentialsManage);
 
 
                 ResponseBase response = await _sessionManager.KsefClient.CredentialGrantAsync(sessionResponse, new CredentialPermissionRequests()

@@ -2,13 +2,14 @@ using KSeF.Link.Agent.Models.Jobs;
 using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.Abstraction.KSeF.Models;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Models.Callback;
+using Microsoft.Extensions.Logging;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Common.Models.Callback;
 using Microsoft.Extensions.Options;
 using Quartz;
 using System.Text.Json;
+using JsonSerializerOptions = System.Text.Json.JsonSerializerOptions;
 using KSeF.Link.Abstraction.KSeF.Models.Requests;
 
 namespace KSeF.Link.Agent.Jobs.Credential
@@ -38,11 +39,11 @@ namespace KSeF.Link.Agent.Jobs.Credential
         public static string[] ParamNames => ["CredentialQueryContext"];
 
         /// <summary>
-        /// Only the query context is expected after the link context; lastIndex 0 points at that
-        /// single entry.
+        /// Only the query context is expected after the link context; the leading 0 is the retry
+        /// count a new job starts with.
         /// </summary>
         public static new JobDataMap Params(KSeFLinkContext context, params object[] paramValues)
-            => BaseAgentJob.GetParams(lastIndex: 0, context, ParamTypes, ParamNames, paramValues);
+            => BaseAgentJob.GetParams(0, context, ParamTypes, ParamNames, paramValues);
 
         #endregion
 
@@ -55,7 +56,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
                 _logger.LogInformation($"QueryJob BEG CredentialQuery={queryContext}; KSeFLinkContext={linkContext}");
 
                 // The session is opened with read rights only, which is enough for a query.
-                var session = await _sessionManager.GetSessionTokenAsync(Role.CredentialsRead);
+                var session = await _sessionManager.GetSessionTokenAsync(Role.CredentialRead);
 
                 var response = await _sessionManager.KsefClient.CredentialQueryAsync(session, new CredentialPermissionRequests {
                     Permission = queryContext.Permission,
@@ -65,7 +66,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
                 // Serializes with the shared options so the file matches the casing and formatting
                 // of the other callbacks.
                 var json = JsonSerializer.Serialize(response.CredentialsList, _serializerOptions.Value);
-                var url = await _callbackClient.FileAsync("CredentialQuery", json, MediaTypeNames.JSON, linkContext);
+                var url = await _callbackClient.FileAsync("CredentialQuery", json, System.Net.Mime.MediaTypeNames.Application.Json, linkContext);
 
                 // The session reference is recorded so the operation can be traced on the
                 // e-invoicing side.

@@ -1,11 +1,12 @@
 using KSeF.Link.Agent.Models.Jobs;
 using KSeF.Link.Abstraction.Link.Models;
+using KSeF.Link.Abstraction;
 using KSeF.Link.Abstraction.KSeF.Models;
 using KSeF.Link.Abstraction.KSeF.Models.Credential;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
 using KSeF.Link.Agent.Exceptions;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Models.Callback;
+using Microsoft.Extensions.Logging;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Common.Models.Callback;
@@ -32,7 +33,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
         public static string[] ParamNames => ["CredentialRevokeContext"];
 
         public static new JobDataMap Params(KSeFLinkContext context, params object[] paramValues)
-            => BaseAgentJob.GetParams(lastIndex: 0, context, ParamTypes, ParamNames, paramValues);
+            => BaseAgentJob.GetParams(0, context, ParamTypes, ParamNames, paramValues);
 
         #endregion
 
@@ -50,22 +51,22 @@ namespace KSeF.Link.Agent.Jobs.Credential
 
                 CredentialQueryResponse? response = null;
                 int rolesMask = 0;
-                // Only invoice read and write are looked up first; any other permission goes to
-                // revoke with a mask of 0.
+                // Only identifier and token permissions are looked up first; any other permission
+                // goes to revoke with a mask of 0.
                 switch (revokeContext.Permission)
                 {
-                    case CredentialPermission.InvoiceRead:
+                    case CredentialPermission.ByIdentifier:
                         response = await _sessionManager.KsefClient.CredentialQueryAsync(session, new CredentialPermissionRequests {
                             CredentialTypeResultType = "ALL_TYPES_ACTIVE",
-                            Permission = CredentialPermission.InvoiceRead,
+                            Permission = CredentialPermission.ByIdentifier,
                             PermissionParams = revokeContext.Params,
                         });
                         break;
 
-                    case CredentialPermission.InvoiceWrite:
+                    case CredentialPermission.Token:
                         response = await _sessionManager.KsefClient.CredentialQueryAsync(session, new CredentialPermissionRequests {
                             CredentialTypeResultType = "ALL_TYPES_ACTIVE",
-                            Permission = CredentialPermission.InvoiceWrite,
+                            Permission = CredentialPermission.Token,
                             PermissionParams = revokeContext.Params,
                         });
                         break;
@@ -76,10 +77,10 @@ namespace KSeF.Link.Agent.Jobs.Credential
                 if (response is not null)
                 {
                     if (response.CredentialsList is not null)
-                        rolesMask = response.CredentialsList.SelectMany(rd => rd.Roles).Distinct().ToRolesMask();
+                        rolesMask = response.CredentialsList.SelectMany(rd => rd.CredentialsRoleList ?? []).Distinct().ToRolesMask();
 
                     if (rolesMask == 0)
-                        throw new CredentialsRolesException(Error.CredentialsQuery, $"Revoke authorization for ID='{revokeContext.Permission}'; Params='{revokeContext.Params}' has empty roles list.");
+                        throw new CredentialsRolesException(Error.KSeF_CredentialQuery, $"Revoke authorization for ID='{revokeContext.Permission}'; Params='{revokeContext.Params}' has empty roles list.");
                 }
 
                 // Only the identifier and individual flag are copied from the request; the mask

@@ -1,5 +1,6 @@
 using KSeF.Link.Abstraction.KSeF.Models;
 using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Agent.Models.Jobs;
 using KSeF.Link.Common.Models.Callback;
@@ -12,7 +13,7 @@ namespace KSeF.Link.Agent.Jobs.Credential;
 /// Checks whether a submitted credentials request is active, rescheduling itself until the service
 /// gives a final answer or the attempt limit is reached.
 /// </summary>
-public class StatusJob(ILogger<StatusJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager)
+public class StatusJob(ILogger<StatusJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     #region JobKey
 
@@ -46,7 +47,7 @@ public class StatusJob(ILogger<StatusJob> logger, IKSeFSessionManager sessionMan
 
             _logger.LogInformation($"{c.fg(-548200544)}{referenceNumber}{c.fg(-548200476)}{attempt}{c.fg(-548201201)}{linkContext}");
 
-            var session = await _sessionManager.GetSessionTokenAsync(Role.Credentials);
+            var session = await _sessionManager.GetSessionTokenAsync(Role.CredentialsManage);
             var response = await _sessionManager.KsefClient.CredentialsStatusAsync(session, referenceNumber);
 
             if (response.ProcessingCode is 200)

@@ -1,5 +1,6 @@
 using KSeF.Link.Abstraction.KSeF.Models;
 using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Exceptions;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Agent.Models.Jobs;
@@ -13,7 +14,7 @@ namespace KSeF.Link.Agent.Jobs.Invoice;
 /// <summary>
 /// Polls an invoice's processing status until the code is 200 or 430, asking for a retry otherwise.
 /// </summary>
-public class CheckStatusJob(ILogger<CheckStatusJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager)
+public class CheckStatusJob(ILogger<CheckStatusJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     #region JobKey
 
@@ -48,7 +49,7 @@ public class CheckStatusJob(ILogger<CheckStatusJob> logger, IKSeFSessionManager 
 
             _logger.LogInformation($"{c.fg(-548200675)}{referenceNumber}{c.fg(-548201201)}{linkContext}");
 
-            var session = await _sessionManager.GetSessionTokenAsync(Role.Invoicing);
+            var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceWrite);
             var response = await _sessionManager.KsefClient.InvoiceStatusAsync(session, referenceNumber);
 
             if (!INVOICE_DONE_PROCESSING_CODES.Any(x => x == response.ProcessingCode))

@@ -1,5 +1,6 @@
 using KSeF.Link.Abstraction.KSeF.Models;
 using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Exceptions;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Agent.Models.Jobs;
@@ -14,7 +15,7 @@ namespace KSeF.Link.Agent.Jobs.Invoice;
 /// Downloads an invoice by its service reference number and forwards the content through the
 /// callback client as a file.
 /// </summary>
-public class GetJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, IKSeFLinkCallbackClient callbackClient) : BaseAgentJob(logger, sessionManager)
+public class GetJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, IKSeFLinkCallbackClient callbackClient) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     private readonly IKSeFLinkCallbackClient _callback = callbackClient;
 
@@ -47,7 +48,7 @@ public class GetJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, 
 
             // Downloading uses the UserInterface role session, unlike status checks which use
             // Invoicing.
-            var session = await _sessionManager.GetSessionTokenAsync(Role.UserInterface);
+            var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceRead);
             var response = await _sessionManager.KsefClient.InvoiceGetAsync(session, ksefReferenceNumber);
 
             // Any non-200 response asks for a retry; nothing is recorded or sent through the

@@ -1,4 +1,4 @@
-using KSeF.Link.Abstraction.Extensions;
+using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Agent.Models.Jobs;
@@ -11,7 +11,7 @@ namespace KSeF.Link.Agent.Jobs.Invoice;
 /// <summary>
 /// Reports the outcome of a finished paged invoice query without calling the service.
 /// </summary>
-public class QueryDoneJob(ILogger<QueryDoneJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager)
+public class QueryDoneJob(ILogger<QueryDoneJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     #region JobKey
 

@@ -1,4 +1,5 @@
 using System.Text.Json;
+using JsonSerializerOptions = System.Text.Json.JsonSerializerOptions;
 using KSeF.Link.Abstraction.KSeF.Models;
 using KSeF.Link.Abstraction.KSeF.Models.Invoice;
 using KSeF.Link.Abstraction.KSeF.Models.Requests;
@@ -44,7 +45,7 @@ public class QueryGetPageJob(ILogger<QueryGetPageJob> logger, IKSeFSessionManage
 
             var invoiceQueryParams = GetQueryParams(query);
 
-            var sessionToken = await _sessionManager.GetSessionTokenAsync(Role.Invoice);
+            var sessionToken = await _sessionManager.GetSessionTokenAsync(Role.InvoiceRead);
 
             var invoiceQueryResponse = await _sessionManager.KsefClient.InvoiceQueryAsync(sessionToken,
                     new InvoiceQueryRequests()
@@ -109,7 +110,7 @@ public class QueryGetPageJob(ILogger<QueryGetPageJob> logger, IKSeFSessionManage
         });
 
     /// <summary>
-    /// Metadata queries use the incremental parameters; any query type not listed sends no
+    /// Incremental queries use the incremental parameters; any query type not listed sends no
     /// parameters.
     /// </summary>
     private static InvoiceQueryParamsBase? GetQueryParams(InvoiceQueryContext context)
@@ -120,7 +121,7 @@ public class QueryGetPageJob(ILogger<QueryGetPageJob> logger, IKSeFSessionManage
             case InvoiceQuery.Detail:
                 invoiceQueryParams = context.ParamsDetail;
                 break;
-            case InvoiceQuery.Metadata:
+            case InvoiceQuery.Incremental:
                 invoiceQueryParams = context.ParamsIncremental;
                 break;
             case InvoiceQuery.Range:

@@ -48,7 +48,7 @@ public class SendJob : BaseAgentJob, IAgentJob, IAgentJobParams
         {
             string id = context.Param<string>("Id");
             string payload = context.Param<string>("Payload");
-            KSeFLinkContext Context = context.Param<KSeFLinkContext>("Context");
+            KSeFLinkContext Context = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
             _logger.LogInformation($"Sending invoice payload: Id={id}, PayloadLength={payload.Length}, Context={Context}");
 
             // The payload arrives wrapped and is unwrapped into the XML that is sent; it is only
@@ -57,7 +57,7 @@ public class SendJob : BaseAgentJob, IAgentJob, IAgentJobParams
 
             _logger.LogDebug("Unwrapped XML for invoice: " + xml);
 
-            var session = await _sessionManager.GetSessionTokenAsync(Role.Invoice);
+            var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceWrite);
             var response = await _sessionManager.KsefClient.InvoiceSendAsync(session, xml);
             _logger.LogDebug("KSeF API call completed: ElementReferenceNumber=" + response.ElementReferenceNumber);
             result.AddInfo("JobType", "Normal");

@@ -37,14 +37,14 @@ public class VisibilityJob : BaseAgentJob, IAgentJob, IAgentJobParams
             var number = context.Param<string>("Number");
             // Reason is read as nullable, so a job scheduled without a reason still runs.
             var reason = context.Param<string?>("Reason");
-            var Context = context.Param<KSeFLinkContext>("Context");
+            var Context = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
             _logger.LogInformation($"Processing visibility update for invoice: Hide={hide}, Number={number}, Reason={reason}, Context={Context}");
             
             // Operace skryti/zobrazeni
-            var session = await _sessionManager.GetSessionTokenAsync(Role.Invoice);
+            var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceWrite);
             // Hide and show take the same session, number and reason and return the same result
             // shape, so the recorded info below is the same for both.
-            var visibility = hide ? await _sessionManager.KsefClient.InvoiceHideAsync(session, number, reason) : await _sessionManager.KsefClient.InvoiceShowAsync(session, number, reason);
+            var visibility = hide ? await _sessionManager.KsefClient.InvoiceHideAsync(session, reason, number) : await _sessionManager.KsefClient.InvoiceShowAsync(session, reason, number);
 
             result.AddInfo("JobType", "Normal");
             // The key Reason here holds the KSeF reference number of the visibility operation, not

@@ -2,7 +2,6 @@ using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Abstraction.Jobs;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Agent.Models.Jobs;
-using KSeF.Link.Common.Models.Jobs;
 using Microsoft.Extensions.Logging;
 using Quartz;
 
@@ -16,13 +15,18 @@ namespace KSeF.Link.Agent.Jobs.Other;
 public class InternalIdJob(ILogger<InternalIdJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     /// <summary>
+    /// Název parametru a údaj o druhu úlohy ve výsledku.
+    /// </summary>
+    private const string paramNameInternalId = "Digits";
+    private const string infoLevel = "JobType", infoLevelOnly = "Normal";
+    /// <summary>
     /// Název (jméno).
     /// </summary>
     public static string Name { get { return nameof(InternalIdJob); } }
     /// <summary>
     /// Skupina.
     /// </summary>
-    public static string Group { get { return jobGroupOther; } }
+    public static string Group { get { return nameof(Jobs.Other); } }
     /// <summary>
     /// Klíč.
     /// </summary>
@@ -44,7 +48,7 @@ public class InternalIdJob(ILogger<InternalIdJob> logger, IKSeFSessionManager se
     public static JobDataMap Params(KSeFLinkContext context, params object[] values)
     {
         // Values must match ParamTypes and ParamNames, here a single int.
-        return GetParams((int)ParseLifecyclePosition.Both, context, ParamTypes, ParamNames, values);
+        return GetParams(0, context, ParamTypes, ParamNames, values);
     }
     /// <summary>
     /// Provedení požadavku pro "generování interního ID".
@@ -59,20 +63,20 @@ public class InternalIdJob(ILogger<InternalIdJob> logger, IKSeFSessionManager se
             // The identifier is stored in the job data as an int and sent to the service as its
             // decimal string.
             var id = context.Param<int>(paramNameInternalId);
-            var linkContext = context.Param<Models.Contexts.KSeFLinkContext>(paramNameKSefContext);
+            var linkContext = context.Param<Models.Contexts.KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
             _logger.LogInformation($"{nameof(InternalIdJob)} started: id [{id}] for context {linkContext}");
 
             // An open session is required before the service will generate an identifier.
-            var session = await _sessionManager.GetSessionTokenAsync();
+            var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.Unknown);
 
             var outcome = await _sessionManager.KsefClient.GenerateInternalIdAsync(session, id.ToString());
 
             // The returned identifier and the session it was issued for are recorded in the job
             // details for the caller.
-            _ = details.AddInfo(infoLevel, infoLevelOnly);
-            _ = details.AddInfo(@"Identifier", outcome.InternalIdentifier);
-            _ = details.AddInfo(@"for Session Reference", session.ReferenceNumber);
+            details.AddInfo(infoLevel, infoLevelOnly);
+            details.AddInfo(@"Identifier", outcome.InternalIdentifier);
+            details.AddInfo(@"for Session Reference", session.ReferenceNumber);
         });
     }
 }

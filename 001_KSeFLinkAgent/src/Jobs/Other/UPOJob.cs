@@ -8,7 +8,6 @@ using KSeF.Link.Agent.Jobs.Invoice;
 using KSeF.Link.Agent.Models.Contexts;
 using KSeF.Link.Agent.Models.Jobs;
 using KSeF.Link.Common;
-using KSeF.Link.Common.Models.Jobs;
 
 namespace KSeF.Link.Agent.Jobs.Other;
 
@@ -16,14 +15,20 @@ namespace KSeF.Link.Agent.Jobs.Other;
 /// Úloha pro získání UPO dokumentu.
 /// </summary>
 /// <inheritdoc/>
-public class UPOJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, IKSeFLinkCallbackClient callbackClient) : BaseAgentJob(logger, sessionManager), IAgentJob
+public class UPOJob(ILogger<UPOJob> logger, IKSeFSessionManager sessionManager, IKSeFLinkCallbackClient callbackClient) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
+    /// <summary>
+    /// Název parametru a údaj o druhu úlohy ve výsledku.
+    /// </summary>
+    private const string paramNameSessionReference = "SessionReferenceNumber";
+    private const string infoLevel = "JobType", infoLevelOnly = "Normal";
+
     private readonly IKSeFLinkCallbackClient _callbackClient = callbackClient;
 
     /// <inheritdoc/>
     public static string Name { get { return nameof(UPOJob); } }
     /// <inheritdoc/>
-    public static string Group { get { return jobGroupOther; } }
+    public static string Group { get { return nameof(Jobs.Other); } }
     /// <inheritdoc/>
     public static JobKey Key { get { return new JobKey(Name, Group); } }
     /// <inheritdoc/>
@@ -41,7 +46,7 @@ public class UPOJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, 
     {
         // Values must match ParamTypes and ParamNames, here a single session reference string,
         // which may be empty.
-        return GetParams((int)ParseLifecyclePosition.Both, context, ParamTypes, ParamNames, values);
+        return GetParams(0, context, ParamTypes, ParamNames, values);
     }
 
     /// <inheritdoc/>
@@ -50,13 +55,13 @@ public class UPOJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, 
         return SafeTaskExecuteAsync(JobLifecycle.OtherUPO, context, async (details) =>
         {
             var sessionReference = context.Param<string>(paramNameSessionReference);
-            var linkContext = context.Param<KSeFLinkContext>(paramNameKSefContext);
+            var linkContext = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
             _logger.LogInformation($"Job-{nameof(UPOJob)}({sessionReference}) started for context {linkContext}");
 
             // The session is obtained first because it is needed both for terminating and for
             // downloading.
-            var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.UnknowPersonalType);
+            var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.Unknown);
 
             // With no reference given, the receipt is for the current session, which must be
             // closed first so the service can issue it.
@@ -82,7 +87,7 @@ public class UPOJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, 
                 details.AddInfo(Name, true);
                 // The document arrives Base64-encoded and is decoded to bytes before being handed
                 // to the callback client, which returns the file path.
-                var path = await _callbackClient.FileAsync(@"UPO", outcome.Upo.FromBase64(), jobNameSubmitSend, linkContext);
+                var path = await _callbackClient.FileAsync(@"UPO", outcome.Upo.FromBase64(), System.Net.Mime.MediaTypeNames.Application.Xml, linkContext);
 
                 details.AddFile(@"UPO", path);
             }

@@ -1,17 +1,14 @@
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Abstraction.Jobs;
-using KSeF.Link.Agent.Models.Attributes;
 using KSeF.Link.Agent.Models.Jobs;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
 using KSeF.Link.Common.Models.Callback;
-using KSeF.Link.KSeF.Utils;
 using Microsoft.Extensions.Logging;
 using Quartz;
 using System;
 using System.Security.Authentication;
 using System.Threading.Tasks;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Infrastructure.Exceptions;
 
 namespace KSeF.Link.Agent.Jobs.Payment;
 
@@ -20,6 +17,14 @@ namespace KSeF.Link.Agent.Jobs.Payment;
 /// </summary>
 public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJob
 {
+	/// <summary>
+	/// Klíč parametru a klíče výsledku úlohy
+	/// </summary>
+	private const string PARAM_IDENTIFIER = "PaymentIdentifier";
+	private const string CALLBACK_PROPERTY_UTCTIME = "UtcTime";
+	private const string CALLBACK_PROPERTY_REFERENCE_NUMBERS = "KsefReferenceNumberList";
+	private const string CALLBACK_PROPERTY_SESSION_REF = "SessionReference";
+
 	public GetReferenceNumbersJob(ILogger<GetReferenceNumbersJob> logger, IKSeFSessionManager sessionManager) : base(logger, sessionManager)
 	{
 	}
@@ -27,12 +32,12 @@ public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, 
 	/// <summary>
 	/// Název úlohy
 	/// </summary>
-	public static string Name => JobLifecycle.PaymentGetReferenceNumbers.GetJobName();
+	public static string Name => nameof(GetReferenceNumbersJob);
 
 	/// <summary>
 	/// Skupina úloh
 	/// </summary>
-	public static string Group => GROUP;
+	public static string Group => nameof(Jobs.Payment);
 
 	/// <summary>
 	/// Klíč úlohy
@@ -68,13 +73,13 @@ public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, 
 			// The identifier is read from the job data under the same name that Params stored it
 			// with.
 			var identifier = context.Param<string>(PARAM_IDENTIFIER);
-			var aCtx = context.Param<KSeFLinkContext>(PARAM_CONTEXT);
+			var aCtx = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
 			_logger.LogInformation($"Extrakce referenčních čísel pro '{identifier}'. {aCtx}");
 
 			// Reference numbers are fetched under the Payment role, unlike the identifier request,
 			// which uses the Invoice role.
-			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.Payment);
+			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.PaymentConfirmationWrite);
 
 			var paymentGetReferenceNumbersResponse = await _sessionManager.KsefClient.PaymentGetReferenceNumbersAsync(session, identifier);
 

@@ -1,10 +1,8 @@
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Abstraction.Jobs;
-using KSeF.Link.Agent.Models.Attributes;
 using KSeF.Link.Agent.Models.Jobs;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
 using KSeF.Link.Common.Models.Callback;
-using KSeF.Link.KSeF.Utils;
 using Microsoft.Extensions.Logging;
 using Quartz;
 using System;
@@ -12,7 +10,6 @@ using System.Linq;
 using System.Security.Authentication;
 using System.Threading.Tasks;
 using KSeF.Link.Agent.Models.Contexts;
-using KSeF.Link.Infrastructure.Exceptions;
 
 namespace KSeF.Link.Agent.Jobs.Payment;
 
@@ -21,6 +18,14 @@ namespace KSeF.Link.Agent.Jobs.Payment;
 /// </summary>
 public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJob
 {
+	/// <summary>
+	/// Klíč parametru a klíče výsledku úlohy
+	/// </summary>
+	private const string PARAM_REFERENCE_NUMBERS = "KsefReferenceNumberList";
+	private const string CALLBACK_PROPERTY_UTCTIME = "UtcTime";
+	private const string CALLBACK_PROPERTY_PAYMENT_IDENTIFIER = "PaymentIdentifier";
+	private const string CALLBACK_PROPERTY_SESSION_REF = "SessionReference";
+
 	public IdentifierRequestJob(ILogger<IdentifierRequestJob> logger, IKSeFSessionManager sessionManager) : base(logger, sessionManager)
 	{
 	}
@@ -28,12 +33,12 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 	/// <summary>
 	/// Název úlohy
 	/// </summary>
-	public static string Name => JobLifecycle.PaymentIdentifierRequest.GetJobName();
+	public static string Name => nameof(IdentifierRequestJob);
 
 	/// <summary>
 	/// Skupina úloh
 	/// </summary>
-	public static string Group => GROUP;
+	public static string Group => nameof(Jobs.Payment);
 
 	/// <summary>
 	/// Klíč úlohy
@@ -66,7 +71,7 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 		return SafeTaskExecuteAsync(JobLifecycle.PaymentIdentifierRequest, context, async (x) =>
 		{
 			string[] referenceNumbers = context.Param<string[]>(PARAM_REFERENCE_NUMBERS);
-			var aCtx = context.Param<KSeFLinkContext>(PARAM_CONTEXT);
+			var aCtx = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
 			// Joining referenceNumbers would throw on null, so the job data must contain the
 			// array.
@@ -74,7 +79,7 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 
 			// Requesting a payment identifier uses a session for the Invoice role, not the Payment
 			// role used for reference numbers.
-			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.Invoice);
+			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.InvoiceRead);
 
 			var paymentRequestResponse = await _sessionManager.KsefClient.PaymentIdentifierRequestAsync(session, referenceNumbers);
 
