@@ -1,0 +1,129 @@
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using KSeF.Link.Abstraction.KSeF;
+using KSeF.Link.Abstraction.KSeF.Models.Responses;
+using KSeF.Link.Abstraction.Link;
+using KSeF.Link.Abstraction.Link.Messages;
+using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Common;
+using KSeF.Link.Common.Models.Callback;
+using KSeF.Link.Stubs.KSeFApi;
+using KSeF.Link.Tests.Agent;
+using KSeF.Link.Tests.KSeF;
+using Microsoft.Extensions.DependencyInjection;
+using Rebus.Activation;
+using Rebus.Bus;
+using Rebus.Config;
+using Rebus.Serialization.Json;
+using Rebus.Transport.InMem;
+using File = System.IO.File;
+
+namespace KSeF.Link.Tests.Jobs;
+
+/// <summary>
+/// The daemon (AgentHost) with one KSeF identifier whose token the KSeF API stand-in issued, and a
+/// client bus on the daemon's InMemNetwork that sends Link messages to the agent's queue.
+/// </summary>
+public sealed class LinkAgent : IAsyncLifetime
+{
+    private readonly BuiltinHandlerActivator _activator = new();
+    private IBus _client = null!;
+    private AgentHost _agent = null!;
+
+    /// <summary>The identifier's NIP: the agent's KSeF sessions are opened for it.</summary>
+    public string Nip { get; } = KSeFKit.NewNip();
+
+    /// <summary>The KSeF client as the tests use it directly, for what the agent is asked about.</summary>
+    internal KSeFKit Kit { get; } = new();
+
+    private SessionResponse? _session;
+
+    public IServiceProvider Services => _agent.Services;
+    public IKSeFLinkDbContext Db => Services.GetRequiredService<IKSeFLinkDbContext>();
+    public InMemNetwork Network => Services.GetRequiredService<InMemNetwork>();
+
+    public async Task InitializeAsync()
+    {
+        var token = KSeFApiFixture.Api.IssueToken(Nip);
+        // The status check after a send starts at once (the product waits 5 s).
+        _agent = await AgentHost.RunAsync([], new() { ["DelayCheckStatus"] = 0 });
+
+        // The identifier joins through the settings file, as the daemon's requests add one: the
+        // token is kept as the agent reads it (KsefLinkDecrypt of the stored value).
+        var json = JsonNode.Parse(File.ReadAllText(_agent.SettingsPath))!;
+        json["Credentials"]!["KSeF"] = new JsonArray(new JsonObject
+        {
+            ["Environment"] = (int)KSeFEnvironment.Test,
+            ["Identifier"] = Nip,
+            ["Key"] = "key",
+            ["RolesMask"] = KSeFApiStub.AllRoles,
+            ["AuthorisationToken"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(token)).KsefLinkEncrypt(KSeFEnvironment.Test)
+        });
+        File.WriteAllText(_agent.SettingsPath, json.ToJsonString());
+        await AgentHost.Eventually(async () => await _agent.FindScheduler(Nip) is { IsStarted: true });
+
+        var options = new JsonSerializerOptions();
+        options.ConfigureJsonSerializerOptions();
+        _client = Configure.With(_activator)
+            .Transport(t => t.UseInMemoryTransportAsOneWayClient(Network))
+            .Serialization(s => s.UseSystemTextJson(options))
+            .Start();
+    }
+
+    /// <summary>Fills the message's header (a new Id, the identifier unless set) and sends it to the agent's queue.</summary>
+    public async Task<string> SendAsync(MessageBase message)
+    {
+        message.Id = Guid.NewGuid().ToString();
+        message.SN = "1";
+        message.NS = "ns1";
+        message.Secret = "secret";
+        message.Identifier ??= Nip;
+        await _client.Advanced.Routing.Send(AgentHost.LocalLink, message);
+        return message.Id;
+    }
+
+    /// <summary>A session of the tests' own for the agent's NIP (another token), to put in KSeF what a message is about.</summary>
+    internal async Task<SessionResponse> SessionAsync()
+        => _session ??= await Kit.OpenAsync(Nip, KSeFApiFixture.Api.IssueToken(Nip));
+
+    /// <summary>The KSeF number of a new invoice the agent's NIP issued, sent in the tests' own session.</summary>
+    internal async Task<string> IssueInvoiceAsync(string number)
+        => await Kit.SendAsync(await SessionAsync(), KSeFKit.Invoice(Nip, KSeFKit.NewNip(), number));
+
+    /// <summary>The invoice body as the Link sends it: wrapped with the agent's payload pair.</summary>
+    public string Wrap(string xml) => Services.GetRequiredService<IPayload>().Wrap(xml);
+
+    /// <summary>
+    /// Waits (bounded) until the result stored under the message Id reaches the expected status or
+    /// fails, and returns its details.
+    /// </summary>
+    public async Task<Details> ResultAsync(string id, CallbackStatus expected, int timeoutSeconds = 30)
+    {
+        var until = DateTime.UtcNow.AddSeconds(timeoutSeconds);
+        while (true)
+        {
+            var result = await Db.GetResultAsync(id, true);
+            if (result.Status == expected || result.Status.ToString().EndsWith("_Failed", StringComparison.Ordinal) || DateTime.UtcNow > until)
+            {
+                Assert.True(result.Status == expected, $"result {id}: {result.Status} instead of {expected}; {result.details}");
+                return result.details!;
+            }
+            await Task.Delay(50);
+        }
+    }
+
+    /// <summary>The text of a stored file named in the details.</summary>
+    public async Task<string> FileAsync(Details details, string name)
+    {
+        var file = Assert.Single(await Db.GetFilesAsync([details.Files![name]]));
+        Assert.Equal(name, file.fileName);
+        return Encoding.UTF8.GetString(file.content);
+    }
+
+    public async Task DisposeAsync()
+    {
+        _activator.Dispose();
+        await _agent.DisposeAsync();
+    }
+}
