@@ -1,5 +1,4 @@
 using System.Text;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
@@ -12,6 +11,7 @@ using KSeF.Link.Stubs.KSeFApi;
 using KSeF.Link.Tests.Agent;
 using KSeF.Link.Tests.KSeF;
 using Microsoft.Extensions.DependencyInjection;
+using Quartz;
 using Rebus.Activation;
 using Rebus.Bus;
 using Rebus.Config;
@@ -63,7 +63,7 @@ public sealed class LinkAgent : IAsyncLifetime
         File.WriteAllText(_agent.SettingsPath, json.ToJsonString());
         await AgentHost.Eventually(async () => await _agent.FindScheduler(Nip) is { IsStarted: true });
 
-        var options = new JsonSerializerOptions();
+        var options = new System.Text.Json.JsonSerializerOptions();
         options.ConfigureJsonSerializerOptions();
         _client = Configure.With(_activator)
             .Transport(t => t.UseInMemoryTransportAsOneWayClient(Network))
@@ -83,6 +83,9 @@ public sealed class LinkAgent : IAsyncLifetime
         return message.Id;
     }
 
+    /// <summary>The identifier's scheduler (KSeFLinkJobScope's).</summary>
+    public Task<IScheduler> SchedulerAsync() => _agent.Scheduler(Nip);
+
     /// <summary>A session of the tests' own for the agent's NIP (another token), to put in KSeF what a message is about.</summary>
     internal async Task<SessionResponse> SessionAsync()
         => _session ??= await Kit.OpenAsync(Nip, KSeFApiFixture.Api.IssueToken(Nip));
@@ -99,14 +102,18 @@ public sealed class LinkAgent : IAsyncLifetime
     /// fails, and returns its details.
     /// </summary>
     public async Task<Details> ResultAsync(string id, CallbackStatus expected, int timeoutSeconds = 30)
+        => await ResultAsync(id, expected, _ => true, timeoutSeconds);
+
+    /// <summary>As above, until the details also meet the condition (for a stage short of the last).</summary>
+    public async Task<Details> ResultAsync(string id, CallbackStatus expected, Func<Details, bool> condition, int timeoutSeconds = 30)
     {
         var until = DateTime.UtcNow.AddSeconds(timeoutSeconds);
         while (true)
         {
             var result = await Db.GetResultAsync(id, true);
-            if (result.Status == expected || result.Status.ToString().EndsWith("_Failed", StringComparison.Ordinal) || DateTime.UtcNow > until)
+            if (result.Status == expected && condition(result.details!) || result.Status.ToString().EndsWith("_Failed", StringComparison.Ordinal) || DateTime.UtcNow > until)
             {
-                Assert.True(result.Status == expected, $"result {id}: {result.Status} instead of {expected}; {result.details}");
+                Assert.True(result.Status == expected && condition(result.details!), $"result {id}: {result.Status} instead of {expected}; {result.details}");
                 return result.details!;
             }
             await Task.Delay(50);
