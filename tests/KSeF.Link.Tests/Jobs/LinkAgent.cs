@@ -1,12 +1,13 @@
 using System.Text;
-using System.Text.Json.Nodes;
 using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
 using KSeF.Link.Abstraction.Link;
 using KSeF.Link.Abstraction.Link.Messages;
+using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Common;
 using KSeF.Link.Common.Models.Callback;
+using KSeF.Link.Common.Models.Settings;
 using KSeF.Link.Stubs.KSeFApi;
 using KSeF.Link.Tests.Agent;
 using KSeF.Link.Tests.KSeF;
@@ -17,7 +18,6 @@ using Rebus.Bus;
 using Rebus.Config;
 using Rebus.Serialization.Json;
 using Rebus.Transport.InMem;
-using File = System.IO.File;
 
 namespace KSeF.Link.Tests.Jobs;
 
@@ -49,18 +49,16 @@ public sealed class LinkAgent : IAsyncLifetime
         // The status check after a send starts at once (the product waits 5 s).
         _agent = await AgentHost.RunAsync([], new() { ["DelayCheckStatus"] = 0 });
 
-        // The identifier joins through the settings file, as the daemon's requests add one: the
-        // token is kept as the agent reads it (KsefLinkDecrypt of the stored value).
-        var json = JsonNode.Parse(File.ReadAllText(_agent.SettingsPath))!;
-        json["Credentials"]!["KSeF"] = new JsonArray(new JsonObject
+        // The identifier joins through the daemon's writable settings, as its AddIdentifier request
+        // does; the token is kept as the agent reads it (KsefLinkDecrypt of the stored value).
+        Services.GetRequiredService<IWritableOptions<Credentials>>().Update(credentials => credentials.KSeF.Add(new KsefCredential
         {
-            ["Environment"] = (int)KSeFEnvironment.Test,
-            ["Identifier"] = Nip,
-            ["Key"] = "key",
-            ["RolesMask"] = KSeFApiStub.AllRoles,
-            ["AuthorisationToken"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(token)).KsefLinkEncrypt(KSeFEnvironment.Test)
-        });
-        File.WriteAllText(_agent.SettingsPath, json.ToJsonString());
+            Environment = KSeFEnvironment.Test,
+            Identifier = Nip,
+            Key = "key",
+            RolesMask = KSeFApiStub.AllRoles,
+            AuthorisationToken = Convert.ToBase64String(Encoding.UTF8.GetBytes(token)).KsefLinkEncrypt(KSeFEnvironment.Test)
+        }));
         await AgentHost.Eventually(async () => await _agent.FindScheduler(Nip) is { IsStarted: true });
 
         var options = new System.Text.Json.JsonSerializerOptions();

@@ -8,6 +8,11 @@ using Quartz;
 
 namespace KSeF.Link.Agent.Jobs.All;
 
+/// <summary>
+/// Callbacks of one scheduler run one at a time, in the order they were triggered, so a status
+/// checked against the last one sent is never stored after a later one.
+/// </summary>
+[DisallowConcurrentExecution]
 public class CallbackJob: BaseAgentJob, IAgentJob, IAgentJobParams, IJob
 {   
     private readonly IKSeFLinkCallbackClient _callbackClient;
