@@ -303,10 +303,10 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
 public static class LinkServiceSettings
 {
     /// <summary>Base address of KSeFLinkCallbackClient (uploads).</summary>
-    public const string CallbackUrl = "KSEFLINK_CALLBACK_URL";
+    public const string CallbackUrl = "CallbackUrl";
 
     /// <summary>Base address RefreshTokenJob posts <c>auth/refresh</c> to.</summary>
-    public const string RefreshUrl = "KSEFLINK_REFRESH_URL";
+    public const string RefreshUrl = "RefreshTokenUrl";
 
     /// <summary>Base address of the Link REST API client (002) the XML folders use.</summary>
     public const string ApiUrl = "KSEFLINK_API_URL";
