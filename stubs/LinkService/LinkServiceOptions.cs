@@ -19,7 +19,10 @@ public sealed class LinkServiceOptions
     /// <summary>The daemon's settings file (its setting <c>AppsettingsJsonPath</c>); default: the daemon's own default.</summary>
     public string? SettingsPath { get; set; }
 
-    /// <summary>The daemon's data folder (its setting <c>KSEFLINK_DATA</c>, an environment variable of the process).</summary>
+    /// <summary>
+    /// The daemon's data folder (its setting <c>KSEFLINK_DATA</c>, an environment variable of the
+    /// process); default: the environment's, else the folder of <see cref="SettingsPath"/> when given.
+    /// </summary>
     public string? DataPath { get; set; }
 
     /// <summary>Issue a local Link (identifier character 11 = 'a': results go to the daemon's LiteDB); false: 'b', results uploaded here.</summary>

@@ -110,6 +110,12 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
         {
             throw new ArgumentException("The Link service stand-in listens on loopback only: " + options.Url);
         }
+        // Without a data folder of its own, the daemon keeps its data beside the given settings file.
+        if (string.IsNullOrEmpty(options.DataPath) && string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("KSEFLINK_DATA"))
+            && !string.IsNullOrEmpty(options.SettingsPath))
+        {
+            options.DataPath = Path.GetDirectoryName(Path.GetFullPath(options.SettingsPath));
+        }
         if (!string.IsNullOrEmpty(options.DataPath))
         {
             System.Environment.SetEnvironmentVariable("KSEFLINK_DATA", options.DataPath);
