@@ -123,6 +123,10 @@ public sealed partial class LinkServiceStub
                 using var reader = new StreamReader(request.Body);
                 var text = await reader.ReadToEndAsync();
                 message = string.IsNullOrWhiteSpace(text) ? Activator.CreateInstance(type) : JsonSerializer.Deserialize(text, type, Json);
+                if (message is InvoiceQueryMessage query)
+                {
+                    query.Params = QueryParamsOf(query.Query, JsonDocument.Parse(text).RootElement) ?? query.Params;
+                }
             }
             catch (JsonException e)
             {
@@ -264,6 +268,23 @@ public sealed partial class LinkServiceStub
             .Where(t => !t.IsAbstract && (typeof(BaseRequest).IsAssignableFrom(t) || typeof(MessageBase).IsAssignableFrom(t)))
             .FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase)
                                  || string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>An invoice query's params as the type its Query names (the property is declared as the base type).</summary>
+    private static InvoiceQueryParamsBase? QueryParamsOf(InvoiceQuery query, JsonElement body)
+    {
+        var element = body.EnumerateObject().FirstOrDefault(p => string.Equals(p.Name, nameof(InvoiceQueryMessage.Params), StringComparison.OrdinalIgnoreCase)).Value;
+        if (element.ValueKind != JsonValueKind.Object)
+        {
+            return null;
+        }
+        return query switch
+        {
+            InvoiceQuery.Detail => element.Deserialize<InvoiceQueryParamsDetail>(Json),
+            InvoiceQuery.Incremental => element.Deserialize<InvoiceQueryParamsIncremental>(Json),
+            InvoiceQuery.Range => element.Deserialize<InvoiceQueryParamsRange>(Json),
+            _ => null,
+        };
+    }
 
     /// <summary>The invoice number of an FA invoice (its P_2 element), if the XML has one.</summary>
     private static string? InvoiceNumberOf(string xml)
