@@ -21,7 +21,8 @@ public sealed class LinkServiceOptions
 
     /// <summary>
     /// The daemon's data folder (its setting <c>KSEFLINK_DATA</c>, an environment variable of the
-    /// process); default: the environment's, else the folder of <see cref="SettingsPath"/> when given.
+    /// process, restored when the stand-in is disposed); default: the folder of <see cref="SettingsPath"/>
+    /// when that is given, else the environment's.
     /// </summary>
     public string? DataPath { get; set; }
 

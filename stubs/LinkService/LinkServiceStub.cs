@@ -29,6 +29,7 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
     public static readonly JsonSerializerOptions Json = CreateJson();
 
     private long _sequence;
+    private string? _formerData;
 
     private LinkServiceStub(LinkServiceOptions options, WebApplication app, LinkTokenIssuer tokens, string settingsPath)
     {
@@ -110,9 +111,10 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
         {
             throw new ArgumentException("The Link service stand-in listens on loopback only: " + options.Url);
         }
-        // Without a data folder of its own, the daemon keeps its data beside the given settings file.
-        if (string.IsNullOrEmpty(options.DataPath) && string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("KSEFLINK_DATA"))
-            && !string.IsNullOrEmpty(options.SettingsPath))
+        // Without a data folder of its own, the daemon keeps its data beside the given settings file;
+        // the process' former value comes back when the stand-in is disposed.
+        var formerData = System.Environment.GetEnvironmentVariable("KSEFLINK_DATA");
+        if (string.IsNullOrEmpty(options.DataPath) && !string.IsNullOrEmpty(options.SettingsPath))
         {
             options.DataPath = Path.GetDirectoryName(Path.GetFullPath(options.SettingsPath));
         }
@@ -136,7 +138,7 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
         LinkServiceStub? stub = null;
         try
         {
-            stub = new LinkServiceStub(options, app, new LinkTokenIssuer(key, options.Kid, options.TokenLifetime), settingsPath);
+            stub = new LinkServiceStub(options, app, new LinkTokenIssuer(key, options.Kid, options.TokenLifetime), settingsPath) { _formerData = formerData };
             stub.MapRoutes();
             await app.StartAsync(cancellationToken);
             var bound = app.Urls.First().TrimEnd('/') + "/";
@@ -292,6 +294,7 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
         }
         await App.StopAsync();
         await App.DisposeAsync();
+        System.Environment.SetEnvironmentVariable("KSEFLINK_DATA", _formerData);
     }
 
     private static JsonSerializerOptions CreateJson()
