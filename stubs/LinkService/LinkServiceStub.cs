@@ -158,14 +158,15 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
         }
         catch
         {
-            if (stub is not null)
+            try
             {
-                await stub.DisposeAsync();
+                await (stub is not null ? stub.DisposeAsync() : app.DisposeAsync());
             }
-            else
+            catch (Exception e)
             {
-                await app.DisposeAsync();
+                app.Logger.LogWarning("Cleaning up after a failed start: {Error}", e.Message);
             }
+            System.Environment.SetEnvironmentVariable("KSEFLINK_DATA", formerData);
             throw;
         }
     }
