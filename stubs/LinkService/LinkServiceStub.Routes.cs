@@ -123,7 +123,7 @@ public sealed partial class LinkServiceStub
                 using var reader = new StreamReader(request.Body);
                 var text = await reader.ReadToEndAsync();
                 message = string.IsNullOrWhiteSpace(text) ? Activator.CreateInstance(type) : JsonSerializer.Deserialize(text, type, Json);
-                if (message is InvoiceQueryMessage query)
+                if (message is InvoiceQueryMessage query && query.Params?.GetType() == typeof(InvoiceQueryParamsBase))
                 {
                     query.Params = QueryParamsOf(query.Query, JsonDocument.Parse(text).RootElement) ?? query.Params;
                 }

@@ -179,7 +179,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
             [AppDataPaths.AppsettingsJsonPath] = SettingsPath,
             [LinkServiceSettings.CallbackUrl] = BaseAddress,
             [LinkServiceSettings.RefreshUrl] = BaseAddress,
-            [LinkServiceSettings.ApiUrl] = BaseAddress,
         };
         var data = System.Environment.GetEnvironmentVariable("KSEFLINK_DATA");
         if (!string.IsNullOrEmpty(data))
@@ -309,7 +308,10 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
     }
 }
 
-/// <summary>Names of the daemon settings the stand-in sets to its own address.</summary>
+/// <summary>
+/// Names of the daemon settings the stand-in sets to its own address. The XML folders' Link REST
+/// API client takes its address from the token (LinkIssuer).
+/// </summary>
 public static class LinkServiceSettings
 {
     /// <summary>Base address of KSeFLinkCallbackClient (uploads).</summary>
@@ -317,7 +319,4 @@ public static class LinkServiceSettings
 
     /// <summary>Base address RefreshTokenJob posts <c>auth/refresh</c> to.</summary>
     public const string RefreshUrl = "RefreshTokenUrl";
-
-    /// <summary>Base address of the Link REST API client (002) the XML folders use.</summary>
-    public const string ApiUrl = "KSEFLINK_API_URL";
 }

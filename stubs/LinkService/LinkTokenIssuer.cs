@@ -150,7 +150,9 @@ public sealed class LinkTokenIssuer
     /// <summary>
     /// Makes sure the settings file holds a readable Link token: when it holds none (or one that is
     /// no JWT), issues one and writes Credentials.Link {NS, Service, Token, Secret} into the file,
-    /// keeping everything else in it. Returns the Link as it stands in the file afterwards.
+    /// keeping everything else in it. A token whose LinkIssuer is another address (an earlier run
+    /// on another port) is issued anew with the same claims and this issuer, as the daemon calls the
+    /// Link REST API there. Returns the Link as it stands in the file afterwards.
     /// </summary>
     public LinkCredential EnsureLink(string settingsPath, LinkServiceOptions options, string issuer, out bool issued)
     {
@@ -161,19 +163,26 @@ public sealed class LinkTokenIssuer
         var link = credentials?[nameof(Common.Models.Settings.Credentials.Link)]?.Deserialize<LinkCredential>();
 
         issued = false;
-        if (link is not null && ReadClaims(link.Token)?.ContainsKey(LinkIdentifier) == true)
+        var claims = ReadClaims(link?.Token);
+        if (link is not null && claims?.ContainsKey(LinkIdentifier) == true)
         {
-            return link;
+            if (claims.GetValueOrDefault(LinkIssuer) == issuer)
+            {
+                return link;
+            }
+            link.Token = Refresh(new Dictionary<string, string>(claims) { [LinkIssuer] = issuer });
         }
-
-        var identifier = NewLinkIdentifier(options.Local);
-        link = new LinkCredential
+        else
         {
-            NS = string.IsNullOrEmpty(options.NS) ? (string.IsNullOrEmpty(link?.NS) ? "ns" + Guid.NewGuid().ToString("N")[..10] : link.NS) : options.NS,
-            Service = identifier,
-            Token = Issue(identifier, options.Environment, issuer),
-            Secret = Convert.ToBase64String(RandomNumberGenerator.GetBytes(24)),
-        };
+            var identifier = NewLinkIdentifier(options.Local);
+            link = new LinkCredential
+            {
+                NS = string.IsNullOrEmpty(options.NS) ? (string.IsNullOrEmpty(link?.NS) ? "ns" + Guid.NewGuid().ToString("N")[..10] : link.NS) : options.NS,
+                Service = identifier,
+                Token = Issue(identifier, options.Environment, issuer),
+                Secret = Convert.ToBase64String(RandomNumberGenerator.GetBytes(24)),
+            };
+        }
         credentials ??= new JsonObject();
         credentials[nameof(Common.Models.Settings.Credentials.Link)] = JsonSerializer.SerializeToNode(link);
         credentials[nameof(Common.Models.Settings.Credentials.KSeF)] ??= new JsonArray();
