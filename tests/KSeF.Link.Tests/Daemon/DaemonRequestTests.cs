@@ -221,6 +221,39 @@ public sealed class DaemonRequestTests
         Assert.Equal(settings.RetrievePath, read.RetrievePath);
     }
 
-    [Fact(Skip = "CloseRequestHandler ends the process with Environment.Exit(0) after replying; that would end the test run.")]
-    public Task Close_replies_then_stops() => Task.CompletedTask;
+    /// <summary>
+    /// Close ends the process, so the daemon runs in its own process (the Link stand-in hosting it),
+    /// and the request comes through the stand-in's bus forwarding.
+    /// </summary>
+    [Fact]
+    public async Task Close_replies_then_the_process_exits()
+    {
+        var root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "KSeF.Link.sln"))) root = Path.GetDirectoryName(root)!;
+        var folder = Directory.CreateTempSubdirectory("ksef-close-").FullName;
+        var start = new System.Diagnostics.ProcessStartInfo("dotnet", [Path.Combine(root, "stubs", "LinkService", "bin", "Debug", "net10.0", "KSeF.Link.Stubs.LinkService.dll"), "--LinkService:Url=http://127.0.0.1:0"])
+        {
+            RedirectStandardOutput = true,
+            Environment = { ["AppsettingsJsonPath"] = Path.Combine(folder, "appsettings.json"), ["KSEFLINK_DATA"] = folder }
+        };
+        using var process = System.Diagnostics.Process.Start(start)!;
+        try
+        {
+            string? line;
+            while ((line = await process.StandardOutput.ReadLineAsync().WaitAsync(TimeSpan.FromSeconds(60))) != null && !line.StartsWith("LinkService=")) { }
+            Assert.NotNull(line);
+            _ = process.StandardOutput.ReadToEndAsync();
+
+            using var http = new HttpClient();
+            var reply = await http.PostAsync(line!["LinkService=".Length..] + "bus/CloseRequest", new StringContent("{}", System.Text.Encoding.UTF8, "application/json"));
+            Assert.Contains("\"success\":true", (await reply.Content.ReadAsStringAsync()).Replace(" ", ""), StringComparison.OrdinalIgnoreCase);
+
+            await process.WaitForExitAsync().WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.Equal(0, process.ExitCode);
+        }
+        finally
+        {
+            if (!process.HasExited) process.Kill(true);
+        }
+    }
 }
