@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Text;
 using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.KSeF.Models.Responses;
@@ -8,6 +9,7 @@ using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Common;
 using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Common.Models.Settings;
+using ResultResponse = KSeF.Link.Daemon.Models.Responses.ResultResponse;
 using KSeF.Link.Stubs.KSeFApi;
 using KSeF.Link.Tests.Agent;
 using KSeF.Link.Tests.KSeF;
@@ -23,7 +25,8 @@ namespace KSeF.Link.Tests.Jobs;
 
 /// <summary>
 /// The daemon (AgentHost) with one KSeF identifier whose token the KSeF API stand-in issued, and a
-/// client bus on the daemon's InMemNetwork that sends Link messages to the agent's queue.
+/// client bus on the daemon's InMemNetwork that sends Link messages to the agent's queue and takes
+/// the results the daemon publishes for the identifier.
 /// </summary>
 public sealed class LinkAgent : IAsyncLifetime
 {
@@ -37,6 +40,7 @@ public sealed class LinkAgent : IAsyncLifetime
     /// <summary>The KSeF client as the tests use it directly, for what the agent is asked about.</summary>
     internal KSeFKit Kit { get; } = new();
 
+    private readonly ConcurrentDictionary<string, ConcurrentQueue<string>> _published = new();
     private SessionResponse? _session;
 
     public IServiceProvider Services => _agent.Services;
@@ -63,10 +67,29 @@ public sealed class LinkAgent : IAsyncLifetime
 
         var options = new System.Text.Json.JsonSerializerOptions();
         options.ConfigureJsonSerializerOptions();
+        // The client also takes the results the daemon publishes on the identifier's topic, one at
+        // a time so their order is kept.
+        _activator.Handle<ResultResponse>(result =>
+        {
+            _published.GetOrAdd(result.ResultId, _ => new()).Enqueue(result.Status);
+            return Task.CompletedTask;
+        });
         _client = Configure.With(_activator)
-            .Transport(t => t.UseInMemoryTransportAsOneWayClient(Network))
+            .Transport(t => t.UseInMemoryTransport(Network, $"jobs-tests-{Guid.NewGuid():N}"))
             .Serialization(s => s.UseSystemTextJson(options))
+            .Options(o => { o.SetNumberOfWorkers(1); o.SetMaxParallelism(1); })
             .Start();
+        await _client.Advanced.Topics.Subscribe(Nip);
+    }
+
+    /// <summary>
+    /// Waits (bounded) until the daemon has published the last status for the message, and returns
+    /// every status published for it, in order.
+    /// </summary>
+    public async Task<string[]> PublishedAsync(string id, CallbackStatus last)
+    {
+        await AgentHost.Eventually(() => Task.FromResult(_published.TryGetValue(id, out var statuses) && statuses.Contains(last.ToString())));
+        return [.. _published[id]];
     }
 
     /// <summary>Fills the message's header (a new Id, the identifier unless set) and sends it to the agent's queue.</summary>

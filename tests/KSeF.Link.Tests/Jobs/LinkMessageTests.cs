@@ -31,6 +31,8 @@ public class LinkMessageTests(LinkAgent agent) : IClassFixture<LinkAgent>
         var id = await agent.SendAsync(new InvoiceSendMessage { InvoiceNumber = "FV/S/1", InvoiceBody = agent.Wrap(xml) });
 
         var details = await agent.ResultAsync(id, CallbackStatus.InvoiceCheckStatus_Success);
+        Assert.Equal(["InvoiceSend_Queued", "InvoiceSend_Processing", "InvoiceSend_Success", "InvoiceCheckStatus_Processing", "InvoiceCheckStatus_Success"],
+            await agent.PublishedAsync(id, CallbackStatus.InvoiceCheckStatus_Success));
         var ksef = Assert.IsType<string>(details.Info!["-548208562"]);
         Assert.Matches($"^{agent.Nip}-\\d{{8}}-[0-9A-F]{{12}}-[0-9A-F]{{2}}$", ksef);
         Assert.Equal("FV/S/1", details.Info["-548208606"]);
@@ -48,6 +50,7 @@ public class LinkMessageTests(LinkAgent agent) : IClassFixture<LinkAgent>
         // GetJob reads the link context under c.fg(-548201607) = "-548201607", not under the key it
         // was written with, so the file upload gets no context and the job fails after the KSeF call.
         var details = await agent.ResultAsync(id, CallbackStatus.InvoiceGet_Failed);
+        Assert.Equal(["InvoiceGet_Queued", "InvoiceGet_Processing", "InvoiceGet_Failed"], await agent.PublishedAsync(id, CallbackStatus.InvoiceGet_Failed));
         Assert.Equal(ksef, details.Info!["-548208562"]);
         Assert.Equal("-548201212", details.Info["-548201646"]);
         Assert.True(details.LinkErrors!.ContainsKey((int)Error.Agent_Unhandled));
