@@ -91,7 +91,9 @@ namespace KSeF.Link.Agent.Jobs
                 if (jobLifecycle.Processing != jobLifecycle.Success)
                 //Dla success nie tworzymy Processing bo to mogłoby mieszać logikę z CredentialGrant
                 {
-                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Processing, jobDetails, false);
+                    // The callback job gets a copy: the body goes on adding to jobDetails while the
+                    // callback job reads (and adds to) the details it was given.
+                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, jobLifecycle.Processing, new Details { Info = new(jobDetails.Info!) }, false);
                 }
                 await service(jobDetails);
                 // Reschedule is recorded as false only after the body completes; a throw skips it
