@@ -19,6 +19,7 @@ public class InternalIdJob(ILogger<InternalIdJob> logger, IKSeFSessionManager se
     /// </summary>
     private const string paramNameInternalId = "Digits";
     private const string infoLevel = "JobType", infoLevelOnly = "Normal";
+
     /// <summary>
     /// Název (jméno).
     /// </summary>
