@@ -280,6 +280,8 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
+        // Requests in flight (a reply to CloseRequest among them) finish before the bus goes.
+        await App.StopAsync();
         Bus?.Dispose();
         if (Daemon is not null)
         {
@@ -292,7 +294,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
             }
             Daemon.Dispose();
         }
-        await App.StopAsync();
         await App.DisposeAsync();
         System.Environment.SetEnvironmentVariable("KSEFLINK_DATA", _formerData);
     }
