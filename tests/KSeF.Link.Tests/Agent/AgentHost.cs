@@ -3,7 +3,11 @@ using System.IdentityModel.Tokens.Jwt;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Claims;
+using System.Text.Json;
 using System.Text.Json.Nodes;
+using KSeF.Link.Abstraction.Link;
+using KSeF.Link.Abstraction.Link.Models;
+using KSeF.Link.Common.Models.Settings;
 using KSeF.Link.Agent.Models.Contexts;
 using File = System.IO.File;
 using Microsoft.Extensions.DependencyInjection;
@@ -74,11 +78,8 @@ internal sealed class AgentHost : IAsyncDisposable
     /// Writes the KSeF identifiers into the settings file (the daemon reloads it).
     /// </summary>
     public void SetIdentifiers(params string[] identifiers)
-    {
-        var json = JsonNode.Parse(File.ReadAllText(SettingsPath))!;
-        json["Credentials"]!["KSeF"] = new JsonArray(identifiers.Select(Credential).ToArray());
-        File.WriteAllText(SettingsPath, json.ToJsonString());
-    }
+        => Services.GetRequiredService<IWritableOptions<Credentials>>().Update(credentials =>
+            credentials.KSeF = identifiers.Select(i => Credential(i).Deserialize<KsefCredential>()!).ToList());
 
     public static JsonNode Credential(string identifier) => new JsonObject
     {
@@ -112,7 +113,8 @@ internal sealed class AgentHost : IAsyncDisposable
     public static async Task Eventually(Func<Task<bool>> condition, int timeoutSeconds = 15)
     {
         var until = DateTime.UtcNow.AddSeconds(timeoutSeconds);
-        while (!await condition())
+        // A settings file read while the daemon rewrites it may be empty: such a read counts as not yet.
+        while (!await condition().ContinueWith(t => t.IsCompletedSuccessfully && t.Result))
         {
             Assert.True(DateTime.UtcNow < until, "condition not met in time");
             await Task.Delay(50);
