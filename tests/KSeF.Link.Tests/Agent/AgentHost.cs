@@ -114,10 +114,22 @@ internal sealed class AgentHost : IAsyncDisposable
     {
         var until = DateTime.UtcNow.AddSeconds(timeoutSeconds);
         // A settings file read while the daemon rewrites it may be empty: such a read counts as not yet.
-        while (!await condition().ContinueWith(t => t.IsCompletedSuccessfully && t.Result))
+        while (!await Met(condition))
         {
             Assert.True(DateTime.UtcNow < until, "condition not met in time");
             await Task.Delay(50);
+        }
+    }
+
+    private static async Task<bool> Met(Func<Task<bool>> condition)
+    {
+        try
+        {
+            return await condition();
+        }
+        catch (Exception e) when (e is JsonException or IOException)
+        {
+            return false;
         }
     }
 
