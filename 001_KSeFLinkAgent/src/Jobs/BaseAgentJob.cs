@@ -40,7 +40,7 @@ namespace KSeF.Link.Agent.Jobs
         /// </summary>
         public static JobDataMap GetParams(int agentId, KSeFLinkContext linkContext, Type[] paramTypes, string[] paramNames, params object[] args)
         {
-            Dictionary<string, object> jobParams = new Dictionary<string, object>();
+            Dictionary<string, object?> jobParams = new Dictionary<string, object?>();
             jobParams.Add(AgentConstants.JobParams.AgentId, agentId);
             jobParams.Add(AgentConstants.JobParams.KSeFLinkContext, linkContext);
             // Null args skip the type check, so a null can be stored under any declared name.
@@ -62,7 +62,7 @@ namespace KSeF.Link.Agent.Jobs
             {
                 throw new ArgumentException("Ilość parametrów musi się zgadzać z ilością typów i nazw.", nameof(args));
             }
-            return new JobDataMap((IDictionary<string, object>)jobParams);
+            return new JobDataMap((IDictionary<string, object>)jobParams!);
         }
 
         /// <summary>
