@@ -43,7 +43,6 @@ public class ThreadSafeLocker : IDisposable
         {
             if (DateTime.UtcNow >= deadlineTime)
                 throw new JobPersistenceException($"Cannot find lock for {_key}. Time out: {(int)DateTime.UtcNow.Subtract(startTime).TotalMilliseconds} ms");
-            attempt++;
         }
     }
 
