@@ -46,8 +46,8 @@ public class GetJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, 
 
             _logger.LogInformation($"{c.fg(-548208229)}{ksefReferenceNumber}{c.fg(-548201201)}{linkContext}");
 
-            // Downloading uses the UserInterface role session, unlike status checks which use
-            // Invoicing.
+            // Downloading uses the InvoiceRead role session, unlike status checks which use
+            // InvoiceWrite.
             var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceRead);
             var response = await _sessionManager.KsefClient.InvoiceGetAsync(session, ksefReferenceNumber);
 
