@@ -6,9 +6,11 @@ public sealed class EnvironmentConfigurationSource : Microsoft.Extensions.Config
 {
     public EnvironmentConfigurationSource() { }
 
-    public override void Load()
+    public override void Load() => this.Set(Environment.GetEnvironmentVariables());
+
+    private void Set(System.Collections.IDictionary variables)
     {
-        foreach (System.Collections.DictionaryEntry e in Environment.GetEnvironmentVariables())
+        foreach (System.Collections.DictionaryEntry e in variables)
         {
             Set((string)e.Key, (string?)e.Value);
         }
