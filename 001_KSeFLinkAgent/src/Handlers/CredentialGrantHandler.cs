@@ -2,6 +2,7 @@ using KSeF.Link.Abstraction.Link;
 using KSeF.Link.Abstraction.Link.Messages;
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
 using KSeF.Link.Agent.Abstraction;
+using KSeF.Link.Agent.Jobs.All;
 using KSeF.Link.Agent.Jobs.Credential;
 using Microsoft.Extensions.Logging;
 using Quartz;
