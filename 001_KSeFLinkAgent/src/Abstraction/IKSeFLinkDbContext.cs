@@ -42,7 +42,7 @@ public interface IKSeFLinkDbContext
 
     #region Result 
     /// <summary>
-    /// Stores the result for the specified task identifier, bus message identifier, status, and details.
+    /// Stores the result for the specified task identifier, KSeF identifier, status, and details.
     /// </summary>
     /// <param name="id">The task identifier.</param>
     /// <param name="identifier">The KSeF identifier the result belongs to.</param>
@@ -52,7 +52,7 @@ public interface IKSeFLinkDbContext
     Task<bool> StoreResultAsync(string id, string identifier, CallbackStatus status, Details details);
 
     /// <summary>
-    /// Retrieves the result for the specified identifier and archive status.
+    /// Retrieves the result for the specified identifier, with or without its details.
     /// </summary>
     /// <param name="id">The identifier of the result.</param>
     /// <param name="includeDetails">Whether the details are read too.</param>
