@@ -37,6 +37,9 @@ public class ConfigureRebusConfigurer
         // must not be null.
         var linkDetails = _credentials!.Link.GetLinkDetails();
         options
+            // Podaj dostawcę logów dla biblioteki Rebus
+            // https://rebus.fm/2-configuring-rebus
+            .Logging(console => RebusConfigureLoggerFactory.Configure(console, _loggerFactory))
             // Ustaw niestandandowy serializator
             // https://docs.rebus.fm/usage/serialization/#breaking-news-brand-new-serializer-in-2-0-0-beta
             .Serialization(s => s.UseSystemTextJson(_options!.Value))
