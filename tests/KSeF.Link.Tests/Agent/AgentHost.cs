@@ -60,18 +60,27 @@ internal sealed class AgentHost : IAsyncDisposable
             json[key] = JsonValue.Create(value);
         File.WriteAllText(agent.SettingsPath, json.ToJsonString());
 
-        Environment.SetEnvironmentVariable("KSEFLINK_DATA", agent.Folder);
+        agent.Host = await StartDaemonAsync(agent.Folder, agent.SettingsPath);
+        return agent;
+    }
+
+    /// <summary>
+    /// The daemon as the program joins it, on this data folder and settings file.
+    /// </summary>
+    public static async Task<IHost> StartDaemonAsync(string folder, string settingsPath)
+    {
+        Environment.SetEnvironmentVariable("KSEFLINK_DATA", folder);
         var builder = Microsoft.Extensions.Hosting.Host.CreateApplicationBuilder(new HostApplicationBuilderSettings
         {
-            ContentRootPath = agent.Folder,
+            ContentRootPath = folder,
             DisableDefaults = true
         });
-        builder.Configuration[AppDataPaths.AppsettingsJsonPath] = agent.SettingsPath;
+        builder.Configuration[AppDataPaths.AppsettingsJsonPath] = settingsPath;
         HostingConfiguration.Configure(builder);
 
-        agent.Host = builder.Build();
-        await agent.Host.StartAsync();
-        return agent;
+        var host = builder.Build();
+        await host.StartAsync();
+        return host;
     }
 
     /// <summary>

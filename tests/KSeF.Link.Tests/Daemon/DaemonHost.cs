@@ -61,16 +61,7 @@ internal sealed class DaemonHost : IAsyncDisposable
         settings["RefreshTokenUrl"] = daemon.Link.Url;
         File.WriteAllText(daemon.SettingsPath, settings.ToJsonString());
 
-        Environment.SetEnvironmentVariable("KSEFLINK_DATA", daemon.Folder);
-        var builder = Microsoft.Extensions.Hosting.Host.CreateApplicationBuilder(new HostApplicationBuilderSettings
-        {
-            ContentRootPath = daemon.Folder,
-            DisableDefaults = true
-        });
-        builder.Configuration[AppDataPaths.AppsettingsJsonPath] = daemon.SettingsPath;
-        HostingConfiguration.Configure(builder);
-        daemon.Host = builder.Build();
-        await daemon.Host.StartAsync();
+        daemon.Host = await AgentHost.StartDaemonAsync(daemon.Folder, daemon.SettingsPath);
 
         daemon._activator.Handle<object>(async (_, context, reply) =>
         {
