@@ -43,6 +43,8 @@ namespace KSeF.Link.Agent.Jobs
             Dictionary<string, object?> jobParams = new Dictionary<string, object?>();
             jobParams.Add(AgentConstants.JobParams.AgentId, agentId);
             jobParams.Add(AgentConstants.JobParams.KSeFLinkContext, linkContext);
+            // GetJob, StatusJob and CheckStatusJob read the context under this key.
+            jobParams.Add(c.fg(-548201607), linkContext);
             // Null args skip the type check, so a null can be stored under any declared name.
             if (paramTypes.Length > 0 && paramTypes.Length == paramNames.Length && paramNames.Length == args.Length)
             {

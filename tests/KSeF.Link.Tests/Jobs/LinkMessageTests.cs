@@ -41,20 +41,17 @@ public class LinkMessageTests(LinkAgent agent) : IClassFixture<LinkAgent>
     }
 
     [Fact]
-    public async Task Invoice_get_fetches_the_invoice_but_its_file_step_misses_the_link_context()
+    public async Task Invoice_get_stores_the_invoice_file()
     {
-        var ksef = await agent.IssueInvoiceAsync("FV/G/1");
+        var xml = KSeFKit.Invoice(agent.Nip, KSeFKit.NewNip(), "FV/G/1");
+        var ksef = await agent.Kit.SendAsync(await agent.SessionAsync(), xml);
 
         var id = await agent.SendAsync(new InvoiceGetMessage { KsefReferenceNumber = ksef });
 
-        // GetJob reads the link context under c.fg(-548201607) = "-548201607", not under the key it
-        // was written with, so the file upload gets no context and the job fails after the KSeF call.
-        var details = await agent.ResultAsync(id, CallbackStatus.InvoiceGet_Failed);
-        Assert.Equal(["InvoiceGet_Queued", "InvoiceGet_Processing", "InvoiceGet_Failed"], await agent.PublishedAsync(id, CallbackStatus.InvoiceGet_Failed));
+        var details = await agent.ResultAsync(id, CallbackStatus.InvoiceGet_Success);
+        Assert.Equal(["InvoiceGet_Queued", "InvoiceGet_Processing", "InvoiceGet_Success"], await agent.PublishedAsync(id, CallbackStatus.InvoiceGet_Success));
         Assert.Equal(ksef, details.Info!["-548208562"]);
-        Assert.Equal("-548201212", details.Info["-548201646"]);
-        Assert.True(details.LinkErrors!.ContainsKey((int)Error.Agent_Unhandled));
-        Assert.Null(details.Files);
+        Assert.Equal(xml, await agent.FileAsync(details, "-548208202"));
     }
 
     [Fact]
