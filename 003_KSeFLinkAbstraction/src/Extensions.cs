@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using KSeF.Link.Abstraction.KSeF.Models;
 
@@ -29,9 +30,13 @@ public static class Extensions
     /// Mask of the roles named by RoleType (their EnumMember value); unknown names and a null list give no bits.
     /// </summary>
     public static int ToRolesMask(this IEnumerable<RoleDetails>? roles)
-        => (roles ?? []).Select(r => Enum.GetValues<Role>().FirstOrDefault(role =>
-            typeof(Role).GetField(role.ToString())!.GetCustomAttributes(typeof(EnumMemberAttribute), true)
-                .OfType<EnumMemberAttribute>().Any(a => a.Value == r.RoleType))).ToRolesMask();
+        => (roles ?? []).Select(r => Enum.GetValues<Role>().FirstOrDefault(role => r.RoleType != null && role.ToRoleType() == r.RoleType)).ToRolesMask();
+
+    /// <summary>
+    /// The role's KSeF name (its EnumMember value); null for a member without one.
+    /// </summary>
+    public static string? ToRoleType(this Role role)
+        => typeof(Role).GetField(role.ToString())!.GetCustomAttribute<EnumMemberAttribute>()?.Value;
 
     public static List<Role> ToRoleList(this int mask) {
         var roles = new List<Role>();

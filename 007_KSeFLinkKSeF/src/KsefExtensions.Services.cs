@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Reflection;
-using System.Runtime.Serialization;
+using KSeF.Link.Abstraction;
 using KSeF.Link.Abstraction.KSeF;
 using KSeF.Link.Abstraction.KSeF.Models;
 using Microsoft.Extensions.DependencyInjection;
@@ -24,15 +24,11 @@ public static partial class KsefExtensions
     /// Role jako lista szczegółów z nazwą roli KSeF (wartość EnumMember); z opisem roli, gdy isMainAdded.
     /// </summary>
     internal static IEnumerable<RoleDetails> ToRoleDefinitionList(this IEnumerable<Role> roles, bool isMainAdded)
-        => roles.Select(role =>
+        => roles.Select(role => new RoleDetails
         {
-            var field = typeof(Role).GetField(role.ToString())!;
-            return new RoleDetails
-            {
-                RoleType = field.GetCustomAttribute<EnumMemberAttribute>()?.Value,
-                RoleDescription = isMainAdded ? field.GetCustomAttribute<DescriptionAttribute>()?.Description : null
-            };
-        });
+            RoleType = role.ToRoleType(),
+            RoleDescription = isMainAdded ? typeof(Role).GetField(role.ToString())!.GetCustomAttribute<DescriptionAttribute>()?.Description : null
+        }).ToList();
 }
 
 /// <summary>

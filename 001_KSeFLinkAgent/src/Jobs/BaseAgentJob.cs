@@ -22,6 +22,12 @@ namespace KSeF.Link.Agent.Jobs
         protected readonly ILogger<BaseAgentJob> _logger;
         protected readonly IKSeFSessionManager _sessionManager;
 
+        /// <summary>
+        /// Keys of the result details that several jobs write (job type, UTC time, session reference).
+        /// </summary>
+        protected const string infoLevel = "JobType", infoLevelOnly = "Normal";
+        protected const string CALLBACK_PROPERTY_UTCTIME = "UtcTime", CALLBACK_PROPERTY_SESSION_REF = "SessionReference";
+
         public BaseAgentJob(ILogger<BaseAgentJob> logger, IKSeFSessionManager sessionManager)
         {
             _logger = logger;

@@ -7,8 +7,8 @@ namespace KSeF.Link.KSeF.Implementation
     // Source-generated System.Text.Json context for the service's request, response and model
     // types. Every type passed to the serializer through this context must have a JsonSerializable
     // entry here; a type left out has no generated metadata, so serializing it through this
-    // context fails at run time instead of at compile time. The context's options are set once,
-    // in KSeFContext.12.cs. Derived criteria types are listed next to
+    // context fails at run time instead of at compile time. The context's options are those of
+    // KSeFContext.12.cs, which KSeFContext.Main.cs mirrors. Derived criteria types are listed next to
     // their base types so each one gets its own metadata; a new criteria or request type needs its
     // own entry as well.
     [JsonSerializable(typeof(Abstraction.KSeF.Models.Requests.CredentialPermissionRequests))]

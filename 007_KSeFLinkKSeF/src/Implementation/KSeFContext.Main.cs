@@ -35,8 +35,6 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
 
     public static KSeFContext Default { get; } = new KSeFContext(new JsonSerializerOptions(s_defaultOptions));
 
-    public KSeFContext() : base(null) { }
-
     public KSeFContext(JsonSerializerOptions options) : base(options) { }
 
     protected override JsonSerializerOptions? GeneratedSerializerOptions { get; } = s_defaultOptions;

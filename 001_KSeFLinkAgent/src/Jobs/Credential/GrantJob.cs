@@ -43,7 +43,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
                 KSeFLinkContext linkContext = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
                 _logger.LogInformation($"Encrypt & Send, CredentialGrantContext: {grantContext}, KSeFLinkContext:{linkContext}");
-                // The session is requested with the CredentialManager role, which the grant call
+                // The session is requested with the CredentialsManage role, which the grant call
                 // needs.
                 SessionResponse sessionResponse = await _sessionManager.GetSessionTokenAsync(Role.CredentialsManage);
 

@@ -15,10 +15,9 @@ namespace KSeF.Link.Agent.Jobs.Other;
 public class InternalIdJob(ILogger<InternalIdJob> logger, IKSeFSessionManager sessionManager) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     /// <summary>
-    /// Název parametru a údaj o druhu úlohy ve výsledku.
+    /// Název parametru.
     /// </summary>
     private const string paramNameInternalId = "Digits";
-    private const string infoLevel = "JobType", infoLevelOnly = "Normal";
 
     /// <summary>
     /// Název (jméno).

@@ -18,10 +18,9 @@ namespace KSeF.Link.Agent.Jobs.Other;
 public class UPOJob(ILogger<UPOJob> logger, IKSeFSessionManager sessionManager, IKSeFLinkCallbackClient callbackClient) : BaseAgentJob(logger, sessionManager), IAgentJob
 {
     /// <summary>
-    /// Název parametru a údaj o druhu úlohy ve výsledku.
+    /// Název parametru.
     /// </summary>
     private const string paramNameSessionReference = "SessionReferenceNumber";
-    private const string infoLevel = "JobType", infoLevelOnly = "Normal";
 
     private readonly IKSeFLinkCallbackClient _callbackClient = callbackClient;
 

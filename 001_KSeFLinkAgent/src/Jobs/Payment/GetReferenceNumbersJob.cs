@@ -21,9 +21,7 @@ public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, 
 	/// Klíč parametru a klíče výsledku úlohy
 	/// </summary>
 	private const string PARAM_IDENTIFIER = "PaymentIdentifier";
-	private const string CALLBACK_PROPERTY_UTCTIME = "UtcTime";
 	private const string CALLBACK_PROPERTY_REFERENCE_NUMBERS = "KsefReferenceNumberList";
-	private const string CALLBACK_PROPERTY_SESSION_REF = "SessionReference";
 
 	public GetReferenceNumbersJob(ILogger<GetReferenceNumbersJob> logger, IKSeFSessionManager sessionManager) : base(logger, sessionManager)
 	{
@@ -77,8 +75,8 @@ public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, 
 
 			_logger.LogInformation($"Extrakce referenčních čísel pro '{identifier}'. {aCtx}");
 
-			// Reference numbers are fetched under the Payment role, unlike the identifier request,
-			// which uses the Invoice role.
+			// Reference numbers are fetched under the PaymentConfirmationWrite role, unlike the
+			// identifier request, which uses the InvoiceRead role.
 			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.PaymentConfirmationWrite);
 
 			var paymentGetReferenceNumbersResponse = await _sessionManager.KsefClient.PaymentGetReferenceNumbersAsync(session, identifier);

@@ -22,9 +22,7 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 	/// Klíč parametru a klíče výsledku úlohy
 	/// </summary>
 	private const string PARAM_REFERENCE_NUMBERS = "KsefReferenceNumberList";
-	private const string CALLBACK_PROPERTY_UTCTIME = "UtcTime";
 	private const string CALLBACK_PROPERTY_PAYMENT_IDENTIFIER = "PaymentIdentifier";
-	private const string CALLBACK_PROPERTY_SESSION_REF = "SessionReference";
 
 	public IdentifierRequestJob(ILogger<IdentifierRequestJob> logger, IKSeFSessionManager sessionManager) : base(logger, sessionManager)
 	{
@@ -77,8 +75,8 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 			// array.
 			_logger.LogInformation($"Vyžádání platebního identifikátoru pro '{string.Join(',', referenceNumbers)}'. {aCtx}");
 
-			// Requesting a payment identifier uses a session for the Invoice role, not the Payment
-			// role used for reference numbers.
+			// Requesting a payment identifier uses a session for the InvoiceRead role, not the
+			// PaymentConfirmationWrite role used for reference numbers.
 			var session = await _sessionManager.GetSessionTokenAsync(global::KSeF.Link.Abstraction.KSeF.Models.Role.InvoiceRead);
 
 			var paymentRequestResponse = await _sessionManager.KsefClient.PaymentIdentifierRequestAsync(session, referenceNumbers);

@@ -6,7 +6,6 @@ namespace KSeF.Link.Abstraction.KSeF.Models.Invoice;
 /// Base class for invoice filter parameters. The derived kinds carry a type discriminator in JSON,
 /// so a message holding this base keeps its parameters' kind across the bus.
 /// </summary>
-[JsonPolymorphic]
 [JsonDerivedType(typeof(InvoiceQueryParamsDetail), nameof(InvoiceQuery.Detail))]
 [JsonDerivedType(typeof(InvoiceQueryParamsIncremental), nameof(InvoiceQuery.Incremental))]
 [JsonDerivedType(typeof(InvoiceQueryParamsRange), nameof(InvoiceQuery.Range))]
