@@ -16,8 +16,8 @@ public sealed class CloseRequestHandler(
     IKSeFLinkCredentialManager credentialManager) : IHandleMessages<CloseRequest>
 {
     /// <summary>
-    /// The reply leaves when this handler returns, so the teardown runs after it, apart from the
-    /// handler. Teardown order is database, credentials, then host stop, so nothing holds the
+    /// The reply leaves when this handler returns; the teardown runs beside it, apart from the
+    /// handler, and the exit waits a second for it. Teardown order is database, credentials, then host stop, so nothing holds the
     /// database or credentials while the process exits.
     /// </summary>
     public async Task Handle(CloseRequest message)

@@ -31,7 +31,6 @@ internal static class DaemonServices
         services.AddSingleton<AbstractHandler, BusResultPublisher>();
 
         services.AddHostedService<CredentialsWatcherService>();
-        services.AddHttpClient(LogMessages.Text6);
         services.AddHostedService<XmlProcessingWorker>();
 
         services.AutoRegisterHandlersFromAssemblyOf<PingRequestHandler>();

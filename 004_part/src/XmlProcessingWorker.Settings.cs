@@ -58,6 +58,9 @@ public sealed partial class XmlProcessingWorker
                         _watcher.Created += (_, e) => TakeToProcessing(e.FullPath);
                         _watcher.Renamed += (_, e) => TakeToProcessing(e.FullPath);
                         _watcher.EnableRaisingEvents = true;
+
+                        // Files dropped while nothing watched, and those still in processing, go now.
+                        SendDropped();
                     }
 
                     if (_backgroundSender == null)
@@ -67,9 +70,6 @@ public sealed partial class XmlProcessingWorker
                         _backgroundSender.Elapsed += (_, _) => SendDropped();
                         _backgroundSender.Start();
                     }
-
-                    // Files dropped while nothing watched, and those still in processing, go now.
-                    SendDropped();
                 }
 
                 if (!settings.RetrieveEnabled)
