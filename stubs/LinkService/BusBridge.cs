@@ -22,11 +22,8 @@ public sealed class BusBridge : IDisposable
     private readonly ConcurrentDictionary<string, TaskCompletionSource<object>> _pending = new();
     private readonly IBus _bus;
 
-    public string InputQueue { get; }
-
     public BusBridge(InMemNetwork network, string inputQueue, ILogger logger)
     {
-        InputQueue = inputQueue;
         _activator.Handle<object>((_, context, reply) =>
         {
             if (context.Headers.TryGetValue(Headers.CorrelationId, out var id) && _pending.TryRemove(id, out var waiting))

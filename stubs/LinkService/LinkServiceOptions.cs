@@ -53,9 +53,6 @@ public sealed class LinkServiceOptions
     /// <summary>More settings for the daemon (they win over the ones the stand-in sets).</summary>
     public IDictionary<string, string?> DaemonSettings { get; set; } = new Dictionary<string, string?>();
 
-    /// <summary>Last changes to the daemon's builder, after HostingConfiguration.Configure.</summary>
-    public Action<HostApplicationBuilder>? ConfigureDaemon { get; set; }
-
     /// <summary>Reads the options from configuration (section LinkService, AppsettingsJsonPath, KSEFLINK_DATA).</summary>
     public static LinkServiceOptions FromConfiguration(IConfiguration configuration)
     {

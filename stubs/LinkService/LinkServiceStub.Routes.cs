@@ -6,6 +6,7 @@ using System.Xml.Linq;
 using KSeF.Link.Abstraction.KSeF.Models.Invoice;
 using KSeF.Link.Abstraction.Link.Messages;
 using KSeF.Link.Abstraction.Link.Messages.KSeF;
+using KSeF.Link.Agent;
 using KSeF.Link.ApiClient;
 using KSeF.Link.Common;
 using KSeF.Link.Common.Models.Callback;
@@ -43,7 +44,7 @@ public sealed partial class LinkServiceStub
             {
                 Identifier = body.Identifier,
                 InvoiceNumber = InvoiceNumberOf(xml),
-                InvoiceBody = SendPayload.Wrap(xml),
+                InvoiceBody = Payload.Wrap(xml),
             });
         });
         App.MapPost("/api/invoice/get", async (HttpRequest request) =>
@@ -86,7 +87,7 @@ public sealed partial class LinkServiceStub
             LinkIdentifier,
             Link.NS,
             Link.Service,
-            Local = LinkIdentifier.Length > 11 && LinkIdentifier[11] == 'a',
+            Local = LinkIdentifier.IsLocalResult(),
             BaseAddress,
             SettingsPath,
             Daemon = Bus is not null,
@@ -201,7 +202,7 @@ public sealed partial class LinkServiceStub
         }
         var details = string.IsNullOrEmpty(callback.Payload)
             ? null
-            : JsonSerializer.Deserialize<Details>(UploadPayload.Unwrap(callback.Payload), Json);
+            : JsonSerializer.Deserialize<Details>(Payload.Unwrap(callback.Payload), Json);
         var stored = Store.SetBlob(callback.Id, callback.Status, details);
         Logger.LogInformation("callback {Id} of {Identifier}: {Status}{Kept}", callback.Id, callback.Identifier, callback.Status, stored ? "" : " (older than the stored status, not kept)");
         return Results.Ok();
@@ -214,7 +215,7 @@ public sealed partial class LinkServiceStub
             Logger.LogWarning("File {Filename} of {Id} rejected: no Id or a wrong checksum", file.Filename, file.Id);
             return Results.BadRequest("wrong checksum");
         }
-        var content = string.IsNullOrEmpty(file.Content) ? "" : UploadPayload.Unwrap(file.Content);
+        var content = string.IsNullOrEmpty(file.Content) ? "" : Payload.Unwrap(file.Content);
         var stored = Store.AddFile(file.Id, file.Identifier ?? "", file.Filename ?? "", file.ContentType ?? "", content, FileUrl);
         Logger.LogInformation("file {Filename} of {Id}: {Length} characters at {Url}", file.Filename, file.Id, content.Length, stored.Url);
         return Results.Text(stored.Url);

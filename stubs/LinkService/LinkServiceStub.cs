@@ -59,9 +59,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
     /// <summary>The Link identifier (LinkIdentifier claim): the daemon's and agent's queue.</summary>
     public string LinkIdentifier { get; private set; } = null!;
 
-    /// <summary>Whether the start issued the Link token (the settings file held none).</summary>
-    public bool LinkIssued { get; private set; }
-
     /// <summary>Uploaded result blobs, files and heartbeats.</summary>
     public LinkStore Store { get; } = new();
 
@@ -79,13 +76,10 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
     internal ILogger Logger { get; }
 
     /// <summary>
-    /// Wraps an invoice the way SendJob unwraps it: the daemon's IPayload, set by
-    /// KSeFLinkCallbackClient to the Demo pair.
+    /// The daemon's IPayload pair (Demo, as KSeFLinkCallbackClient sets it): wraps an invoice the
+    /// way SendJob unwraps it, and unwraps what the callback client uploads.
     /// </summary>
-    internal IPayload SendPayload { get; } = new KSeFLinkPayload().KsefLinkAes(KSeFEnvironment.Demo);
-
-    /// <summary>Unwraps what KSeFLinkCallbackClient wraps (the Demo pair).</summary>
-    internal IPayload UploadPayload { get; } = new KSeFLinkPayload().KsefLinkAes(KSeFEnvironment.Demo);
+    internal IPayload Payload { get; } = new KSeFLinkPayload().KsefLinkAes(KSeFEnvironment.Demo);
 
     public string BlobUrl(string id) => BaseAddress + "blobs/" + Uri.EscapeDataString(id);
 
@@ -145,7 +139,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
             stub.BaseAddress = bound;
 
             stub.Link = stub.Tokens.EnsureLink(settingsPath, options, bound, out var issued);
-            stub.LinkIssued = issued;
             stub.LinkIdentifier = stub.Tokens.ReadClaims(stub.Link.Token)![LinkTokenIssuer.LinkIdentifier];
             stub.Logger.LogInformation("Link {Identifier} (NS {NS}) {How} in {Path}; listening on {Url}",
                 stub.LinkIdentifier, stub.Link.NS, issued ? "issued" : "found", settingsPath, bound);
@@ -180,11 +173,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
             [LinkServiceSettings.CallbackUrl] = BaseAddress,
             [LinkServiceSettings.RefreshUrl] = BaseAddress,
         };
-        var data = System.Environment.GetEnvironmentVariable("KSEFLINK_DATA");
-        if (!string.IsNullOrEmpty(data))
-        {
-            settings["KSEFLINK_DATA"] = data;
-        }
         foreach (var setting in Options.DaemonSettings)
         {
             settings[setting.Key] = setting.Value;
@@ -197,7 +185,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
         var builder = Host.CreateApplicationBuilder();
         builder.Configuration.AddInMemoryCollection(DaemonSettings());
         HostingConfiguration.Configure(builder);
-        Options.ConfigureDaemon?.Invoke(builder);
         Daemon = builder.Build();
         await Daemon.StartAsync(cancellationToken);
 
@@ -252,25 +239,6 @@ public sealed partial class LinkServiceStub : IAsyncDisposable
 
     public async Task<TReply> RequestAsync<TReply>(BaseRequest request, TimeSpan? timeout = null, CancellationToken cancellationToken = default)
         => (TReply)await RequestAsync(request, timeout, cancellationToken);
-
-    /// <summary>Polls the result blob of <paramref name="id"/> until <paramref name="until"/> holds (TimeoutException after <paramref name="timeout"/>).</summary>
-    public async Task<CallbackBlob> WaitForBlobAsync(string id, Func<CallbackBlob, bool> until, TimeSpan timeout)
-    {
-        var deadline = DateTime.UtcNow + timeout;
-        while (true)
-        {
-            var blob = Store.GetBlob(id);
-            if (blob is not null && until(blob))
-            {
-                return blob;
-            }
-            if (DateTime.UtcNow >= deadline)
-            {
-                throw new TimeoutException($"Result {id}: status {blob?.Status.ToString() ?? "none"} after {timeout}");
-            }
-            await Task.Delay(100);
-        }
-    }
 
     /// <summary>Waits until the web app or the daemon stops.</summary>
     public Task WaitForShutdownAsync()

@@ -20,8 +20,6 @@ public sealed class LinkStore
 
     public IReadOnlyDictionary<string, CallbackBlob> Blobs => _blobs;
 
-    public IReadOnlyDictionary<string, StoredFile> Files => _files;
-
     public IReadOnlyList<Heartbeat> Heartbeats
     {
         get { lock (_heartbeats) { return _heartbeats.ToArray(); } }

@@ -1,15 +1,9 @@
-using System.Collections.Concurrent;
-using System.Text.Json;
 using System.Text.Json.Nodes;
+using KSeF.Link.Stubs.LinkService;
 using KSeF.Link.Tests.Agent;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using Microsoft.Extensions.Options;
-using Rebus.Activation;
-using Rebus.Bus;
-using Rebus.Config;
-using Rebus.Messages;
-using Rebus.Serialization.Json;
+using Microsoft.Extensions.Logging.Abstractions;
 using Rebus.Transport.InMem;
 using File = System.IO.File;
 
@@ -36,9 +30,7 @@ internal sealed class DaemonHost : IAsyncDisposable
     /// </summary>
     public const string Queue = AgentHost.LocalLink;
 
-    private readonly ConcurrentDictionary<string, TaskCompletionSource<object>> _pending = new();
-    private readonly BuiltinHandlerActivator _activator = new();
-    private IBus _client = null!;
+    private BusBridge _client = null!;
 
     public string Folder { get; } = Directory.CreateTempSubdirectory("ksef-daemon-").FullName;
     public string SettingsPath => Path.Combine(Folder, "appsettings.json");
@@ -63,17 +55,7 @@ internal sealed class DaemonHost : IAsyncDisposable
 
         daemon.Host = await AgentHost.StartDaemonAsync(daemon.Folder, daemon.SettingsPath);
 
-        daemon._activator.Handle<object>(async (_, context, reply) =>
-        {
-            if (context.Headers.TryGetValue(Headers.InReplyTo, out var id) && daemon._pending.TryRemove(id, out var waiting))
-                waiting.TrySetResult(reply);
-            await Task.CompletedTask;
-        });
-        var json = daemon.Services.GetRequiredService<IOptions<JsonSerializerOptions>>().Value;
-        daemon._client = Configure.With(daemon._activator)
-            .Transport(t => t.UseInMemoryTransport(daemon.Services.GetRequiredService<InMemNetwork>(), $"client-{Guid.NewGuid():N}"))
-            .Serialization(s => s.UseSystemTextJson(json))
-            .Start();
+        daemon._client = new BusBridge(daemon.Services.GetRequiredService<InMemNetwork>(), $"client-{Guid.NewGuid():N}", NullLogger.Instance);
         return daemon;
     }
 
@@ -81,31 +63,11 @@ internal sealed class DaemonHost : IAsyncDisposable
     /// Sends the request to the daemon's queue and waits (bounded) for its reply.
     /// </summary>
     public async Task<TReply> RequestAsync<TReply>(object request, int timeoutSeconds = 10)
-    {
-        var id = Guid.NewGuid().ToString();
-        var waiting = new TaskCompletionSource<object>(TaskCreationOptions.RunContinuationsAsynchronously);
-        _pending[id] = waiting;
-        await _client.Advanced.Routing.Send(Queue, request, new Dictionary<string, string> { [Headers.MessageId] = id });
-        var reply = await waiting.Task.WaitAsync(TimeSpan.FromSeconds(timeoutSeconds));
-        return Assert.IsType<TReply>(reply);
-    }
-
-    /// <summary>
-    /// Polls until the condition holds (the settings file is reloaded a little after a write).
-    /// </summary>
-    public static async Task Eventually(Func<bool> condition, int timeoutSeconds = 10)
-    {
-        var until = DateTime.UtcNow.AddSeconds(timeoutSeconds);
-        while (!condition())
-        {
-            Assert.True(DateTime.UtcNow < until, "condition not met in time");
-            await Task.Delay(50);
-        }
-    }
+        => Assert.IsType<TReply>(await _client.RequestAsync(Queue, request, TimeSpan.FromSeconds(timeoutSeconds)));
 
     public async ValueTask DisposeAsync()
     {
-        _activator.Dispose();
+        _client.Dispose();
         await Host.StopAsync();
         Host.Dispose();
         Link.Dispose();

@@ -5,6 +5,7 @@ using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Common.Models.Callback;
 using KSeF.Link.Daemon.Models.Requests;
 using KSeF.Link.Daemon.Models.Responses;
+using KSeF.Link.Tests.Agent;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using File = System.IO.File;
@@ -215,7 +216,7 @@ public sealed class DaemonRequestTests
         Assert.True(reply.Success);
         Assert.All(new[] { "drop", "processing", "sent", "error", "retrieve" }, f => Assert.True(Directory.Exists(Path.Combine(root, f))));
         var monitor = daemon.Services.GetRequiredService<IOptionsMonitor<XmlProcessor>>();
-        await DaemonHost.Eventually(() => monitor.CurrentValue.DropPath == settings.DropPath);
+        await AgentHost.Eventually(() => Task.FromResult(monitor.CurrentValue.DropPath == settings.DropPath), 10);
         Assert.Equal((settings.SentPath, true, TimeSpan.FromMinutes(5)), (monitor.CurrentValue.SentPath, monitor.CurrentValue.SendEnabled, monitor.CurrentValue.RetrieveFrequency));
         var read = await daemon.RequestAsync<XmlProcessor>(new GetXmlProcessorRequest());
         Assert.Equal(settings.RetrievePath, read.RetrievePath);

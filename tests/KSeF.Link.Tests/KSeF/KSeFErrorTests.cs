@@ -5,7 +5,6 @@ using KSeF.Link.Abstraction.KSeF.Models.Responses;
 using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.KSeF;
 using KSeF.Link.KSeF.Exceptions;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace KSeF.Link.Tests.KSeF;
 
@@ -19,9 +18,7 @@ public class KSeFErrorTests
     public async Task Token_not_issued_for_the_nip_is_refused_with_21113()
     {
         var otherNipsToken = KSeFApiFixture.Api.IssueToken(KSeFKit.NewNip());
-        var services = new ServiceCollection().AddLogging();
-        services.AddKSeFSimpleClient();
-        var simple = services.BuildServiceProvider().GetRequiredService<IKSeFSimpleClient>();
+        var simple = KSeFSimpleClientTests.NewSimpleClient();
 
         var refused = await Assert.ThrowsAsync<SessionException>(() => _kit.OpenAsync(_nip, "no-such-token"));
         var refusedSimple = await Assert.ThrowsAsync<Exception>(async () =>

@@ -12,7 +12,7 @@ public class KSeFSimpleClientTests
 {
     private const KSeFEnvironment Test = KSeFEnvironment.Test;
 
-    private static IKSeFSimpleClient NewSimpleClient()
+    internal static IKSeFSimpleClient NewSimpleClient()
     {
         _ = KSeFApiFixture.Api;
         var services = new ServiceCollection().AddLogging();
