@@ -60,7 +60,7 @@ public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOpti
             // file identifier in the database.
             if (source.StartsWith(StringTable.Get(-8504033), StringComparison.InvariantCultureIgnoreCase))
             {
-                var response = await _client.GetAsync(source);
+                using var response = await _client.GetAsync(source);
                 // A non-success status also ends in null.
                 if (response.IsSuccessStatusCode)
                 {
@@ -110,7 +110,7 @@ public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOpti
         number = details.LinkErrors?.Count() ?? 0;
         url = url.Replace(WebhookConst.LinkErrors, number.ToString());
 
-        var formContent = new MultipartFormDataContent();
+        using var formContent = new MultipartFormDataContent();
         // The four JSON parts are always sent, even when a value is null.
         formContent.Add(JsonContent.Create(details.Info), nameof(Details.Info));
         formContent.Add(JsonContent.Create(details.Files), nameof(Details.Files));
@@ -128,7 +128,7 @@ public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOpti
                     formContent.Add(content, nameof(Details.Files), file.Key);
             }
         }
-        var response = await _client.PostAsync(url, formContent);
+        using var response = await _client.PostAsync(url, formContent);
         // A non-success status is only logged as a warning; there is no retry.
         if (response.IsSuccessStatusCode)
             _logger.LogInformation($"{WebhookConst.CALLBACK_FINISHED}{url}");

@@ -37,8 +37,9 @@ public sealed class GetFilesRequestHandler(
         }
         catch (Exception ex)
         {
-            // On failure the error is only logged and no reply is sent.
+            // On failure the error is logged and the caller gets a failed result.
             logger.LogError(Localization.HandleGetFiles_LogError, ex);
+            await handler.GetBus().Reply(new OperationResultResponse { Success = false, ErrorMessage = ex.Message });
         }
     }
 }

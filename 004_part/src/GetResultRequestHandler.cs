@@ -52,6 +52,7 @@ public sealed class GetResultRequestHandler : IHandleMessages<GetResultRequest>
         catch (Exception e)
         {
             _logger.LogError("{Error}", e);
+            await _serviceBus.GetBus().Reply(new OperationResultResponse { Success = false, ErrorMessage = e.Message });
         }
     }
 }

@@ -156,8 +156,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                         _logger.LogInformation($"RetrieveAsync({cred.Identifier}, {retrieveThresholdDate}, {stopwatch0.Start}) => [(Id: {callback.Details.Info?.GetValueOrDefault("Id")?.ToString()})]");
 
                         // Every listing file is downloaded concurrently. A listing that fails to
-                        // load yields an empty array instead of throwing, so the other listings
-                        // still count.
+                        // load throws, and the threshold stays so the window is queried again.
                         var files = callback.Details.Files!.Select(x => DownloadFiles(x.Value)).ToArray();
 
                         await Task.WhenAll(files);
@@ -299,8 +298,8 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
     /// <summary>
     /// Each listing is a JSON array of objects. Three properties are read from each one, and
-    /// missing properties throw into the catch below. Any failure drops the whole listing and
-    /// returns what was parsed before it.
+    /// missing properties throw into the catch below. Any failure is logged and rethrown, so the
+    /// retrieval ends without moving the threshold.
     /// </summary>
     private async Task<(string, string, string)[]> DownloadFiles(string url)
     {
@@ -325,7 +324,8 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                 json = files.First().Item3.FromUtf8Bytes();
             }
 
-            foreach (var element in JsonDocument.Parse(json).RootElement.EnumerateArray())
+            using var document = JsonDocument.Parse(json);
+            foreach (var element in document.RootElement.EnumerateArray())
             {
                 list.Add((
                     element.GetProperty(StringTable.Get(-8503448)).GetString(),
@@ -336,6 +336,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
         catch (Exception e)
         {
             _logger.LogWarning($"{StringTable.Get(-8503341)}{e}");
+            throw;
         }
 
         return list.ToArray();

@@ -109,5 +109,7 @@ public class ValidatorsTests
             Assert.Throws<ValidationException>(() => validate("<Faktura"));
             Assert.Throws<ValidationException>(() => validate(""));
         }
+        // FA2 also takes the version under value.
+        Assert.Equal("1-0E", _validators.ValidateFa2Xml("<Faktura xmlns=\"http://crd.gov.pl/wzor/2025/06/25/13775/\"><KodFormularza><wersjaSchemy><value>1-0E</value></wersjaSchemy></KodFormularza><Naglowek><NumerKSeFDokumentu>5260250274-20240101-ABC</NumerKSeFDokumentu></Naglowek></Faktura>").invoicingDate);
     }
 }

@@ -37,8 +37,6 @@ public class CredentialGrantHandler : BaseHandler, IHandleMessages<CredentialGra
     /// <returns></returns>
     public async Task Handle(CredentialGrantMessage message)
     {
-        // Interpolating the message writes its ToString output into the log, including any Secret
-        // that ToString exposes.
         _logger.LogDebug($"Handling credential grant message: {message}");
         //queued message operation
         await QueuedMessageAsync(message, Common.Models.Callback.CallbackStatus.CredentialGrant_Queued,

@@ -28,8 +28,12 @@ public class KSeFLinkCredentialManager(ILogger<KSeFLinkCredentialManager> logger
         var details = link.GetLinkDetails();
         logger.LogInformation(c.fg(-548202800) + ksef.Identifier + c.fg(-548204366) + ksef.Environment + c.fg(-548203853) + details.Id + c.fg(-548203853) + details.Result + c.fg(-548204341));
         // TryAdd can still fail if another thread added the same identifier after the check; the
-        // scope built here is then discarded without being disposed.
-        return _jobs.TryAdd(ksef.Identifier, new KSeFLinkJobScope(hostServiceProvider, lifetime, configuration, ksef, link));
+        // scope built here is then disposed.
+        scope = new KSeFLinkJobScope(hostServiceProvider, lifetime, configuration, ksef, link);
+        if (_jobs.TryAdd(ksef.Identifier, scope))
+            return true;
+        scope.Dispose();
+        return false;
     }
 
     public bool RemoveCredentials(string identifier)

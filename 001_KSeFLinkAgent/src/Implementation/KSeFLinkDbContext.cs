@@ -153,9 +153,9 @@ namespace KSeF.Link.Agent.Implementation
                 // A new ResultUpdate is written on every store, so each store resets the record's
                 // age for DeleteResultsAsync.
                 Database.GetCollection<ResultUpdate>("results_update").Upsert(resultId, new ResultUpdate(resultId));
-                // Details may be null; it is passed to Upsert unchanged, so whether null is
-                // accepted here depends on LiteDB.
-                Database.GetCollection<Details>("results_details").Upsert(resultId, details);
+                // Null details leave no details record; a repeated store still replaces the old one.
+                if (details is null) Database.GetCollection<Details>("results_details").Delete(resultId);
+                else Database.GetCollection<Details>("results_details").Upsert(resultId, details);
 
                 return Task.FromResult(true);
             }
@@ -218,11 +218,6 @@ namespace KSeF.Link.Agent.Implementation
                     logger.LogInformation($"Removed {count1} results");
                     var count2 = Database.GetCollection<Details>("results_details").DeleteMany(query);
                     logger.LogInformation($"Removed {count2} results details");
-                    // Update records are removed after the status and details records. If an
-                    // earlier delete throws, the update record remains, so the next run picks up
-                    // the same ids again.
-                    var count5 = Database.GetCollection<ResultUpdate>("results_update").DeleteMany(query);
-                    logger.LogInformation($"Removed {count5} results updates");
                     // File records are keyed by FileId, not by resultId, so they are matched
                     // through their ResultId field instead.
                     var query3 = Query.In("ResultId", removeIds);
@@ -239,6 +234,10 @@ namespace KSeF.Link.Agent.Implementation
                     }
                     var count4 = Database.GetCollection<ResultFile>("results_files").DeleteMany(query3);
                     logger.LogInformation($"Removed {count4} results files");
+                    // Update records are removed last. If an earlier delete throws, the update
+                    // record remains, so the next run picks up the same ids again.
+                    var count5 = Database.GetCollection<ResultUpdate>("results_update").DeleteMany(query);
+                    logger.LogInformation($"Removed {count5} results updates");
                 }
                 // The returned count is the number of expired result ids, not the total of rows
                 // deleted across the collections.

@@ -31,20 +31,24 @@ namespace KSeF.Link.Agent.Implementation
     public class KSeFLinkJobScope : IDisposable
     {
         private readonly IHost host;
+        private readonly CancellationTokenSource stopping;
+        private readonly Task running;
 
         public KSeFLinkJobScope(IServiceProvider provider, IHostApplicationLifetime lifetime, IConfiguration configuration, KsefCredential credential, LinkCredential linkCredential)
         {
             host = CreateHost(provider, configuration, credential, linkCredential);
             // The task from RunAsync is not awaited, so the constructor returns while the host
-            // keeps running until the application begins to stop.
-            host.RunAsync(lifetime.ApplicationStopping);
+            // keeps running until the application begins to stop or the scope is disposed.
+            stopping = CancellationTokenSource.CreateLinkedTokenSource(lifetime.ApplicationStopping);
+            running = host.RunAsync(stopping.Token);
         }
 
         public void Dispose()
         {
-            // Stopping shuts the scheduler down, which takes it out of the shared repository.
-            host.StopAsync().GetAwaiter().GetResult();
-            host.Dispose();
+            // Stopping shuts the scheduler down, which takes it out of the shared repository;
+            // RunAsync then disposes the host.
+            stopping.Cancel();
+            running.GetAwaiter().GetResult();
         }
 
         private IHost CreateHost(IServiceProvider sourceServiceProvider, IConfiguration configuration, KsefCredential credential, LinkCredential linkCredential)

@@ -62,7 +62,7 @@ namespace KSeF.Link.Agent.Jobs
                     }
                     else
                     {
-                        throw new ArgumentException("Parametr {paramName} nie pasuje do typu {paramType}", $"{nameof(args)}[{i}]");
+                        throw new ArgumentException($"Parametr {paramNames[i]} nie pasuje do typu {paramTypes[i]}", $"{nameof(args)}[{i}]");
                     }
                 }
             }
@@ -204,9 +204,7 @@ namespace KSeF.Link.Agent.Jobs
                         jobDetails.AddInfo(AgentConstants.JobParams.RetryInterval, retryInterval.Value);
                     }
                     jobDetails.AddInfo(AgentConstants.JobParams.Reschedule, retryInterval.HasValue);
-                    // Inside this branch retryAction is always true, so the callback is Processing
-                    // even when no interval was returned.
-                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryAction ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryAction);
+                    await context.Scheduler.TriggerJob<CallbackJob>(linkContext, retryInterval.HasValue ? jobLifecycle.Processing : jobLifecycle.Failed, jobDetails, retryInterval.HasValue);
                     if (scheduleException != null)
                     {
                         throw scheduleException;

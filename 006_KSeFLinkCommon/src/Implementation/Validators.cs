@@ -2,6 +2,7 @@ using System.ComponentModel.DataAnnotations;
 using System.IO.Compression;
 using System.Text.RegularExpressions;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Schema;
 using KSeF.Link.Abstraction;
 using KSeF.Link.Abstraction.KSeF.Models;
@@ -369,15 +370,10 @@ public class Validators : IValidators
                 && reader.ReadToDescendant("wersjaSchemy", FA2_VERSION))
                 {
                     // FA2 documents may carry the version under either wartosc or value; wartosc
-                    // is tried first.
-                    if (reader.ReadToDescendant("wartosc", FA2_VERSION))
-                    {
-                        result.invoicingDate = reader.ReadString();
-                    }
-                    else if (reader.ReadToDescendant("value", FA2_VERSION))
-                    {
-                        result.invoicingDate = reader.ReadString();
-                    }
+                    // is tried first, both in the version element read whole.
+                    var version = (XElement)XNode.ReadFrom(reader);
+                    result.invoicingDate = (version.Descendants(XName.Get("wartosc", FA2_VERSION)).FirstOrDefault()
+                        ?? version.Descendants(XName.Get("value", FA2_VERSION)).FirstOrDefault())?.Value;
                 }
                 if (string.IsNullOrEmpty(result.ksefReferenceNumber) && reader.LocalName == "Naglowek"
                 && reader.ReadToDescendant("NumerKSeFDokumentu", FA2_VERSION))

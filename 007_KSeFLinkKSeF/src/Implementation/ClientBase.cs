@@ -78,7 +78,7 @@ namespace KSeF.Link.KSeF.Implementation
     protected async Task<TResponse> ProcessGetJsonRequest<TResponse, TException>(string requestPath)
       where TException : KSeFException
     {
-      var response = await _httpClient.GetAsync(requestPath);
+      using var response = await _httpClient.GetAsync(requestPath);
       return await ProcessResponse<TResponse, TException>(response, requestPath);
     }
 
@@ -98,11 +98,11 @@ namespace KSeF.Link.KSeF.Implementation
     {
       // The request is serialised with default JsonSerializer settings, not _jsonOptions, so
       // request names keep their declared casing and nulls are written.
-      var content = new StringContent(JsonSerializer.Serialize(request), System.Text.Encoding.UTF8, mediaType);
+      using var content = new StringContent(JsonSerializer.Serialize(request), System.Text.Encoding.UTF8, mediaType);
       // Clearing CharSet sends a bare media type such as "application/json" without ";
       // charset=utf-8"; the body is still UTF-8.
       content.Headers.ContentType!.CharSet = null;
-      var response = await _httpClient.PostAsync(requestPath, content);
+      using var response = await _httpClient.PostAsync(requestPath, content);
       return await ProcessResponse<TResponse, TException>(response, requestPath);
     }
 
@@ -120,9 +120,9 @@ namespace KSeF.Link.KSeF.Implementation
     protected async Task<TResponse> ProcessPutJsonRequest<TRequest, TResponse, TException>(string requestPath, TRequest request, string mediaType = "application/json")
         where TException : KSeFException
     {
-      var content = new StringContent(JsonSerializer.Serialize(request), System.Text.Encoding.UTF8, mediaType);
+      using var content = new StringContent(JsonSerializer.Serialize(request), System.Text.Encoding.UTF8, mediaType);
       content.Headers.ContentType!.CharSet = null;
-      var response = await _httpClient.PutAsync(requestPath, content);
+      using var response = await _httpClient.PutAsync(requestPath, content);
       return await ProcessResponse<TResponse, TException>(response, requestPath);
     }
 
@@ -140,8 +140,8 @@ namespace KSeF.Link.KSeF.Implementation
     {
       // The body is sent as text/plain with UTF-8 from StringContent's defaults; no XML media type
       // is set.
-      HttpContent content = new StringContent(encryptedInvoice);
-      var response = await _httpClient.PostAsync(requestPath, content);
+      using HttpContent content = new StringContent(encryptedInvoice);
+      using var response = await _httpClient.PostAsync(requestPath, content);
       return await ProcessResponse<TResponse, TException>(response, requestPath);
     }
     /// <summary>

@@ -322,10 +322,8 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteString(sy, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ElementReferenceNumber);
             writer.WriteString(sz, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).InternalIdentifier);
             writer.WriteString(ta, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Upo);
-            // A null OctetStream converts to an empty span, so it is written as an empty Base64
-            // string "" rather than JSON null, unlike the string members above, which WriteString
-            // emits as null when they are null.
-            writer.WriteBase64String(tb, (global::System.ReadOnlySpan<byte>)((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
+            // A null OctetStream is written as null, like the string members above.
+            if (((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
             writer.WriteEndObject();
         }
     }

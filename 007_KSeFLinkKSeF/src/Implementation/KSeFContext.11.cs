@@ -248,7 +248,7 @@ public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSe
         writer.WriteString(sy, value.ElementReferenceNumber);
         writer.WriteString(sz, value.InternalIdentifier);
         writer.WriteString(ta, value.Upo);
-        writer.WriteBase64String(tb, value.OctetStream!);
+        if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
         writer.WriteEndObject();
     }
 

@@ -194,7 +194,7 @@ namespace KSeF.Link.KSeF.Implementation
       writer.WriteString(sy, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ElementReferenceNumber);
       writer.WriteString(sz, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).InternalIdentifier);
       writer.WriteString(ta, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Upo);
-      writer.WriteBase64String(tb, ((global::System.ReadOnlySpan<byte>)((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream));
+      if (((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
       writer.WriteEndObject();
     }
 
@@ -213,8 +213,8 @@ namespace KSeF.Link.KSeF.Implementation
         var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse>
         {
           ObjectCreator = static () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse(),
-          PropertyMetadataInitializer = _ => InvoiceStatusResponsePropInit(options),
-          SerializeHandler = this.InvoiceStatusResponseSerializeHandler,
+          PropertyMetadataInitializer = _ => InvoiceVisibilityResponsePropInit(options),
+          SerializeHandler = this.InvoiceVisibilityResponseSerializeHandler,
         };
         info = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse>(options, objectInfo);
         info.NumberHandling = default;

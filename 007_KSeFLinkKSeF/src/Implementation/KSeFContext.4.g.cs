@@ -343,7 +343,7 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteString(sy, value.ElementReferenceNumber);
             writer.WriteString(sz, value.InternalIdentifier);
             writer.WriteString(ta, value.Upo);
-            writer.WriteBase64String(tb, value.OctetStream);
+            if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
             writer.WriteEndObject();
         }
 

@@ -224,9 +224,8 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
         writer.WriteString(sy, value.ElementReferenceNumber);
         writer.WriteString(sz, value.InternalIdentifier);
         writer.WriteString(ta, value.Upo);
-        // A null OctetStream converts to an empty span, so it is written as an empty Base64 string
-        // ("") rather than null. A reader that checks for null will not see the difference.
-        writer.WriteBase64String(tb, value.OctetStream);
+        // A null OctetStream is written as null, like the string members above.
+        if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
         writer.WriteEndObject();
     }
 

@@ -60,6 +60,7 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
         if (type == typeof(CredentialPermissionRequests)) return Create_CredentialPermissionRequests(options);
         if (type == typeof(AuthChallengeResponse)) return Create_AuthChallengeResponse(options);
         if (type == typeof(InvoiceStatusResponse)) return Create_InvoiceStatusResponse(options);
+        if (type == typeof(InvoiceVisibilityResponse)) return Create_InvoiceVisibilityResponse(options);
         if (type == typeof(Role)) return Create_Abstraction_KSeF_Models_Role(options);
         if (type == typeof(RoleDetails)) return Create_Abstraction_KSeF_Models_RoleDetails(options);
         if (type == typeof(RoleDetails[])) return Create_RoleDetailsArray(options);
@@ -161,8 +162,25 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
     private void InvoiceQueryParamsDetailSerializeHandler(Utf8JsonWriter writer, InvoiceQueryParamsDetail value) => SerializeInvoiceQueryParamsDetail(writer, value);
     private void Write_IdentifierDetails(Utf8JsonWriter writer, IdentifierDetails value) => WriteIdentifierDetails(writer, value);
 
+    // Property metadata the checked-in code calls but does not hold: each public property as reflection finds it.
+    private static JsonPropertyInfo[] InvoiceVisibilityResponsePropInit(JsonSerializerOptions options)
+        => typeof(InvoiceVisibilityResponse).GetProperties().Select(p => (JsonPropertyInfo)typeof(KSeFContext)
+            .GetMethod(nameof(PropertyOf), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .MakeGenericMethod(p.PropertyType).Invoke(null, [options, p])!).ToArray();
+
+    private static JsonPropertyInfo PropertyOf<T>(JsonSerializerOptions options, System.Reflection.PropertyInfo property)
+        => JsonMetadataServices.CreatePropertyInfo(options, new JsonPropertyInfoValues<T>
+        {
+            IsProperty = true,
+            IsPublic = true,
+            DeclaringType = property.DeclaringType!,
+            PropertyName = property.Name,
+            Getter = obj => (T)property.GetValue(obj)!,
+            Setter = (obj, value) => property.SetValue(obj, value)
+        });
+
     // Writers the checked-in code calls but does not hold: reflection metadata writes the value.
-    private void InvoiceStatusResponseSerializeHandler(Utf8JsonWriter writer, InvoiceVisibilityResponse? value) => Reflect(writer, value);
+    private void InvoiceVisibilityResponseSerializeHandler(Utf8JsonWriter writer, InvoiceVisibilityResponse? value) => Reflect(writer, value);
     private void wo(Utf8JsonWriter writer, Encryption? value) => Reflect(writer, value);
     private void wo(Utf8JsonWriter writer, TokenResponse? value) => Reflect(writer, value);
     private void Credential_Credential_Serialize<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);

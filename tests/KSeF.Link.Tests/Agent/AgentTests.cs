@@ -3,6 +3,7 @@ using KSeF.Link.Abstraction.Link.Models;
 using KSeF.Link.Agent;
 using KSeF.Link.Agent.Abstraction;
 using KSeF.Link.Agent.Jobs.All;
+using KSeF.Link.Agent.Jobs.Main;
 using KSeF.Link.Agent.Models.Options;
 using KSeF.Link.Common.Models.Callback;
 using File = System.IO.File;
@@ -93,9 +94,12 @@ public class AgentTests
         var db = agent.Services.GetRequiredService<IKSeFLinkDbContext>();
 
         await db.StoreResultAsync("old", Nip, CallbackStatus.InvoiceGet_Success, new Details());
+        // A result may come without details.
+        Assert.True(await db.StoreResultAsync("bare", Nip, CallbackStatus.InvoiceGet_Success, null));
         Assert.Equal(0, await db.DeleteResultsAsync(1));
 
-        await AgentHost.Eventually(async () => (await db.GetResultAsync("old", false)).Status == CallbackStatus.Unknown);
+        await AgentHost.Eventually(async () => (await db.GetResultAsync("old", false)).Status == CallbackStatus.Unknown
+            && (await db.GetResultAsync("bare", false)).Status == CallbackStatus.Unknown);
     }
 
     [Fact]
@@ -108,6 +112,13 @@ public class AgentTests
         string[] keys = ["Main_|_HeartbeatJob", "Main_|_RefreshTokenJob", "Main_|_LinkBackgroundJob"];
         Assert.Subset(database.GetCollection("IJobDetail").FindAll().Select(d => d["_id"].AsString).ToHashSet(), keys.ToHashSet());
         Assert.Subset(database.GetCollection("IOperableTrigger").FindAll().Select(d => d["_id"].AsString).ToHashSet(), keys.ToHashSet());
+
+        // Jobs scheduled in bulk are kept as well.
+        var job = JobBuilder.Create<HeartbeatJob>().WithIdentity("bulk", "Tests").Build();
+        ITrigger trigger = TriggerBuilder.Create().WithIdentity("bulk", "Tests").StartAt(DateTimeOffset.UtcNow.AddHours(1)).Build();
+        await (await agent.Scheduler(AgentConstants.RootSchedulerName)).ScheduleJobs(new Dictionary<IJobDetail, IReadOnlyCollection<ITrigger>> { [job] = [trigger] }, true);
+        Assert.NotNull(database.GetCollection("IJobDetail").FindById("Tests_|_bulk"));
+        Assert.NotNull(database.GetCollection("IOperableTrigger").FindById("Tests_|_bulk"));
         Assert.True(agent.Services.GetRequiredService<InMemNetwork>().HasQueue(AgentHost.LocalLink));
     }
 

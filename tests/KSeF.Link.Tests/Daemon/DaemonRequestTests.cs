@@ -181,6 +181,8 @@ public sealed class DaemonRequestTests
 
         var file = Assert.Single(reply.Files);
         Assert.Equal((fileId, "invoice.xml", "<Faktura/>"), (file.FileId, file.FileName, System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(file.FileData))));
+        // A request without ids is answered with a failure.
+        Assert.False((await daemon.RequestAsync<OperationResultResponse>(new GetFilesRequest())).Success);
     }
 
     [Fact]

@@ -46,6 +46,21 @@ public class JobRuleTests(LinkAgent agent) : IClassFixture<LinkAgent>
     }
 
     [Fact]
+    public async Task A_retry_code_past_the_retry_table_fails_the_job()
+    {
+        await agent.ResultAsync(await agent.SendAsync(new OtherInternalIdMessage { Digits = 4 }), CallbackStatus.OtherInternalId_Success);
+        await agent.Kit.Client.SessionTerminateAsync((await agent.Db.GetSessionAsync(KSeFEnvironment.Test, agent.Nip, Role.Unknown))!);
+        var map = InternalIdJob.Params(AgentHost.Context(agent.Nip, AgentHost.LocalLink, "past-the-table"), 5);
+        map[KSeFLinkContextKeys.RetryCount] = 10;
+
+        await (await agent.SchedulerAsync()).TriggerJob(InternalIdJob.Key, map);
+
+        var details = await agent.ResultAsync("past-the-table", CallbackStatus.OtherInternalId_Failed);
+        Assert.Contains(21170, details.KsefErrors!.Keys);
+        Assert.Equal(false, details.Info!["Reschedule"]);
+    }
+
+    [Fact]
     public async Task A_KSeF_error_outside_the_retry_codes_fails_the_job_with_that_error()
     {
         var id = await agent.SendAsync(new InvoiceGetMessage { KsefReferenceNumber = $"{agent.Nip}-20240101-000000000000-00" });
@@ -81,5 +96,12 @@ public class JobRuleTests(LinkAgent agent) : IClassFixture<LinkAgent>
         var map = IdentifierRequestJob.Params(context, new object[] { numbers });
         Assert.Same(numbers, map["KsefReferenceNumberList"]);
         Assert.Same(context, map[AgentConstants.JobParams.KSeFLinkContext]);
+    }
+
+    [Fact]
+    public void The_text_of_a_message_or_its_context_leaves_the_secret_out()
+    {
+        Assert.DoesNotContain("s3cr3t", new OtherInternalIdMessage { Secret = "s3cr3t", Digits = 1 }.ToString());
+        Assert.DoesNotContain("secret", AgentHost.Context(agent.Nip, AgentHost.LocalLink).ToString());
     }
 }

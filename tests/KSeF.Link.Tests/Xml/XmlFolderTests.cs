@@ -159,38 +159,54 @@ public sealed class XmlFolderTests(XmlDaemon daemon) : IClassFixture<XmlDaemon>
     }
 
     /// <summary>
-    /// A purchase invoice of the identifier is found by the incremental query the worker runs
-    /// through the agent, and the identifier's threshold moves. Nothing is written under the
-    /// retrieve folder: the worker reads each listing entry by the hidden property names -8503448,
-    /// -8503539 and -8503513, which the agent's listing does not have, so the listing is dropped.
+    /// With no purchase invoice the incremental query the worker runs through the agent lists
+    /// nothing, and the identifier's threshold moves. A purchase invoice is then listed, but the
+    /// worker reads each listing entry by the hidden property names -8503448, -8503539 and
+    /// -8503513, which the agent's listing does not have: nothing is written under the retrieve
+    /// folder and the threshold stays before the invoice, so the next query lists it again.
     /// </summary>
     [Fact]
-    public async Task Retrieval_queries_purchase_invoices_through_the_agent_and_moves_the_threshold()
+    public async Task Retrieval_queries_purchase_invoices_through_the_agent_and_keeps_the_threshold_while_a_listing_fails()
     {
-        var seller = KSeFKit.NewNip();
-        var kit = new KSeFKit();
-        var session = await kit.OpenAsync(seller, KSeFApiFixture.Api.IssueToken(seller));
-        var ksefNumber = await kit.SendAsync(session, KSeFKit.Invoice(seller, daemon.Nip, "FZ/1"));
         var before = DateTimeOffset.UtcNow;
-
         await daemon.SetAsync(sending: true, retrieval: true);
         try
         {
             await AgentHost.Eventually(() => Task.Run(() => Threshold() >= before), 30);
+
+            var seller = KSeFKit.NewNip();
+            var kit = new KSeFKit();
+            var session = await kit.OpenAsync(seller, KSeFApiFixture.Api.IssueToken(seller));
+            var ksefNumber = await kit.SendAsync(session, KSeFKit.Invoice(seller, daemon.Nip, "FZ/1"));
+            JsonNode? header = null;
+            await AgentHost.Eventually(async () => (header = await ListedAsync(ksefNumber)) is not null, 30);
+            // The next query starts only once the worker is done with the listing.
+            var queries = Queries();
+            await AgentHost.Eventually(() => Task.FromResult(Queries() > queries), 30);
+
+            Assert.True(Threshold() < header!["acquisitionTimestamp"]!.GetValue<DateTimeOffset>());
         }
         finally
         {
             await daemon.SetAsync(sending: true, retrieval: false);
         }
-
-        var query = (await daemon.ResultsAsync("InvoiceQuery")).First(r => r.Status == CallbackStatus.InvoiceQuery_Success);
-        var listing = await daemon.Db.GetFilesAsync(query.Details!.Files!.Values.ToArray());
-        Assert.Contains(listing, f => Encoding.UTF8.GetString(f.content).Contains(ksefNumber));
         Assert.False(Directory.Exists(Path.Combine(daemon.Folders.RetrievePath, daemon.Nip)));
+
+        int Queries() => daemon.Link.Store.Blobs.Count(b => b.Value.Status.ToString().StartsWith("InvoiceQuery_"));
 
         DateTimeOffset? Threshold()
             => JsonNode.Parse(File.ReadAllText(daemon.SettingsPath))?["XmlProcessor"]?["RetrieveThresholds"]?[daemon.Nip] is { } at
                 ? DateTimeOffset.Parse(at.GetValue<string>(), System.Globalization.CultureInfo.InvariantCulture)
                 : null;
+
+        // The invoice's header in the listing of a finished query, if one lists it.
+        async Task<JsonNode?> ListedAsync(string ksefNumber)
+        {
+            foreach (var query in (await daemon.ResultsAsync("InvoiceQuery")).Where(r => r.Status == CallbackStatus.InvoiceQuery_Success))
+                foreach (var file in await daemon.Db.GetFilesAsync(query.Details?.Files?.Values.ToArray() ?? []))
+                    if (JsonNode.Parse(file.content, new JsonNodeOptions { PropertyNameCaseInsensitive = true })!.AsArray().FirstOrDefault(h => (string?)h!["ksefReferenceNumber"] == ksefNumber) is { } found)
+                        return found;
+            return null;
+        }
     }
 }

@@ -77,7 +77,7 @@ public class UPOJob(ILogger<UPOJob> logger, IKSeFSessionManager sessionManager, 
             var outcome = await _sessionManager.KsefClient.GetUpoAsync(session, sessionReference);
 
             details.AddInfo(infoLevel, infoLevelOnly);
-            details.AddInfo(@"for Session Reference", session.ReferenceNumber);
+            details.AddInfo(@"for Session Reference", sessionReference);
 
             // An empty or missing document is reported as false under the job name instead of
             // failing the job.

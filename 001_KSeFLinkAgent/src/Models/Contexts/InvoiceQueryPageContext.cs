@@ -47,6 +47,6 @@ public record InvoiceQueryPageContext
     public override string ToString()
     {
         // PageSize shows 10 unless it was changed, and PageSkip and PageLimit show 0 by default.
-        return $"Nr. strony: [{Page}], przesunięcie strony: [{PageSkip}], rozmiar strony: [{PageSize}], limit strony [{PageLimit}], liczba stron [{PageCount}";
+        return $"Nr. strony: [{Page}], przesunięcie strony: [{PageSkip}], rozmiar strony: [{PageSize}], limit strony [{PageLimit}], liczba stron [{PageCount}]";
     }
 }

@@ -47,6 +47,6 @@ public record KSeFLinkContext
     /// </summary>
     public override string ToString()
     {
-        return $"SN: [{SN}], Id: [{Id}], NS: [{NS}], Secret: [{Secret}], Identyfikator podatkowy: [{Identifier}], Nazwa kolejki: [{QueueName}";
+        return $"SN: [{SN}], Id: [{Id}], NS: [{NS}], Identyfikator podatkowy: [{Identifier}], Nazwa kolejki: [{QueueName}]";
     }
 }

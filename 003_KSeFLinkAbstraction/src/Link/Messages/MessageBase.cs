@@ -28,5 +28,5 @@ public abstract record MessageBase
 
     /// <inheritdoc/>
     public override string ToString()
-        => $"SN: {this.SN}; Id: {this.Id}; NS: {this.NS}; Identifier: {this.Identifier}; Secret: {this.Secret}";
+        => $"SN: {this.SN}; Id: {this.Id}; NS: {this.NS}; Identifier: {this.Identifier}";
 }

@@ -25,7 +25,7 @@ namespace KSeF.Link.Abstraction.Link.Messages.KSeF
       }
 
       /// <inheritdoc/>
-      public override string ToString() => $"{nameof(KsefReferenceNumberList)}: [{string.Join(",", KsefReferenceNumberList)}]; {base.ToString()}";
+      public override string ToString() => $"{nameof(KsefReferenceNumberList)}: [{string.Join(",", KsefReferenceNumberList ?? [])}]; {base.ToString()}";
 
       /// <inheritdoc/>
       protected override bool PrintMembers(StringBuilder builder)
@@ -37,9 +37,7 @@ namespace KSeF.Link.Abstraction.Link.Messages.KSeF
          }
 
          builder.Append($"{nameof(KsefReferenceNumberList)} = ");
-         // Appending the array object prints its type name, not its elements, unlike ToString
-         // which joins them; ToString throws on a null list while this line does not.
-         builder.Append(KsefReferenceNumberList);
+         builder.Append($"[{string.Join(",", KsefReferenceNumberList ?? [])}]");
          return true;
       }
    }
