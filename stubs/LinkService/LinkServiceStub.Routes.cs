@@ -23,7 +23,7 @@ public sealed partial class LinkServiceStub
 
     private void MapRoutes()
     {
-        // The Link REST API the 002 client calls: each request becomes a Link message for the agent.
+        // The Link REST API the KSeF.Link.ApiClient client calls: each request becomes a Link message for the agent.
         App.MapPost("/api/invoice/send", async (HttpRequest request) =>
         {
             var body = await ReadAsync<InvoiceSend>(request);
@@ -262,7 +262,7 @@ public sealed partial class LinkServiceStub
         }
     }
 
-    /// <summary>A daemon request (005) or a Link message (003) by its name or full name.</summary>
+    /// <summary>A daemon request (KSeF.Link.Daemon.Models) or a Link message (KSeF.Link.Abstraction) by its name or full name.</summary>
     private static Type? ResolveBusType(string name)
         => new[] { typeof(BaseRequest).Assembly, typeof(MessageBase).Assembly }
             .SelectMany(a => a.GetTypes())
