@@ -13,24 +13,24 @@ namespace KSeF.Link.Abstraction.Cache
         /// <summary>
         /// Gets and Create Cached.
         /// </summary>
-        /// <param name="p"></param>
+        /// <param name="valueParams"></param>
         /// <returns></returns>
-        Task<T> GetCachedAsync(V p);
+        Task<T> GetCachedAsync(V valueParams);
 
         /// <summary>
         /// Update Cached.
         /// </summary>
-        /// <param name="p"></param>
-        /// <param name="v"></param>
+        /// <param name="valueParams"></param>
+        /// <param name="value"></param>
         /// <returns></returns>
-        Task UpdateCachedAsync(V p, T v);
+        Task UpdateCachedAsync(V valueParams, T value);
 
         /// <summary>
         /// Remove Cached.
         /// </summary>
-        /// <param name="p"></param>
+        /// <param name="valueParams"></param>
         /// <returns></returns>
-        Task RemoveCachedAsync(V p);
+        Task RemoveCachedAsync(V valueParams);
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace KSeF.Link.Abstraction.KSeF
     {
         Task<(string sessionToken, int rolesMask)> KSeFInitTokenAsync(KSeFEnvironment environment, string nip, string initTokenXml);
         Task<string> AuthorisationChallengeAsync(KSeFEnvironment environment, string nip);
-        Task<(string sessionToken, int rolesMask)> InitSignedAsync(KSeFEnvironment environment, string _, string signedData);
+        Task<(string sessionToken, int rolesMask)> InitSignedAsync(KSeFEnvironment environment, string nip, string signedData);
         Task<string> KSeFInitTokenGetDataAsync(KSeFEnvironment environment, string nip, string tokenKsef);
         Task<(int processingCode, string processingDescription)> CredentialsStatusAsync(KSeFEnvironment environment, string ksefToken, string referenceNumber);
         Task<(string sessionToken, int rolesMask, string ksefGeneratedToken)> KSeFGenerateTokenAsync(KSeFEnvironment environment, string ksefToken, string operationDescription, int tokenPermissions);

@@ -6,7 +6,7 @@ namespace KSeF.Link.Abstraction.Link
         /// The key and IV are set here before Wrap or Unwrap is called.
         /// </summary>
         void SetAesPair(string iv, string key);
-        string Wrap(string signedPublicKey);
+        string Wrap(string message);
         string Unwrap(string encryptedMessage);
     }
 }

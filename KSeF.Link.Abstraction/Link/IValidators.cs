@@ -14,7 +14,7 @@ namespace KSeF.Link.Abstraction.Link
         void ValidateRoles(int availableRoles, bool validationForGrant);
         void ValidateInvoiceQuery(InvoiceQuery queryType, InvoiceQueryParamsBase parameters);
         void ValidateSessionReferenceNumber(string sessionReferenceNumber, string paramName);
-        void ValidateVisibilityReason(bool visibility, string paramNameReason);
+        void ValidateVisibilityReason(bool visibility, string reason);
         (string ksefReferenceNumber, DateTime issueDate) ValidateKsefReferenceNumber(string ksefReferenceNumber, string paramName);
         (string ksefReferenceNumber, string invoicingDate) ValidateFa1Xml(string fa1Xml);
         (string ksefReferenceNumber, string invoicingDate) ValidateFa2Xml(string fa2Xml);

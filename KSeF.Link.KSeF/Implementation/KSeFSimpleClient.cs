@@ -73,7 +73,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// The second parameter is ignored; the signed document is expected to already identify the
         /// subject.
         /// </summary>
-        public async Task<(string sessionToken, int rolesMask)> InitSignedAsync(KSeFEnvironment environment, string _, string signedData)
+        public async Task<(string sessionToken, int rolesMask)> InitSignedAsync(KSeFEnvironment environment, string nip, string signedData)
         {
             return await ExecuteFunctionWithKSeFHandling(async () =>
             {
