@@ -51,13 +51,13 @@ public static class CommonExtensions
     #endregion
 
     #region AES
-    public static byte[] AesEncrypt(this byte[] value, byte[] iV, byte[] key)
+    public static byte[] AesEncrypt(this byte[] value, byte[] iv, byte[] key)
     {
         using var aes = Aes.Create();
         aes.KeySize = 256;
         aes.Mode = CipherMode.CBC;
         aes.Padding = PaddingMode.PKCS7;
-        aes.IV = iV; // Wektor inicjalizacji, ZMIENIC W KAZDYM WYWOLANIU!
+        aes.IV = iv; // Wektor inicjalizacji, ZMIENIC W KAZDYM WYWOLANIU!
         aes.Key = key;
 
         using var encryptor = aes.CreateEncryptor();
@@ -76,8 +76,8 @@ public static class CommonExtensions
         return decryptor.TransformFinalBlock(encryptedBytes, 0, encryptedBytes.Length);
     }
 
-    public static string AesEncrypt(this string value, string iV, string key)
-        => Convert.ToBase64String(Convert.FromBase64String(value).AesEncrypt(Convert.FromBase64String(iV), Convert.FromBase64String(key)));
+    public static string AesEncrypt(this string value, string iv, string key)
+        => Convert.ToBase64String(Convert.FromBase64String(value).AesEncrypt(Convert.FromBase64String(iv), Convert.FromBase64String(key)));
     public static string AesDecrypt(this string value, string iv, string key)
         => Convert.ToBase64String(Convert.FromBase64String(value).AesDecrypt(Convert.FromBase64String(iv), Convert.FromBase64String(key))); 
     
@@ -91,7 +91,7 @@ public static class CommonExtensions
     public static string KsefLinkDecrypt(this string value, KSeFEnvironment env = KSeFEnvironment.Prod)
         => value.AesDecrypt(Convert.ToBase64String(CommonConstants.DeriveIv(env)), Convert.ToBase64String(CommonConstants.DeriveKey(env)));
     #endregion
-    public static string GetChecksum(this object i) => $"{i}{StaticApp.CONSTSALT}".Sha256();
+    public static string GetChecksum(this object value) => $"{value}{StaticApp.CONSTSALT}".Sha256();
 
     #region JSON_SERIALIZER
     public static void ConfigureJsonSerializerOptions(this System.Text.Json.JsonSerializerOptions options)

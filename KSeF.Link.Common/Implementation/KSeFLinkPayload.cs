@@ -12,29 +12,26 @@ public class KSeFLinkPayload : Abstraction.Link.IPayload
         aesIv = iv;
         aesKey = key;
     }
-    public string Wrap(string s)
+    public string Wrap(string message)
     {
-        var bytes = s.ToUtf8Bytes();
+        var bytes = message.ToUtf8Bytes();
 
         // Convert the base64-encoded AES key and IV to byte arrays.
         byte[] key = Convert.FromBase64String(aesKey?.KsefLinkDecrypt(KSeFEnvironment.Prod)!);
-        byte[] iV = Convert.FromBase64String(aesIv?.KsefLinkDecrypt(KSeFEnvironment.Prod)!);
+        byte[] iv = Convert.FromBase64String(aesIv?.KsefLinkDecrypt(KSeFEnvironment.Prod)!);
 
         byte[] compressed = bytes.KsefLinkCompress();
-        var cleanBase64 = Convert.ToBase64String(compressed.AesEncrypt(iV, key));
-
-        return cleanBase64;
+        return Convert.ToBase64String(compressed.AesEncrypt(iv, key));
     }
 
-    public string Unwrap(string s)
+    public string Unwrap(string encryptedMessage)
     {
-        var bytes = Convert.FromBase64String(s);
+        var bytes = Convert.FromBase64String(encryptedMessage);
 
         byte[] key = Convert.FromBase64String(aesKey?.KsefLinkDecrypt(KSeFEnvironment.Prod)!);
-        byte[] iV = Convert.FromBase64String(aesIv?.KsefLinkDecrypt(KSeFEnvironment.Prod)!);
+        byte[] iv = Convert.FromBase64String(aesIv?.KsefLinkDecrypt(KSeFEnvironment.Prod)!);
 
-        byte[] decompress = bytes.AesDecrypt(iV, key).KsefLinkDecompress();
-        var cleanBase64 = decompress.FromUtf8Bytes();
-        return cleanBase64;
+        byte[] decompressed = bytes.AesDecrypt(iv, key).KsefLinkDecompress();
+        return decompressed.FromUtf8Bytes();
     }
 }

@@ -409,7 +409,7 @@ public class Validators : IValidators
 
         // Every character must be a digit before the control sum runs, since int.Parse on each
         // character would otherwise throw.
-        if (!ValidateNipCharactersAreNotAllowSame(nip))
+        if (!ValidateNipCharactersAreDigits(nip))
         {
             return false;
         }
@@ -436,7 +436,7 @@ public class Validators : IValidators
         }
 
         // The NIP digit check is reused here; all eleven PESEL characters must be digits.
-        if (!ValidateNipCharactersAreNotAllowSame(pesel))
+        if (!ValidateNipCharactersAreDigits(pesel))
         {
             return false;
         }
@@ -448,7 +448,7 @@ public class Validators : IValidators
 
         // Digits 5 and 6 must fall between 1 and 31; for example "44051401359" gives 14 and
         // passes.
-        if (!ValidatePeselDescription(pesel))
+        if (!ValidatePeselDay(pesel))
         {
             return false;
         }
@@ -479,34 +479,34 @@ public class Validators : IValidators
         return pesel.Last().ToString() == peselControlNumber.ToString();
     }
 
-    private static bool ValidateNipCharactersAreNotAllowSame(string nip)
+    private static bool ValidateNipCharactersAreDigits(string nip)
     {
         return nip.All(char.IsDigit);
     }
 
     private static int GetNipControlNumber(string nip)
     {
-        var s = 0;
+        var sum = 0;
 
         // The tenth weight is 0, so the check digit itself does not affect the sum.
         for (var i = 0; i < 10; i++)
         {
-            s = s + nip_weight[i] * int.Parse(nip[i].ToString());
+            sum = sum + nip_weight[i] * int.Parse(nip[i].ToString());
         }
 
-        return (s % 11);
+        return (sum % 11);
     }
 
-    private static int GetPeselControlNumber(string nip)
+    private static int GetPeselControlNumber(string pesel)
     {
-        var s = 0;
+        var sum = 0;
 
         for (var i = 0; i < 10; i++)
         {
-            s += pesel_weight[i] * int.Parse(nip[i].ToString());
+            sum += pesel_weight[i] * int.Parse(pesel[i].ToString());
         }
 
-        return s % 10;
+        return sum % 10;
     }
 
     private static bool ValidateNipSameChars(string nip)
@@ -514,9 +514,9 @@ public class Validators : IValidators
         return nip.Distinct().Count() == 1;
     }
 
-    private static bool ValidatePeselDescription(string pesel)
+    private static bool ValidatePeselDay(string pesel)
     {
-        var m = int.Parse(pesel.Substring(4, 2));
-        return m is >= 1 and <= 31;
+        var day = int.Parse(pesel.Substring(4, 2));
+        return day is >= 1 and <= 31;
     }
 }
