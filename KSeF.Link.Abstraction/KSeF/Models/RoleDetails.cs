@@ -10,13 +10,13 @@ namespace KSeF.Link.Abstraction.KSeF.Models;
 public record RoleDetails()
 {
     /// <summary>
-    /// WartoĹ›Ä‡ atrybutu xsi:type
+    /// Wartość atrybutu xsi:type
     /// </summary>
     public string? Type { get; set; }
 
     /// <summary>
     /// Typ roli.
-    /// Dopuszczalne wartoĹ›ci: Owner, Tax consultant, Employee, Commissioner, Court bailiff, Local government unit, Local government submitter
+    /// Dopuszczalne wartości: Owner, Tax consultant, Employee, Commissioner, Court bailiff, Local government unit, Local government submitter
     /// </summary>
     public string? RoleType { get; set; }
 
@@ -31,13 +31,13 @@ public record RoleDetails()
     public DateTime? StartTimestamp { get; set; }
 
     /// <summary>
-    /// RodzĹ‚j nadania uprawnieĹ„.
-    /// DostÄ™pne wartoĹ›ci: DelegatedByParent, DelegatedToEntity, SelfAssigned
+    /// Rodzaj nadania uprawnień.
+    /// Dostępne wartości: DelegatedByParent, DelegatedToEntity, SelfAssigned
     /// </summary>
     public string? CredentialsAssignmentType { get; set; }
 
     /// <summary>
-    /// Identyfikator organu administracji publicznej, ktĂłry nadaĹ‚ lub zaktualizowaĹ‚ uprawnienia dla podmiotu, w przypadku uprawnieĹ„ nadanych przez podatnika dla przedstawiciela i jego pracownikĂłw.
+    /// Identyfikator organu administracji publicznej, który nadał lub zaktualizował uprawnienia dla podmiotu, w przypadku uprawnień nadanych przez podatnika dla przedstawiciela i jego pracowników.
     /// </summary>
     public IdentifierDetails? RoleAssigningAuthorIdentifier { get; set; }
 }

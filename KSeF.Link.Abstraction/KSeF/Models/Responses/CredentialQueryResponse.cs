@@ -7,7 +7,7 @@ namespace KSeF.Link.Abstraction.KSeF.Models.Responses;
 public record CredentialQueryResponse() : ResponseBase
 {
     /// <summary>
-    /// Lista uprawnieĹ„ przypisanych danemu podmiotowi.
+    /// Lista uprawnień przypisanych danemu podmiotowi.
     /// </summary>
     public Credential.Credential[] CredentialsList { get; set; }
 }

@@ -3,7 +3,7 @@ using KSeF.Link.Abstraction.KSeF.Models.Invoice;
 namespace KSeF.Link.Abstraction.KSeF.Models.Responses;
 
 /// <summary>
-/// OdpowiedĹş pobrania statusu faktury
+/// Odpowiedź pobrania statusu faktury
 /// </summary>
 public record InvoiceStatusResponse() : ResponseBase
 {

@@ -3,13 +3,13 @@ using System;
 namespace KSeF.Link.Abstraction.KSeF.Models.Responses;
 
 /// <summary>
-/// OdpowiedĹş sprawdzenia zakresu widocznoĹ›ci numeru KSeF
+/// Odpowiedź sprawdzenia zakresu widoczności numeru KSeF
 /// </summary>
 public record InvoiceVisibilityResponse() : ResponseBase
 {
     /// <summary>
     /// Informacja, czy faktura ma status â€žAnulowanaâ€.
-    /// Dzieje siÄ™ tak po wystawieniu faktury korygujÄ…cej anulujÄ…cej
+    /// Dzieje się tak po wystawieniu faktury korygującej anulującej
     /// </summary>
     public bool Canceled { get; set; }
 

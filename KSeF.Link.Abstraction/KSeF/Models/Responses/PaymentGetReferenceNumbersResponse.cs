@@ -7,7 +7,7 @@ namespace KSeF.Link.Abstraction.KSeF.Models.Responses;
 public record PaymentGetReferenceNumbersResponse() : ResponseBase
 {
     /// <summary>
-    /// Lista unikalnych numerĂłw KSEF dla znalezionych faktur.
+    /// Lista unikalnych numerów KSEF dla znalezionych faktur.
     /// </summary>
     public string[] KsefReferenceNumberList { get; set; }
 }
