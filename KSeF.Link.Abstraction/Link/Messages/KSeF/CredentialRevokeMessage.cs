@@ -31,8 +31,7 @@ namespace KSeF.Link.Abstraction.Link.Messages.KSeF
          }
 
          builder.Append($"{nameof(Permission)} = ");
-         // Permission.ToString() throws if Permission is null; the appended Params may be null and
-         // then adds nothing.
+         // The appended Params may be null and then adds nothing.
          builder.Append(Permission.ToString());
          builder.Append($", {nameof(Params)} = ");
          builder.Append(Params);

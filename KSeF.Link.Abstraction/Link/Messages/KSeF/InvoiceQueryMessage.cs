@@ -30,8 +30,7 @@ namespace KSeF.Link.Abstraction.Link.Messages.KSeF
          }
 
          builder.Append($"{nameof(Query)} = ");
-         // Query.ToString() throws when Query is null, unlike the appended Params which tolerates
-         // null.
+         // The appended Params tolerates null.
          builder.Append(Query.ToString());
          builder.Append($", {nameof(Params)} = ");
          builder.Append(Params);
