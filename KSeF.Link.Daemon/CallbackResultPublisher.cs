@@ -6,12 +6,12 @@ using Microsoft.Extensions.Logging;
 /// <summary>
 /// Logs the result at debug level and passes it unchanged to the callback notifier.
 /// </summary>
-public sealed class ResultPublisher2 : IKSeFLinkResultPublisher
+public sealed class CallbackResultPublisher : IKSeFLinkResultPublisher
 {
-    private readonly ILogger<ResultPublisher2> _logger;
+    private readonly ILogger<CallbackResultPublisher> _logger;
     private readonly ICallbackNotifier _callbackPublisher;
 
-    public ResultPublisher2(ILogger<ResultPublisher2> logger, ICallbackNotifier callbackPublisher)
+    public CallbackResultPublisher(ILogger<CallbackResultPublisher> logger, ICallbackNotifier callbackPublisher)
     {
         _logger = logger;
         _callbackPublisher = callbackPublisher;
