@@ -6,10 +6,10 @@ internal static class LogMessages
     /// <summary>
     /// Name of the HTTP client the XML processor downloads and calls the Link API with.
     /// </summary>
-    public const string Text6 = "XmlProcessor";
+    public const string HttpClientName = "XmlProcessor";
 
     /// <summary>
     /// Pattern of a dropped XML file's name; group 1 is the identifier (NIP) it is sent for.
     /// </summary>
-    public const string Text7 = @"^(\d{10})";
+    public const string DroppedFileNamePattern = @"^(\d{10})";
 }

@@ -362,5 +362,5 @@ public sealed partial class XmlProcessingWorker
     /// LinkIssuer claim).
     /// </summary>
     private InvoiceClient CreateInvoiceClient(Credentials credentials)
-        => new InvoiceClient(credentials.Link.GetLinkDetails().Via, _clientFactory.CreateClient(LogMessages.Text6));
+        => new InvoiceClient(credentials.Link.GetLinkDetails().Via, _clientFactory.CreateClient(LogMessages.HttpClientName));
 }

@@ -270,7 +270,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                 // DownloadFiles.
                 if (file.StartsWith("http"))
                 {
-                    var http = _clientFactory.CreateClient(LogMessages.Text6);
+                    var http = _clientFactory.CreateClient(LogMessages.HttpClientName);
 
                     var response0 = await http.GetAsync(file);
 
@@ -311,7 +311,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
             if (url.StartsWith("http", StringComparison.InvariantCultureIgnoreCase))
             {
-                var response = await _clientFactory.CreateClient(LogMessages.Text6).GetAsync(url);
+                var response = await _clientFactory.CreateClient(LogMessages.HttpClientName).GetAsync(url);
 
                 response.EnsureSuccessStatusCode();
 
@@ -344,7 +344,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
     private async Task<CallbackBlob> FetchCallbackBlob(string url)
     {
-        var response = await _clientFactory.CreateClient(LogMessages.Text6).GetAsync(url);
+        var response = await _clientFactory.CreateClient(LogMessages.HttpClientName).GetAsync(url);
 
         response.EnsureSuccessStatusCode();
 
@@ -446,7 +446,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
             {
                 // The identifier comes from capture group 1 of the file name. If the pattern does
                 // not match, the value is an empty string and the send still goes ahead.
-                var match = Regex.Match(Path.GetFileNameWithoutExtension(filePath), LogMessages.Text7);
+                var match = Regex.Match(Path.GetFileNameWithoutExtension(filePath), LogMessages.DroppedFileNamePattern);
 
                 var contents = File.ReadAllText(filePath);
 
