@@ -11,12 +11,12 @@ using Rebus.Handlers;
 /// Handles ResultCallbackURL changes request
 /// </summary>
 /// <param name="logger">Logger</param>
-/// <param name="_bus">Bus</param>
+/// <param name="bus">Bus</param>
 /// <param name="webhooks">Webhooks</param>
-public sealed class AddResultWebhookHandler(ILogger<AddResultWebhookHandler> logger, AbstractHandler _bus, IWritableOptions<KSeF.Link.Common.Models.Settings.Webhooks> webhooks) : IHandleMessages<AddResultWebhookRequest>
+public sealed class AddResultWebhookHandler(ILogger<AddResultWebhookHandler> logger, AbstractHandler bus, IWritableOptions<KSeF.Link.Common.Models.Settings.Webhooks> webhooks) : IHandleMessages<AddResultWebhookRequest>
 {
     private readonly ILogger<AddResultWebhookHandler> _logger = logger;
-    private readonly AbstractHandler _bus = _bus;
+    private readonly AbstractHandler _bus = bus;
     private readonly IWritableOptions<KSeF.Link.Common.Models.Settings.Webhooks> _webhooks = webhooks;
 
     /// <summary>

@@ -13,13 +13,13 @@ using System.Net.Http.Json;
 /// </summary>
 /// <param name="logger">Logger</param>
 /// <param name="webhooks">Webhooks</param>
-/// <param name="_IKSeFLinkDbContext">Database manager</param>
+/// <param name="dbContext">Database manager</param>
 /// <param name="client">Http Client</param>
-public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOptionsMonitor<Webhooks> webhooks, IKSeFLinkDbContext _IKSeFLinkDbContext, HttpClient client) : ICallbackNotifier
+public sealed class FileContentFetcher(ILogger<FileContentFetcher> logger, IOptionsMonitor<Webhooks> webhooks, IKSeFLinkDbContext dbContext, HttpClient client) : ICallbackNotifier
 {
     private readonly ILogger<FileContentFetcher> _logger = logger;
     private readonly IOptionsMonitor<Webhooks> _webhooks = webhooks;
-    private readonly IKSeFLinkDbContext _dbContext = _IKSeFLinkDbContext;
+    private readonly IKSeFLinkDbContext _dbContext = dbContext;
     private readonly HttpClient _client = client;
 
     /// <summary>

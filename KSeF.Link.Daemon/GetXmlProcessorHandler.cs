@@ -9,12 +9,12 @@ using Rebus.Handlers;
 /// Handles the <see cref="GetXmlProcessorRequest"/>
 /// </summary>
 /// <param name="logger">Logger</param>
-/// <param name="_bus">Bus</param>
+/// <param name="bus">Bus</param>
 /// <param name="xmlProcessorOptions">Xml processor Settings</param>
-public sealed class GetXmlProcessorHandler(ILogger<GetXmlProcessorHandler> logger, AbstractHandler _bus, IOptionsSnapshot<XmlProcessor> xmlProcessorOptions) : IHandleMessages<GetXmlProcessorRequest>
+public sealed class GetXmlProcessorHandler(ILogger<GetXmlProcessorHandler> logger, AbstractHandler bus, IOptionsSnapshot<XmlProcessor> xmlProcessorOptions) : IHandleMessages<GetXmlProcessorRequest>
 {
     private readonly ILogger<GetXmlProcessorHandler> _logger = logger;
-    private readonly AbstractHandler _bus = _bus;
+    private readonly AbstractHandler _bus = bus;
     private readonly IOptionsSnapshot<XmlProcessor> _xmlProcessorSettings = xmlProcessorOptions;
 
     /// <summary>

@@ -25,9 +25,9 @@ public sealed class ResultPublisher : IBusResultPublisher, IKSeFLinkResultPublis
         KSeFLinkContext context)
     {
         _logger.LogDebug($"Publishing results for Identifier: {context.Identifier}, ResultId:{context.Id}, Status: {status}, Details: {details}");
-        var c1 = _messagePublisher.NotifyCallback(status, details, context);
+        var notifyTask = _messagePublisher.NotifyCallback(status, details, context);
 
-        var c2 = _serviceBusClient.Advanced.Topics.Publish(context.Identifier, new ResultResponse()
+        var publishTask = _serviceBusClient.Advanced.Topics.Publish(context.Identifier, new ResultResponse()
         {
             Identifier = context.Identifier,
             ResultId = context.Id,
@@ -41,6 +41,6 @@ public sealed class ResultPublisher : IBusResultPublisher, IKSeFLinkResultPublis
             }
         });
 
-        await Task.WhenAll(c1, c2);
+        await Task.WhenAll(notifyTask, publishTask);
     }
 }
