@@ -65,8 +65,7 @@ public sealed partial class XmlProcessingWorker
 
                     if (_backgroundSender == null)
                     {
-                        // SendingPollingReadSeconds is a timer interval in milliseconds.
-                        _backgroundSender = new System.Timers.Timer(SendingPollingReadSeconds);
+                        _backgroundSender = new System.Timers.Timer(SendingPollingMilliseconds);
                         _backgroundSender.Elapsed += (_, _) => SendDropped();
                         _backgroundSender.Start();
                     }

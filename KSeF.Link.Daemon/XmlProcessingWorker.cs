@@ -39,7 +39,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
     private CancellationToken _cancellationToken;
 
-    private static int SendingPollingReadSeconds = 60000;
+    private static int SendingPollingMilliseconds = 60000;
 
     private static int RetrieveRangeDays = 60000;
 
@@ -107,7 +107,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
         try
         {
-            var stopwatch0 = new { Start = DateTime.UtcNow };
+            var retrieval = new { Start = DateTime.UtcNow };
 
             // The window starts at the stored threshold for this identifier. With no threshold, it
             // starts at the first day of the current UTC month.
@@ -122,7 +122,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
             // A threshold 360 or more days old, or one in the future, is replaced by the start of
             // the current month. This keeps the query range bounded.
-            if (stopwatch0.Start.Subtract(retrieveThresholdDate).TotalDays >= 360)
+            if (retrieval.Start.Subtract(retrieveThresholdDate).TotalDays >= 360)
             {
                 retrieveThresholdDate = new DateTime(DateTime.UtcNow.Year, DateTime.UtcNow.Month, 1, 0, 0, 0, DateTimeKind.Utc);
             }
@@ -139,7 +139,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                     Identifier = cred.Identifier,
                     Subject = InvoiceQueryIncrementalSubject.Subject2,
                     AcquisitionTimestampThresholdFrom = retrieveThresholdDate,
-                    AcquisitionTimestampThresholdTo = stopwatch0.Start,
+                    AcquisitionTimestampThresholdTo = retrieval.Start,
                     PageSkip = 0,
                     PageSize = 20,
                     PageLimit = 0
@@ -153,7 +153,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                 {
                     if (callback.Details?.Files?.Any() == true)
                     {
-                        _logger.LogInformation($"RetrieveAsync({cred.Identifier}, {retrieveThresholdDate}, {stopwatch0.Start}) => [(Id: {callback.Details.Info?.GetValueOrDefault("Id")?.ToString()})]");
+                        _logger.LogInformation($"RetrieveAsync({cred.Identifier}, {retrieveThresholdDate}, {retrieval.Start}) => [(Id: {callback.Details.Info?.GetValueOrDefault("Id")?.ToString()})]");
 
                         // Every listing file is downloaded concurrently. A listing that fails to
                         // load throws, and the threshold stays so the window is queried again.
@@ -165,11 +165,11 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
                         if (listFiles.Any())
                         {
-                            await Parallel.ForEachAsync(listFiles, _cancellationToken, async (k, ct) =>
+                            await Parallel.ForEachAsync(listFiles, _cancellationToken, async (entry, ct) =>
                             {
                                 try
                                 {
-                                    var invoice = await FetchInvoice(cred, k.Item1, k.Item2, k.Item3);
+                                    var invoice = await FetchInvoice(cred, entry.Item1, entry.Item2, entry.Item3);
 
                                     if (invoice.Item4 != null)
                                     {
@@ -178,13 +178,13 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                                         // here, and the catch below logs it for this file only.
                                         var createdDate = invoice.Item2.Substring(0, 10);
 
-                                        var filename = Path.Combine(_xmlProcessor.CurrentValue.RetrievePath, cred.Identifier, k.Item3);
+                                        var folder = Path.Combine(_xmlProcessor.CurrentValue.RetrievePath, cred.Identifier, entry.Item3);
                                         // Files go under RetrievePath/identifier/name, and the
                                         // file name is built from Modulo11 of the date, a
                                         // separator and the listing identifier. The .txt beside
                                         // the .xml holds the full reference number.
-                                        var fileXml = Path.Combine(filename, Modulo11(string.Concat(createdDate, StringTable.Get(-8510487), invoice.Item1)) + ".xml");
-                                        var fileTxt = Path.Combine(filename, $"{Path.GetFileNameWithoutExtension(fileXml)}.txt");
+                                        var fileXml = Path.Combine(folder, Modulo11(string.Concat(createdDate, StringTable.Get(-8510487), invoice.Item1)) + ".xml");
+                                        var fileTxt = Path.Combine(folder, $"{Path.GetFileNameWithoutExtension(fileXml)}.txt");
 
                                         // Parallel iterations can target the same folder, so the
                                         // existence check and the create are serialized. The
@@ -192,9 +192,9 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                                         // targets its own file names.
                                         lock (_fileOperationLock)
                                         {
-                                            if (!Directory.Exists(filename))
+                                            if (!Directory.Exists(folder))
                                             {
-                                                Directory.CreateDirectory(filename);
+                                                Directory.CreateDirectory(folder);
                                             }
                                         }
 
@@ -204,20 +204,20 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                                 }
                                 catch (Exception e)
                                 {
-                                    _logger.LogError(e, $"FilesRetrieved({k.Item1}, {k.Item2}, {k.Item3})");
+                                    _logger.LogError(e, $"FilesRetrieved({entry.Item1}, {entry.Item2}, {entry.Item3})");
                                 }
                             });
                         }
                         else
                         {
-                            _logger.LogWarning($"RetrieveInvoice({cred.Identifier}, {retrieveThresholdDate}, {stopwatch0.Start})");
+                            _logger.LogWarning($"RetrieveInvoice({cred.Identifier}, {retrieveThresholdDate}, {retrieval.Start})");
                         }
 
                         files = null;
                     }
                     else
                     {
-                        _logger.LogInformation($"RetrieveInvoice({cred.Identifier}, {retrieveThresholdDate}, {stopwatch0.Start}) => [(Id: {callback.Details.Info?.GetValueOrDefault("Id")?.ToString()})]");
+                        _logger.LogInformation($"RetrieveInvoice({cred.Identifier}, {retrieveThresholdDate}, {retrieval.Start}) => [(Id: {callback.Details.Info?.GetValueOrDefault("Id")?.ToString()})]");
                     }
 
                     // The threshold advances only when the callback reports InvoiceQuery_Success.
@@ -226,7 +226,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                     // retried once it advances.
                     lock (_fileOperationLock)
                     {
-                        _xmlProcessorState.Update(p => p.RetrieveThresholds[cred.Identifier] = stopwatch0.Start);
+                        _xmlProcessorState.Update(p => p.RetrieveThresholds[cred.Identifier] = retrieval.Start);
                     }
 
                     return await Task.FromResult(true);
@@ -234,7 +234,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
             }
             catch (Exception e)
             {
-                _logger.LogError(e, $"RetrieveAsync({cred.Identifier}, {retrieveThresholdDate}, {stopwatch0.Start})");
+                _logger.LogError(e, $"RetrieveAsync({cred.Identifier}, {retrieveThresholdDate}, {retrieval.Start})");
             }
         }
         catch (Exception e)
@@ -272,17 +272,17 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                 {
                     var http = _clientFactory.CreateClient(LogMessages.HttpClientName);
 
-                    var response0 = await http.GetAsync(file);
+                    var httpResponse = await http.GetAsync(file);
 
-                    response0.EnsureSuccessStatusCode();
+                    httpResponse.EnsureSuccessStatusCode();
 
-                    response = await response0.Content.ReadAsByteArrayAsync();
+                    response = await httpResponse.Content.ReadAsByteArrayAsync();
                 }
                 else
                 {
-                    var result0 = await _dbContext.GetFilesAsync(new[] { file });
+                    var storedFiles = await _dbContext.GetFilesAsync(new[] { file });
 
-                    response = result0.First().Item3;
+                    response = storedFiles.First().Item3;
                 }
 
                 return await Task.FromResult((identifier, referenceNumber, name, response));
@@ -353,11 +353,11 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
     /// <summary>
     /// Polls for the result of a queued operation. Each pass reads the stored result first and
-    /// falls back to the blob URL only while the stored status is still the default. isDone returns
-    /// true to keep waiting, so callers pass IsPending. The last status read is returned even if it
+    /// falls back to the blob URL only while the stored status is still the default. isPending returns
+    /// true to keep waiting; callers pass IsPending. The last status read is returned even if it
     /// never settled, so callers must check it themselves.
     /// </summary>
-    private async Task<(CallbackStatus Status, Details? Details, DateTime Updated)> PollCallback(string invoiceId, string? blobUrl, int delaySeconds, CancellationToken token, Func<CallbackStatus, Details?, bool> isDone, int timeoutSeconds, int maxAttempts)
+    private async Task<(CallbackStatus Status, Details? Details, DateTime Updated)> PollCallback(string invoiceId, string? blobUrl, int delaySeconds, CancellationToken token, Func<CallbackStatus, Details?, bool> isPending, int timeoutSeconds, int maxAttempts)
     {
         var keepWaiting = true;
         var attempts = 0;
@@ -401,12 +401,12 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                 continue;
             }
 
-            // This is checked before isDone, so a status read on the last attempt is returned
+            // This is checked before isPending, so a status read on the last attempt is returned
             // without one more wait.
             if (DateTime.UtcNow.Subtract(started).TotalSeconds >= timeoutSeconds || attempts >= maxAttempts)
                 break;
 
-            keepWaiting = isDone(status, details);
+            keepWaiting = isPending(status, details);
 
             if (keepWaiting)
             {
@@ -519,19 +519,19 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                 }
             }
         }
-        catch (ApiException network)
+        catch (ApiException apiException)
         {
             try
             {
                 // The API error body is read for its "detail" field when it is JSON. Otherwise the
                 // whole exception is reported.
-                var apiError = JsonDocument.Parse(network.Response);
+                var apiError = JsonDocument.Parse(apiException.Response);
 
                 ReportFailure(filePath, $"S OnChanged metoda skončila chybou. Následkem je, že se session neuzavře. {apiError.RootElement.GetProperty("detail").GetString()}");
             }
             catch
             {
-                ReportFailure(filePath, $"S OnChanged metoda skončila chybou. Následkem je, že se session neuzavře. {network}");
+                ReportFailure(filePath, $"S OnChanged metoda skončila chybou. Následkem je, že se session neuzavře. {apiException}");
             }
         }
         catch (Exception e)
