@@ -103,7 +103,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
     private async Task<bool> RetrieveAsync(KsefCredential? cred = null)
     {
         if (cred == null)
-            return await Task.FromResult(false);
+            return false;
 
         try
         {
@@ -229,7 +229,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                         _xmlProcessorState.Update(p => p.RetrieveThresholds[cred.Identifier] = retrieval.Start);
                     }
 
-                    return await Task.FromResult(true);
+                    return true;
                 }
             }
             catch (Exception e)
@@ -242,7 +242,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
             _logger.LogError(e, StringTable.Get(-8503653));
         }
 
-        return await Task.FromResult(false);
+        return false;
     }
 
     /// <summary>
@@ -285,7 +285,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
                     response = storedFiles.First().Item3;
                 }
 
-                return await Task.FromResult((identifier, referenceNumber, name, response));
+                return (identifier, referenceNumber, name, response);
             }
             else
             {
@@ -293,7 +293,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
             }
         }
 
-        return await Task.FromResult((identifier, referenceNumber, name, (byte[]?)null));
+        return (identifier, referenceNumber, name, null);
     }
 
     /// <summary>
@@ -433,7 +433,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
             {
                 ReportFailure(filePath, StringTable.Get(-8503646));
 
-                return await Task.FromResult(false);
+                return false;
             }
 
             var statusText = File.ReadAllText(statusPath);
@@ -497,7 +497,7 @@ public sealed partial class XmlProcessingWorker : BackgroundService
 
                         ReportSuccess(filePath, string.Concat(first, StringTable.Get(-8503861), second));
 
-                        return await Task.FromResult(true);
+                        return true;
                     }
 
                     if (state == StringTable.Get(-8510875))
@@ -539,6 +539,6 @@ public sealed partial class XmlProcessingWorker : BackgroundService
             ReportFailure(filePath, $"S OnChanged metoda skončila chybou. Následkem je, že se session neuzavře. {e}");
         }
 
-        return await Task.FromResult(false);
+        return false;
     }
 }
