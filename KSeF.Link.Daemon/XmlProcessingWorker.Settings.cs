@@ -65,8 +65,7 @@ public sealed partial class XmlProcessingWorker
 
                     if (_backgroundSender == null)
                     {
-                        // SendingPollingReadSeconds is a timer interval in milliseconds.
-                        _backgroundSender = new System.Timers.Timer(SendingPollingReadSeconds);
+                        _backgroundSender = new System.Timers.Timer(SendingPollingMilliseconds);
                         _backgroundSender.Elapsed += (_, _) => SendDropped();
                         _backgroundSender.Start();
                     }
@@ -362,5 +361,5 @@ public sealed partial class XmlProcessingWorker
     /// LinkIssuer claim).
     /// </summary>
     private InvoiceClient CreateInvoiceClient(Credentials credentials)
-        => new InvoiceClient(credentials.Link.GetLinkDetails().Via, _clientFactory.CreateClient(LogMessages.Text6));
+        => new InvoiceClient(credentials.Link.GetLinkDetails().Via, _clientFactory.CreateClient(LogMessages.HttpClientName));
 }
