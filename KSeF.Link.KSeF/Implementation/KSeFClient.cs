@@ -266,7 +266,7 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
         _logger.LogInformation($"Metoda: {nameof(InvoiceHideAsync)}, Dane sesji: {sessionData}, Powód operacji ukrywania: {hidingReason}, KSeF numer referencyjny faktury: {ksefReferenceNumber}");
 
         SetSessionToken(sessionData);
-        var request = new InvoiceVisibilitHideRequest
+        var request = new InvoiceVisibilityHideRequest
         {
             HideRequest = new InvoiceHideRequest
             {
@@ -275,7 +275,7 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
             }
         };
 
-        return await ProcessPostJsonRequest<InvoiceVisibilitHideRequest, InvoiceVisibilityResponse, InvoiceVisibilityRequestException>(
+        return await ProcessPostJsonRequest<InvoiceVisibilityHideRequest, InvoiceVisibilityResponse, InvoiceVisibilityRequestException>(
             $"{AppRoutes.Invoice}/Hide", request,
             HttpMethodRequest.Interactive);
     }
@@ -293,7 +293,7 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
         _logger.LogInformation($"Metoda: {nameof(InvoiceShowAsync)}, Dane sesji: {sessionData}, Powód operacji anulowania ukrywania faktury: {hidingCancelationReason}, KSeF numer referencyjny faktury: {ksefReferenceNumber}");
 
         SetSessionToken(sessionData);
-        var request = new InvoiceVisibilitShowRequest
+        var request = new InvoiceVisibilityShowRequest
         {
             ShowRequest = new InvoiceHideCancelationRequest
             {
@@ -302,7 +302,7 @@ public sealed class KSeFClient : ClientBase, IKSeFClient
             }
         };
 
-        return await ProcessPostJsonRequest<InvoiceVisibilitShowRequest, InvoiceVisibilityResponse, InvoiceVisibilityRequestException>(
+        return await ProcessPostJsonRequest<InvoiceVisibilityShowRequest, InvoiceVisibilityResponse, InvoiceVisibilityRequestException>(
             $"{AppRoutes.Invoice}/Show", request,
             HttpMethodRequest.Interactive);
     }

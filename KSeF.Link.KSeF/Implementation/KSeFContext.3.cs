@@ -64,8 +64,8 @@ namespace KSeF.Link.KSeF.Implementation
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceQueryResponse))]
     [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceSendRequest))]
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse))]
-    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitHideRequest))]
-    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitShowRequest))]
+    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityHideRequest))]
+    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityShowRequest))]
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse))]
 
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment))]

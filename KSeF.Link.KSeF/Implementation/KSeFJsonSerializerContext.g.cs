@@ -52,8 +52,8 @@ namespace KSeF.Link.KSeF.Implementation
     /// &#xA0;<see cref="global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceQueryResponse"/><br/>
     /// &#xA0;<see cref="global::KSeF.Link.KSeF.REST.Requests.InvoiceSendRequest"/><br/>
     /// &#xA0;<see cref="global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse"/><br/>
-    /// &#xA0;<see cref="global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitHideRequest"/><br/>
-    /// &#xA0;<see cref="global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitShowRequest"/><br/>
+    /// &#xA0;<see cref="global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityHideRequest"/><br/>
+    /// &#xA0;<see cref="global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityShowRequest"/><br/>
     /// &#xA0;<see cref="global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse"/><br/>
     /// &#xA0;<see cref="global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment"/><br/>
     /// &#xA0;<see cref="global::KSeF.Link.Abstraction.Link.KSeFLinkException"/><br/>
@@ -113,8 +113,8 @@ namespace KSeF.Link.KSeF.Implementation
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceQueryResponse))]
     [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceSendRequest))]
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse))]
-    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitHideRequest))]
-    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitShowRequest))]
+    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityHideRequest))]
+    [JsonSerializable(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityShowRequest))]
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse))]
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment))]
     [JsonSerializable(typeof(global::KSeF.Link.Abstraction.Link.KSeFLinkException))]

@@ -6,7 +6,7 @@ namespace KSeF.Link.KSeF.REST.Requests;
 /// <summary>
 /// Request model for hiding an invoice with a specified reason.
 /// </summary>
-public record InvoiceVisibilitHideRequest
+public record InvoiceVisibilityHideRequest
 {
     /// <summary>
     /// Gets or sets the hide request details.

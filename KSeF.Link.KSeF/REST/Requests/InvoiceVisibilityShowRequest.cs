@@ -6,7 +6,7 @@ namespace KSeF.Link.KSeF.REST.Requests;
 /// <summary>
 /// Request model for showing an invoice that was previously marked as hidden.
 /// </summary>
-public record InvoiceVisibilitShowRequest
+public record InvoiceVisibilityShowRequest
 {
     /// <summary>
     /// Gets or sets the show request details.
