@@ -21,7 +21,7 @@ namespace KSeF.Link.KSeF.Implementation;
 // and the checked-in KSeFContext files hold its output, which calls what follows.
 public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
 {
-    // Mirrors the JsonSourceGenerationOptions of KSeFContext.12.cs.
+    // Mirrors the JsonSourceGenerationOptions of KSeFContext.Options.cs.
     private static readonly JsonSerializerOptions s_defaultOptions = new()
     {
         WriteIndented = true,

@@ -8,7 +8,7 @@ namespace KSeF.Link.KSeF.Implementation
     // types. Every type passed to the serializer through this context must have a JsonSerializable
     // entry here; a type left out has no generated metadata, so serializing it through this
     // context fails at run time instead of at compile time. The context's options are those of
-    // KSeFContext.12.cs, which KSeFContext.Main.cs mirrors. Derived criteria types are listed next to
+    // KSeFContext.Options.cs, which KSeFContext.Main.cs mirrors. Derived criteria types are listed next to
     // their base types so each one gets its own metadata; a new criteria or request type needs its
     // own entry as well.
     [JsonSerializable(typeof(Abstraction.KSeF.Models.Requests.CredentialPermissionRequests))]
