@@ -18,7 +18,7 @@ public static partial class KsefExtensions
     /// <summary>
     /// Treść odpowiedzi text/csv jako bajty UTF-8.
     /// </summary>
-    internal static byte[] ParseCsv(this string @as) => @as.GetBytes();
+    internal static byte[] ParseCsv(this string text) => text.GetBytes();
 
     /// <summary>
     /// Role jako lista szczegółów z nazwą roli KSeF (wartość EnumMember); z opisem roli, gdy isMainAdded.
