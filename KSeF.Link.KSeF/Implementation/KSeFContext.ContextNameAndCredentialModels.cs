@@ -14,7 +14,7 @@ namespace KSeF.Link.KSeF.Implementation
             // Runtime customization means the options carry a converter for this type. In that case
             // the converter's info is used and only OriginatingResolver is stamped, and the
             // fast-path handler below is not attached.
-            if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.ContextName>
                 {
@@ -23,7 +23,7 @@ namespace KSeF.Link.KSeF.Implementation
                     // keeps the model's default.
                     ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Models.ContextName(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Serialize_ContextName_Properties(options),
+                    PropertyMetadataInitializer = _ => ContextNamePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = Serialize_ContextName
                 };
@@ -40,7 +40,7 @@ namespace KSeF.Link.KSeF.Implementation
             return jsonTypeInfo;
         }
 
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] Serialize_ContextName_Properties(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] ContextNamePropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             var properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[2];
 
@@ -118,13 +118,13 @@ namespace KSeF.Link.KSeF.Implementation
         {
             // Same flow as for ContextName: the custom-converter path keeps the converter's info and
             // only sets the resolver link.
-            if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.CredentialAlter>
                 {
                     ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Models.CredentialAlter(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Serialize_CredentialAlter_Properties(options),
+                    PropertyMetadataInitializer = _ => CredentialAlterPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = Serialize_CredentialAlter
                 };
@@ -137,7 +137,7 @@ namespace KSeF.Link.KSeF.Implementation
             return jsonTypeInfo;
         }
 
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] Serialize_CredentialAlter_Properties(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] CredentialAlterPropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             var properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[2];
 
@@ -199,7 +199,7 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WritePropertyName(ul);
             Serialize_KSeF_Link_KSeF_REST_Models_IdentifierDefinition(writer, value.CredentialsIdentifier);
             writer.WritePropertyName(ui);
-            Serialize_global_KSeF_Link_Abstraction_KSeF_Models_RoleDetails_array(writer, value.CredentialsRoleList);
+            RoleDetailsArraySerializeHandler(writer, value.CredentialsRoleList);
 
             writer.WriteEndObject();
         }
@@ -213,7 +213,7 @@ namespace KSeF.Link.KSeF.Implementation
         {
             // Same flow as for ContextName: the custom-converter path keeps the converter's info and
             // only sets the resolver link.
-            if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll>
                 {
@@ -222,7 +222,7 @@ namespace KSeF.Link.KSeF.Implementation
                     // never assigned.
                     ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Serialize_CredentialQueryCriteriaAll_Properties(options),
+                    PropertyMetadataInitializer = _ => CredentialQueryCriteriaAllPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = Serialize_CredentialQueryCriteriaAll
                 };
@@ -235,7 +235,7 @@ namespace KSeF.Link.KSeF.Implementation
             return jsonTypeInfo;
         }
 
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] Serialize_CredentialQueryCriteriaAll_Properties(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] CredentialQueryCriteriaAllPropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             // Four entries for three JSON fields: "type" is listed twice, once from
             // CredentialQueryCriteriaAll and once from CredentialQueryCriteriaBase, so the

@@ -247,9 +247,9 @@ namespace KSeF.Link.KSeF.Implementation
                 {
                     ObjectCreator = () => new InvoiceQueryParamsRange(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = (JsonSerializerContext _) => Create_InvoiceQueryParamsRange_PropInit(options),
+                    PropertyMetadataInitializer = (JsonSerializerContext _) => InvoiceQueryParamsRangePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = SerializeInvoiceQueryParamsRange
+                    SerializeHandler = InvoiceQueryParamsRangeSerializeHandler
                 };
                 jsonTypeInfo = JsonMetadataServices.CreateObjectInfo(options, objectInfo);
                 jsonTypeInfo.NumberHandling = null;

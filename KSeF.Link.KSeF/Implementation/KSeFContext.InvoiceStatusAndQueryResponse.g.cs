@@ -31,9 +31,9 @@ namespace KSeF.Link.KSeF.Implementation
                     // is supplied.
                     ObjectCreator = () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => GeneratedPropertyInitializer_KSeF_Link_Abstraction_KSeF_Models_Responses_InvoiceStatusResponse(options),
+                    PropertyMetadataInitializer = _ => InvoiceStatusResponsePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = WriteInvoiceStatusResponse
+                    SerializeHandler = InvoiceStatusResponseSerializeHandler
                 };
 
                 jsonTypeInfo = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse>(options, objectInfo);
@@ -307,7 +307,7 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WritePropertyName(tf);
             // The header array is written by its own generated writer, which is expected to handle
             // a null InvoiceHeaderList as well as each element's object shape.
-            WriteArrayInvoiceHeader(writer, value.InvoiceHeaderList);
+            InvoiceHeaderArraySerializeHandler(writer, value.InvoiceHeaderList);
             writer.WritePropertyName(su);
             // Nullable members go through JsonSerializer.Serialize with the context's own nullable
             // metadata, so a missing Timestamp is written as JSON null and a present one uses the

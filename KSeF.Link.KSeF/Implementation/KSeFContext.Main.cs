@@ -83,7 +83,7 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
         return null;
     }
 
-    // Metadata from a converter in the options wins over the checked-in metadata (called under four names).
+    // Metadata from a converter in the options wins over the checked-in metadata.
     private static bool TryGetTypeInfoForRuntimeCustomConverter<T>(JsonSerializerOptions options, out JsonTypeInfo<T> jsonTypeInfo)
     {
         JsonConverter? converter = options.Converters.FirstOrDefault(c => c.CanConvert(typeof(T)));
@@ -91,9 +91,6 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
         jsonTypeInfo = converter is null ? null! : JsonMetadataServices.CreateValueInfo<T>(options, converter);
         return converter is not null;
     }
-    private static bool TryGetTypeInfoCached<T>(JsonSerializerOptions options, out JsonTypeInfo<T> jsonTypeInfo) => TryGetTypeInfoForRuntimeCustomConverter(options, out jsonTypeInfo);
-    private static bool TryGetTypeInfoForRuntimeCustomization<T>(JsonSerializerOptions options, out JsonTypeInfo<T> jsonTypeInfo) => TryGetTypeInfoForRuntimeCustomConverter(options, out jsonTypeInfo);
-    private static bool wo<T>(JsonSerializerOptions options, out JsonTypeInfo<T> jsonTypeInfo) => TryGetTypeInfoForRuntimeCustomConverter(options, out jsonTypeInfo);
 
     // Backing fields of the typed properties.
     private JsonTypeInfo<bool>? my; private JsonTypeInfo<bool?>? mz; private JsonTypeInfo<byte[]>? na;
@@ -147,21 +144,6 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
     private static JsonTypeInfo<T> Reflected<T>() => (JsonTypeInfo<T>)s_reflectionOptions.GetTypeInfo(typeof(T));
     private static void Reflect<T>(Utf8JsonWriter writer, T value) => JsonSerializer.Serialize(writer, value, Reflected<T>());
 
-    // Called under other names than the checked-in members they stand for.
-    private static JsonPropertyInfo[] Abstraction_KSeF_Models_RoleDetailsPropInit(JsonSerializerOptions options) => ___PropInit_RoleDetails_Type_0(options);
-    private static JsonPropertyInfo[] AuthChallengeResponsePropInit(JsonSerializerOptions options) => CreateAuthChallengeResponseProperties(options);
-    private static JsonPropertyInfo[] Create_InvoiceQueryParamsRange_PropInit(JsonSerializerOptions options) => InvoiceQueryParamsRangePropInit(options);
-    private static JsonPropertyInfo[] GeneratedPropertyInitializer_KSeF_Link_Abstraction_KSeF_Models_Responses_InvoiceStatusResponse(JsonSerializerOptions options) => InvoiceStatusResponsePropInit(options);
-    private void Abstraction_KSeF_Models_RoleDetailsSerializeHandler(Utf8JsonWriter writer, RoleDetails value) => Write_0_RoleDetails(writer, value);
-    private void RoleDetailsSerializeHandler(Utf8JsonWriter writer, RoleDetails value) => Write_0_RoleDetails(writer, value);
-    private void AuthChallengeResponseSerializeHandler(Utf8JsonWriter writer, AuthChallengeResponse? value) => WriteAuthChallengeResponse(writer, value);
-    private void SerializeInvoiceQueryParamsRange(Utf8JsonWriter writer, InvoiceQueryParamsRange? value) => InvoiceQueryParamsRangeSerializeHandler(writer, value);
-    private void WriteInvoiceStatusResponse(Utf8JsonWriter writer, InvoiceStatusResponse? value) => InvoiceStatusResponseSerializeHandler(writer, value);
-    private void Serialize_global_KSeF_Link_Abstraction_KSeF_Models_RoleDetails_array(Utf8JsonWriter writer, RoleDetails[] value) => Write_1_RoleDetailsArray(writer, value);
-    private void WriteArrayInvoiceHeader(Utf8JsonWriter writer, InvoiceHeader[]? value) => InvoiceHeaderArraySerializeHandler(writer, value);
-    private void InvoiceQueryParamsDetailSerializeHandler(Utf8JsonWriter writer, InvoiceQueryParamsDetail value) => SerializeInvoiceQueryParamsDetail(writer, value);
-    private void Write_IdentifierDetails(Utf8JsonWriter writer, IdentifierDetails value) => WriteIdentifierDetails(writer, value);
-
     // Property metadata the checked-in code calls but does not hold: each public property as reflection finds it.
     private static JsonPropertyInfo[] InvoiceVisibilityResponsePropInit(JsonSerializerOptions options)
         => typeof(InvoiceVisibilityResponse).GetProperties().Select(p => (JsonPropertyInfo)typeof(KSeFContext)
@@ -181,8 +163,8 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
 
     // Writers the checked-in code calls but does not hold: reflection metadata writes the value.
     private void InvoiceVisibilityResponseSerializeHandler(Utf8JsonWriter writer, InvoiceVisibilityResponse? value) => Reflect(writer, value);
-    private void wo(Utf8JsonWriter writer, Encryption? value) => Reflect(writer, value);
-    private void wo(Utf8JsonWriter writer, TokenResponse? value) => Reflect(writer, value);
+    private void EncryptionSerializeHandler(Utf8JsonWriter writer, Encryption? value) => Reflect(writer, value);
+    private void TokenResponseSerializeHandler(Utf8JsonWriter writer, TokenResponse? value) => Reflect(writer, value);
     private void Credential_Credential_Serialize<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
     private void ExceptionDefinitionSerializeHandler<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
     private void ExceptionDetailSerializeHandler<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
@@ -199,7 +181,7 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
     private void WriteCredentialQueryResponse<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
     private void WriteIdentifierDetails<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
     private void WriteSubjectName<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
-    private void Write_1_KSeFLinkException<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
+    private void KSeFLinkExceptionSerializeHandler<T>(Utf8JsonWriter writer, T value) => Reflect(writer, value);
 
     // Initializers the checked-in code calls but does not hold; their types are not served (see GetTypeInfo above).
     private static JsonPropertyInfo[] CreateCredentialQueryResponseProperties(JsonSerializerOptions options) => [];

@@ -8,7 +8,7 @@ public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSe
     /// </summary>
     private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentGetReferenceNumbersResponse> Create_PaymentGetReferenceNumbersResponse(global::System.Text.Json.JsonSerializerOptions options)
     {
-        if (!TryGetTypeInfoCached(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentGetReferenceNumbersResponse>? jsonTypeInfo))
+        if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentGetReferenceNumbersResponse>? jsonTypeInfo))
         {
             var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentGetReferenceNumbersResponse>
             {
@@ -268,7 +268,7 @@ public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSe
     /// </summary>
     private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse> Create_PaymentIdentifierResponse(global::System.Text.Json.JsonSerializerOptions options)
     {
-        if (!TryGetTypeInfoCached(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse>? jsonTypeInfo))
+        if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse>? jsonTypeInfo))
         {
             var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse>
             {

@@ -2,7 +2,7 @@ namespace KSeF.Link.KSeF.Implementation
 {
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext, global::System.Text.Json.Serialization.Metadata.IJsonTypeInfoResolver
     {
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] GetPropertyInfos(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] ResponseBasePropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[8];
             var info0 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.DateTime?>
@@ -170,13 +170,13 @@ namespace KSeF.Link.KSeF.Implementation
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> CreateSessionResponse(global::System.Text.Json.JsonSerializerOptions options)
         {
-            if (!TryGetTypeInfoCached(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>? jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>? jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>
                 {
                     ObjectCreator = static () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => KSeFContext.GetPropertyInfos(options),
+                    PropertyMetadataInitializer = _ => KSeFContext.ResponseBasePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = SerializeResponseBase
                 };

@@ -11,9 +11,9 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Builds the six property descriptors for RoleDetails, used on the metadata path (for
         /// example when reading JSON). Array slot order follows declaration order and should stay
-        /// in step with the field order in Write_0_RoleDetails.
+        /// in step with the field order in RoleDetailsSerializeHandler.
         /// </summary>
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] ___PropInit_RoleDetails_Type_0(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] RoleDetailsPropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             // Length 6 must equal the number of infoN blocks below; adding a property means
             // growing this array and filling the new index, or CreatePropertyInfo output is lost
@@ -132,7 +132,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// Fast-path writer that bypasses the property descriptors above. A null RoleDetails
         /// becomes a JSON null, not an empty object.
         /// </summary>
-        private void Write_0_RoleDetails(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails value)
+        private void RoleDetailsSerializeHandler(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails value)
         {
             if (value == null)
             {
@@ -155,7 +155,7 @@ namespace KSeF.Link.KSeF.Implementation
             // Delegates to the IdentifierDetails writer, which is expected to write null itself
             // when the identifier is null; the name has already been written, so a value must
             // follow.
-            this.Write_IdentifierDetails(writer, value.RoleAssigningAuthorIdentifier);
+            this.WriteIdentifierDetails(writer, value.RoleAssigningAuthorIdentifier);
             writer.WriteEndObject();
         }
 
@@ -178,7 +178,7 @@ namespace KSeF.Link.KSeF.Implementation
                     // ObjectCreator is null because arrays are created by the array converter
                     // itself, not by a parameterless constructor.
                     ObjectCreator = null,
-                    SerializeHandler = this.Write_1_RoleDetailsArray
+                    SerializeHandler = this.RoleDetailsArraySerializeHandler
                 };
 
                 jsonTypeInfo = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateArrayInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>(options, objectInfo);
@@ -192,10 +192,10 @@ namespace KSeF.Link.KSeF.Implementation
         }
 
         /// <summary>
-        /// Writes each element in index order through Write_0_RoleDetails, so null elements appear
+        /// Writes each element in index order through RoleDetailsSerializeHandler, so null elements appear
         /// as null entries and an empty array yields [].
         /// </summary>
-        private void Write_1_RoleDetailsArray(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[] value)
+        private void RoleDetailsArraySerializeHandler(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[] value)
         {
             if (value == null)
             {
@@ -206,7 +206,7 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteStartArray();
             for (int i = 0; i < value.Length; i++)
             {
-                this.Write_0_RoleDetails(writer, value[i]);
+                this.RoleDetailsSerializeHandler(writer, value[i]);
             }
 
             writer.WriteEndArray();
@@ -231,7 +231,7 @@ namespace KSeF.Link.KSeF.Implementation
                     ObjectWithParameterizedConstructorCreator = null,
                     PropertyMetadataInitializer = _ => KSeFLinkExceptionPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = this.Write_1_KSeFLinkException
+                    SerializeHandler = this.KSeFLinkExceptionSerializeHandler
                 };
 
                 jsonTypeInfo = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.Link.KSeFLinkException>(options, objectInfo);

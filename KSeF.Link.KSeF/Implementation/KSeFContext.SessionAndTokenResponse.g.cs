@@ -92,7 +92,7 @@ namespace KSeF.Link.KSeF.Implementation
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext, global::System.Text.Json.Serialization.Metadata.IJsonTypeInfoResolver
     {
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] xl(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] SessionResponsePropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             var properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[13];
             var info0 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
@@ -320,7 +320,7 @@ namespace KSeF.Link.KSeF.Implementation
         }
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
-        private void wo(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse value)
+        private void SessionResponseSerializeHandler(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse value)
         {
             if (value is null)
             {
@@ -332,7 +332,7 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteString(qu, value.Identifier);
             writer.WriteNumber(rc, value.RolesMask);
             writer.WritePropertyName(tp);
-            this.wo(writer, value.Encryption);
+            this.EncryptionSerializeHandler(writer, value.Encryption);
             writer.WriteString(tq, value.LastUsed);
             writer.WritePropertyName(su);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
@@ -357,17 +357,17 @@ namespace KSeF.Link.KSeF.Implementation
         }
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
-        private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> bpt(global::System.Text.Json.JsonSerializerOptions options)
+        private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> Create_TokenResponse(global::System.Text.Json.JsonSerializerOptions options)
         {
-            if (!wo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>
                 {
                     ObjectCreator = static () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => xl(options),
+                    PropertyMetadataInitializer = _ => SessionResponsePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = this.wo
+                    SerializeHandler = this.TokenResponseSerializeHandler
                 };
                 jsonTypeInfo = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>(options, objectInfo);
                 jsonTypeInfo.NumberHandling = null;

@@ -197,8 +197,8 @@ namespace KSeF.Link.KSeF.Implementation
                 var objectInfo = new JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse>
                 {
                     ObjectCreator = () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse(),
-                    PropertyMetadataInitializer = _ => AuthChallengeResponsePropInit(options),
-                    SerializeHandler = AuthChallengeResponseSerializeHandler
+                    PropertyMetadataInitializer = _ => CreateAuthChallengeResponseProperties(options),
+                    SerializeHandler = WriteAuthChallengeResponse
                 };
                 jsonTypeInfo = JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse>(options, objectInfo);
                 jsonTypeInfo.NumberHandling = default;

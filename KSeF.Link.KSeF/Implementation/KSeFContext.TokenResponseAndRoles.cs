@@ -240,9 +240,9 @@ namespace KSeF.Link.KSeF.Implementation
                 {
                     ObjectCreator = static () => new global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Abstraction_KSeF_Models_RoleDetailsPropInit(options),
+                    PropertyMetadataInitializer = _ => RoleDetailsPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = Abstraction_KSeF_Models_RoleDetailsSerializeHandler,
+                    SerializeHandler = RoleDetailsSerializeHandler,
                 };
 
                 jsonTypeInfo = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>(options, objectInfo);

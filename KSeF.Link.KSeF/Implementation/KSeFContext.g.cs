@@ -108,7 +108,7 @@ namespace KSeF.Link.KSeF.Implementation
                     ObjectWithParameterizedConstructorCreator = null,
                     PropertyMetadataInitializer = _ => InvoiceQueryParamsDetailPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = this.InvoiceQueryParamsDetailSerializeHandler,
+                    SerializeHandler = this.SerializeInvoiceQueryParamsDetail,
                 }
                 ;
 
