@@ -207,25 +207,25 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
         // Every property is always written, even when its value is null; nothing here skips nulls
         // or defaults.
         writer.WriteStartObject();
-        writer.WriteString(qu, value.Identifier);
-        writer.WriteString(st, value.Challenge);
+        writer.WriteString(PropName_identifier, value.Identifier);
+        writer.WriteString(PropName_challenge, value.Challenge);
         // Timestamp goes through its nullable DateTime metadata, so a missing value writes null
         // and a present value uses the configured DateTime format.
-        writer.WritePropertyName(su);
+        writer.WritePropertyName(PropName_timestamp);
         JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
         // WriteString with a null string writes a JSON null for that property, so the nullable
         // string properties need no separate check.
-        writer.WriteString(sv, value.ReferenceNumber);
+        writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
         // ProcessingCode is an int?, so it is serialized through its type info to write null when
         // unset; WriteNumber has no nullable overload.
-        writer.WritePropertyName(sw);
+        writer.WritePropertyName(PropName_processingCode);
         JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-        writer.WriteString(sx, value.ProcessingDescription);
-        writer.WriteString(sy, value.ElementReferenceNumber);
-        writer.WriteString(sz, value.InternalIdentifier);
-        writer.WriteString(ta, value.Upo);
+        writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+        writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+        writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+        writer.WriteString(PropName_upo, value.Upo);
         // A null OctetStream is written as null, like the string members above.
-        if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+        if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
         writer.WriteEndObject();
     }
 
@@ -233,7 +233,7 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
     /// Resolved on first access and cached in the field afterwards. The cast relies on Options
     /// returning the typed metadata for CredentialQueryResponse.
     /// </summary>
-    public JsonTypeInfo<CredentialQueryResponse?> CredentialQueryResponse => od ??= (JsonTypeInfo<CredentialQueryResponse?>)Options.GetTypeInfo(typeof(CredentialQueryResponse));
+    public JsonTypeInfo<CredentialQueryResponse?> CredentialQueryResponse => _CredentialQueryResponse ??= (JsonTypeInfo<CredentialQueryResponse?>)Options.GetTypeInfo(typeof(CredentialQueryResponse));
 
     private JsonTypeInfo<CredentialQueryResponse> CreateCredentialQueryResponse(JsonSerializerOptions options)
     {

@@ -7,7 +7,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> ContextName => ou ?? (ou = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.ContextName)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> ContextName => _ContextName ?? (_ContextName = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.ContextName)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> Create_ContextName(global::System.Text.Json.JsonSerializerOptions options)
         {
@@ -97,14 +97,14 @@ namespace KSeF.Link.KSeF.Implementation
                 return;
             }
 
-            // This fast path writes the fields in a fixed order from cached encoded names (uj, uk)
+            // This fast path writes the fields in a fixed order from cached encoded names (PropName_type, PropName_fullName)
             // and skips the property metadata. Renaming a JsonPropertyName means the cached name
             // must change too, or the two paths will disagree.
             writer.WriteStartObject();
             // Type and FullName are written even when they are null, as JSON null. No ignore
             // condition is set for them.
-            writer.WriteString(uj, value.Type);
-            writer.WriteString(uk, value.FullName);
+            writer.WriteString(PropName_type, value.Type);
+            writer.WriteString(PropName_fullName, value.FullName);
 
             writer.WriteEndObject();
         }
@@ -112,7 +112,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> CredentialAlter => ov ?? (ov = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialAlter)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> CredentialAlter => _CredentialAlter ?? (_CredentialAlter = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialAlter)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> Create_CredentialAlter(global::System.Text.Json.JsonSerializerOptions options)
         {
@@ -196,9 +196,9 @@ namespace KSeF.Link.KSeF.Implementation
             // Nested values go through their own serialize helpers after the property name. A null
             // identifier or a null role array is therefore handled by those helpers and is not
             // skipped here.
-            writer.WritePropertyName(ul);
+            writer.WritePropertyName(PropName_credentialsIdentifier);
             Serialize_KSeF_Link_KSeF_REST_Models_IdentifierDefinition(writer, value.CredentialsIdentifier);
-            writer.WritePropertyName(ui);
+            writer.WritePropertyName(PropName_credentialsRoleList);
             RoleDetailsArraySerializeHandler(writer, value.CredentialsRoleList);
 
             writer.WriteEndObject();
@@ -207,7 +207,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> CredentialQueryCriteriaAll => ow ?? (ow = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> CredentialQueryCriteriaAll => _CredentialQueryCriteriaAll ?? (_CredentialQueryCriteriaAll = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> Create_CredentialQueryCriteriaAll(global::System.Text.Json.JsonSerializerOptions options)
         {
@@ -334,11 +334,11 @@ namespace KSeF.Link.KSeF.Implementation
             // Type is read from the runtime object, so a subclass override decides the written
             // discriminator. The fast path writes "type" only once, even though the metadata lists
             // it twice.
-            writer.WriteString(uj, value.Type);
+            writer.WriteString(PropName_type, value.Type);
             // The scope and type result fields are written even when null, using the cached names
-            // um and un.
-            writer.WriteString(um, value.QueryCredentialsScopeResultType);
-            writer.WriteString(un, value.QueryCredentialsTypeResultType);
+            // PropName_queryCredentialsScopeResultType and PropName_queryCredentialsTypeResultType.
+            writer.WriteString(PropName_queryCredentialsScopeResultType, value.QueryCredentialsScopeResultType);
+            writer.WriteString(PropName_queryCredentialsTypeResultType, value.QueryCredentialsTypeResultType);
 
             writer.WriteEndObject();
         }
@@ -346,7 +346,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase> CredentialQueryCriteriaBase => ox ?? (ox = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase> CredentialQueryCriteriaBase => _CredentialQueryCriteriaBase ?? (_CredentialQueryCriteriaBase = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase)));
     }
 }
 #pragma warning restore CS8765

@@ -20,9 +20,9 @@ namespace KSeF.Link.KSeF.Implementation
 
     public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
     {
-        public JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoiceHideRequest> InvoiceHideRequest => pg ??= (JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoiceHideRequest>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.InvoiceHideRequest));
+        public JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoiceHideRequest> InvoiceHideRequest => _InvoiceHideRequest ??= (JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoiceHideRequest>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.InvoiceHideRequest));
 
-        public JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoicePayload> InvoicePayload => ph ??= (JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoicePayload>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.InvoicePayload));
+        public JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoicePayload> InvoicePayload => _InvoicePayload ??= (JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoicePayload>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.InvoicePayload));
 
         private JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.InvoiceHideCancelationRequest> Create_InvoiceHideCancelationRequest(JsonSerializerOptions options)
         {
@@ -97,8 +97,8 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WriteString(vd, value.HidingCancelationReason);
-            writer.WriteString(ve, value.KsefReferenceNumber);
+            writer.WriteString(PropName_hidingCancelationReason, value.HidingCancelationReason);
+            writer.WriteString(PropName_ksefReferenceNumber, value.KsefReferenceNumber);
             writer.WriteEndObject();
         }
 
@@ -175,8 +175,8 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WriteString(vf, value.HidingReason);
-            writer.WriteString(ve, value.KsefReferenceNumber);
+            writer.WriteString(PropName_hidingReason, value.HidingReason);
+            writer.WriteString(PropName_ksefReferenceNumber, value.KsefReferenceNumber);
             writer.WriteEndObject();
         }
 
@@ -288,11 +288,11 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WriteString(uj, value.Type);
-            writer.WriteString(vg, value.InvoiceBody);
-            writer.WritePropertyName(vh);
+            writer.WriteString(PropName_type, value.Type);
+            writer.WriteString(PropName_invoiceBody, value.InvoiceBody);
+            writer.WritePropertyName(PropName_encryptedInvoiceHash);
             InvoiceHashDefinitionSerializeHandler(writer, value.EncryptedInvoiceHash);
-            writer.WriteString(vi, value.EncryptedInvoiceBody);
+            writer.WriteString(PropName_encryptedInvoiceBody, value.EncryptedInvoiceBody);
 
             writer.WriteEndObject();
         }

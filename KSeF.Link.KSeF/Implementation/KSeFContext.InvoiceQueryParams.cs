@@ -22,46 +22,46 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteStartObject();
             // Property names come from cached name fields shared across serializers, so the same
             // key text is used wherever a given field name is reused.
-            writer.WritePropertyName(rv);
+            writer.WritePropertyName(PropName_amountFrom);
             // Nullable amounts go through the nullable decimal metadata, so a missing bound is
             // written as null rather than left out.
             JsonSerializer.Serialize(writer, value.AmountFrom, NullableDecimal);
-            writer.WritePropertyName(rw);
+            writer.WritePropertyName(PropName_amountTo);
             JsonSerializer.Serialize(writer, value.AmountTo, NullableDecimal);
-            writer.WritePropertyName(rx);
+            writer.WritePropertyName(PropName_amountType);
             JsonSerializer.Serialize(writer, value.AmountType, AmountType);
-            writer.WritePropertyName(ry);
+            writer.WritePropertyName(PropName_currencyCodes);
             // Lists are written through their own helpers; the key is written first so the helper
             // only has to emit the value.
             SerializeListCurrencyCode(writer, value.CurrencyCodes);
-            writer.WritePropertyName(rz);
+            writer.WritePropertyName(PropName_faP17Annotation);
             JsonSerializer.Serialize(writer, value.FaP17Annotation, NullableBoolean);
             // WriteString writes the key and value together; a null string is written as a JSON
             // null.
-            writer.WriteString(sa, value.InvoiceNumber);
-            writer.WritePropertyName(sb);
+            writer.WriteString(PropName_invoiceNumber, value.InvoiceNumber);
+            writer.WritePropertyName(PropName_invoiceTypes);
             SerializeListInvoiceType(writer, value.InvoiceTypes);
-            writer.WriteString(rl, value.KsefReferenceNumber);
-            writer.WriteString(rp, value.SubjectBy);
-            writer.WriteString(rq, value.SubjectTo);
+            writer.WriteString(PropName_ksefReferenceNumber, value.KsefReferenceNumber);
+            writer.WriteString(PropName_subjectBy, value.SubjectBy);
+            writer.WriteString(PropName_subjectTo, value.SubjectTo);
             // The casts reach the InvoicingDate and base members through the type hierarchy, so
             // the detail object is written as one flat JSON object with no nested parts; fields of
             // the range and base levels sit beside the detail fields.
-            writer.WriteString(sc, ((InvoiceQueryParamsRange)value).InvoicingDateFrom);
-            writer.WriteString(sd, ((InvoiceQueryParamsRange)value).InvoicingDateTo);
-            writer.WritePropertyName(se);
+            writer.WriteString(PropName_invoicingDateFrom, ((InvoiceQueryParamsRange)value).InvoicingDateFrom);
+            writer.WriteString(PropName_invoicingDateTo, ((InvoiceQueryParamsRange)value).InvoicingDateTo);
+            writer.WritePropertyName(PropName_subject);
             JsonSerializer.Serialize(writer, ((InvoiceQueryParamsBase)value).Subject, InvoiceSubject);
             // Paging values are plain ints and are always written as numbers, zero included.
-            writer.WriteNumber(sf, ((InvoiceQueryParamsBase)value).PageSkip);
-            writer.WriteNumber(sg, ((InvoiceQueryParamsBase)value).PageSize);
-            writer.WriteNumber(sh, ((InvoiceQueryParamsBase)value).PageLimit);
+            writer.WriteNumber(PropName_pageSkip, ((InvoiceQueryParamsBase)value).PageSkip);
+            writer.WriteNumber(PropName_pageSize, ((InvoiceQueryParamsBase)value).PageSize);
+            writer.WriteNumber(PropName_pageLimit, ((InvoiceQueryParamsBase)value).PageLimit);
             writer.WriteEndObject();
         }
         /// <summary>
         /// Metadata is built once on first access and cached in the backing field. A race can build
         /// it twice, but both copies are equivalent.
         /// </summary>
-        public JsonTypeInfo<InvoiceQueryParamsIncremental> InvoiceQueryParamsIncremental => ns ?? (ns = (JsonTypeInfo<InvoiceQueryParamsIncremental>)Options.GetTypeInfo(typeof(InvoiceQueryParamsIncremental)));
+        public JsonTypeInfo<InvoiceQueryParamsIncremental> InvoiceQueryParamsIncremental => _InvoiceQueryParamsIncremental ?? (_InvoiceQueryParamsIncremental = (JsonTypeInfo<InvoiceQueryParamsIncremental>)Options.GetTypeInfo(typeof(InvoiceQueryParamsIncremental)));
         private JsonTypeInfo<InvoiceQueryParamsIncremental> Create_InvoiceQueryParamsIncremental(JsonSerializerOptions options)
         {
             // When the options carry a runtime converter for this type, that converter's metadata
@@ -223,21 +223,21 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteStartObject();
             // DateTime values are written with WriteString, which produces an ISO 8601 round-trip
             // string.
-            writer.WriteString(si, value.AcquisitionTimestampThresholdFrom);
-            writer.WriteString(sj, value.AcquisitionTimestampThresholdTo);
-            writer.WritePropertyName(se);
+            writer.WriteString(PropName_acquisitionTimestampThresholdFrom, value.AcquisitionTimestampThresholdFrom);
+            writer.WriteString(PropName_acquisitionTimestampThresholdTo, value.AcquisitionTimestampThresholdTo);
+            writer.WritePropertyName(PropName_subject);
             // The subject is serialized through its own metadata, so a null subject is written as
             // null under its key.
             JsonSerializer.Serialize(writer, ((InvoiceQueryParamsBase)value).Subject, InvoiceSubject);
-            writer.WriteNumber(sf, ((InvoiceQueryParamsBase)value).PageSkip);
-            writer.WriteNumber(sg, ((InvoiceQueryParamsBase)value).PageSize);
-            writer.WriteNumber(sh, ((InvoiceQueryParamsBase)value).PageLimit);
+            writer.WriteNumber(PropName_pageSkip, ((InvoiceQueryParamsBase)value).PageSkip);
+            writer.WriteNumber(PropName_pageSize, ((InvoiceQueryParamsBase)value).PageSize);
+            writer.WriteNumber(PropName_pageLimit, ((InvoiceQueryParamsBase)value).PageLimit);
             writer.WriteEndObject();
         }
         /// <summary>
         /// The same caching pattern as the incremental metadata, with its own backing field.
         /// </summary>
-        public JsonTypeInfo<InvoiceQueryParamsRange> InvoiceQueryParamsRange => nt ?? (nt = (JsonTypeInfo<InvoiceQueryParamsRange>)Options.GetTypeInfo(typeof(InvoiceQueryParamsRange)));
+        public JsonTypeInfo<InvoiceQueryParamsRange> InvoiceQueryParamsRange => _InvoiceQueryParamsRange ?? (_InvoiceQueryParamsRange = (JsonTypeInfo<InvoiceQueryParamsRange>)Options.GetTypeInfo(typeof(InvoiceQueryParamsRange)));
         private JsonTypeInfo<InvoiceQueryParamsRange> Create_InvoiceQueryParamsRange(JsonSerializerOptions options)
         {
             // The same converter-first rule applies as for the incremental type.

@@ -11,7 +11,7 @@ namespace KSeF.Link.KSeF.Implementation
             // The metadata is resolved once through Options and cached in the field. Concurrent
             // first calls may both resolve it, and the last assignment wins, which is harmless
             // because both results come from the same options.
-            get => of ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse));
+            get => _InvoiceStatusResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse));
         }
 
         /// <summary>
@@ -298,32 +298,32 @@ namespace KSeF.Link.KSeF.Implementation
             // the ResponseBase members in declaration order. Any consumer that compares output
             // text depends on this order.
             writer.WriteStartObject();
-            // The names sg, td, te, tf and su through tb are precomputed property-name fields of
+            // The PropName_ fields written here are precomputed property-name fields of
             // this context. Each one must pair with the value written beside it, and none of them
             // is renamed by a naming policy at this point.
-            writer.WriteNumber(sg, value.PageSize);
-            writer.WriteNumber(td, value.PageOffset);
-            writer.WriteNumber(te, value.NumberOfElements);
-            writer.WritePropertyName(tf);
+            writer.WriteNumber(PropName_pageSize, value.PageSize);
+            writer.WriteNumber(PropName_pageOffset, value.PageOffset);
+            writer.WriteNumber(PropName_numberOfElements, value.NumberOfElements);
+            writer.WritePropertyName(PropName_invoiceHeaderList);
             // The header array is written by its own generated writer, which is expected to handle
             // a null InvoiceHeaderList as well as each element's object shape.
             InvoiceHeaderArraySerializeHandler(writer, value.InvoiceHeaderList);
-            writer.WritePropertyName(su);
+            writer.WritePropertyName(PropName_timestamp);
             // Nullable members go through JsonSerializer.Serialize with the context's own nullable
             // metadata, so a missing Timestamp is written as JSON null and a present one uses the
             // DateTime converter configured in the options.
             global::System.Text.Json.JsonSerializer.Serialize(writer, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Timestamp, NullableDateTime);
-            writer.WriteString(sv, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ReferenceNumber);
-            writer.WritePropertyName(sw);
+            writer.WriteString(PropName_referenceNumber, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ReferenceNumber);
+            writer.WritePropertyName(PropName_processingCode);
             // ProcessingCode follows the same path: null becomes JSON null, and any other value is
             // written as a plain number.
             global::System.Text.Json.JsonSerializer.Serialize(writer, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ProcessingCode, NullableInt32);
-            writer.WriteString(sx, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ProcessingDescription);
-            writer.WriteString(sy, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ElementReferenceNumber);
-            writer.WriteString(sz, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).InternalIdentifier);
-            writer.WriteString(ta, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Upo);
+            writer.WriteString(PropName_processingDescription, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ProcessingDescription);
+            writer.WriteString(PropName_elementReferenceNumber, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ElementReferenceNumber);
+            writer.WriteString(PropName_internalIdentifier, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).InternalIdentifier);
+            writer.WriteString(PropName_upo, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Upo);
             // A null OctetStream is written as null, like the string members above.
-            if (((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
+            if (((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
             writer.WriteEndObject();
         }
     }

@@ -183,18 +183,18 @@ namespace KSeF.Link.KSeF.Implementation
         return;
       }
       writer.WriteStartObject();
-      writer.WritePropertyName(tg);
+      writer.WritePropertyName(PropName_invoiceStatus);
       this.InvoiceStatusSerializeHandler(writer, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse)value).InvoiceStatus);
-      writer.WritePropertyName(su);
+      writer.WritePropertyName(PropName_timestamp);
       global::System.Text.Json.JsonSerializer.Serialize(writer, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Timestamp, NullableDateTime);
-      writer.WriteString(sv, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ReferenceNumber);
-      writer.WritePropertyName(sw);
+      writer.WriteString(PropName_referenceNumber, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ReferenceNumber);
+      writer.WritePropertyName(PropName_processingCode);
       global::System.Text.Json.JsonSerializer.Serialize(writer, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ProcessingCode, NullableInt32);
-      writer.WriteString(sx, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ProcessingDescription);
-      writer.WriteString(sy, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ElementReferenceNumber);
-      writer.WriteString(sz, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).InternalIdentifier);
-      writer.WriteString(ta, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Upo);
-      if (((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
+      writer.WriteString(PropName_processingDescription, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ProcessingDescription);
+      writer.WriteString(PropName_elementReferenceNumber, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).ElementReferenceNumber);
+      writer.WriteString(PropName_internalIdentifier, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).InternalIdentifier);
+      writer.WriteString(PropName_upo, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).Upo);
+      if (((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, ((global::KSeF.Link.Abstraction.KSeF.Models.Responses.ResponseBase)value).OctetStream);
       writer.WriteEndObject();
     }
 
@@ -203,7 +203,7 @@ namespace KSeF.Link.KSeF.Implementation
     /// </summary>
     public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse> InvoiceVisibilityResponse
     {
-      get => og ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse));
+      get => _InvoiceVisibilityResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse));
     }
 
     private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse> Create_InvoiceVisibilityResponse(global::System.Text.Json.JsonSerializerOptions options)

@@ -149,18 +149,18 @@ namespace KSeF.Link.KSeF.Implementation
                 // The DateTime values are written through WriteString, which uses the writer's own
                 // ISO 8601 round-trip format. Any converter configured for DateTime in the options
                 // is not applied on this path.
-                writer.WriteString(sc, value.InvoicingDateFrom);
-                writer.WriteString(sd, value.InvoicingDateTo);
+                writer.WriteString(PropName_invoicingDateFrom, value.InvoicingDateFrom);
+                writer.WriteString(PropName_invoicingDateTo, value.InvoicingDateTo);
                 // Subject is an enum, so it goes through its own type info. That way an enum
                 // converter registered in the options (for example one that writes names) is
                 // honoured, and no raw number is written here.
-                writer.WritePropertyName(se);
+                writer.WritePropertyName(PropName_subject);
                 JsonSerializer.Serialize(writer, value.Subject, InvoiceSubject);
                 // The paging values are written as plain JSON numbers. NumberHandling is null in
                 // their metadata, so they are never quoted as strings.
-                writer.WriteNumber(sf, value.PageSkip);
-                writer.WriteNumber(sg, value.PageSize);
-                writer.WriteNumber(sh, value.PageLimit);
+                writer.WriteNumber(PropName_pageSkip, value.PageSkip);
+                writer.WriteNumber(PropName_pageSize, value.PageSize);
+                writer.WriteNumber(PropName_pageLimit, value.PageLimit);
                 writer.WriteEndObject();
             }
             #endregion
@@ -172,7 +172,7 @@ namespace KSeF.Link.KSeF.Implementation
         {
             // The type info is resolved once through Options and cached in the field. Later reads
             // return the same instance, even if the options would now resolve differently.
-            get => this.nu ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceStatus>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceStatus));
+            get => this._InvoiceStatus ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceStatus>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceStatus));
         }
 
         private JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceStatus> Create_InvoiceStatus(JsonSerializerOptions options)
@@ -275,9 +275,9 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteStartObject();
             // WriteString with a null string writes a JSON null for that property, so a missing
             // invoice number or reference number still emits the key.
-            writer.WriteString(sa, value.InvoiceNumber);
-            writer.WriteString(rl, value.KsefReferenceNumber);
-            writer.WritePropertyName(ro);
+            writer.WriteString(PropName_invoiceNumber, value.InvoiceNumber);
+            writer.WriteString(PropName_ksefReferenceNumber, value.KsefReferenceNumber);
+            writer.WritePropertyName(PropName_acquisitionTimestamp);
             // The nullable timestamp is passed to its own type info instead of a direct write.
             // This lets it write null when no value is present and respect any DateTime converter
             // in the options.
@@ -291,7 +291,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceSubject> InvoiceSubject
         {
-            get => this.nv ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceSubject>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceSubject));
+            get => this._InvoiceSubject ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceSubject>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceSubject));
         }
 
         private JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceSubject> Create_InvoiceSubject(JsonSerializerOptions options)
@@ -313,7 +313,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType> InvoiceType
         {
-            get => this.nw ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType));
+            get => this._InvoiceType ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType));
         }
 
         private JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType> Create_InvoiceType(JsonSerializerOptions options)
@@ -337,7 +337,7 @@ namespace KSeF.Link.KSeF.Implementation
         {
             // Metadata for arrays of InvoiceType. It is resolved through Options like the others,
             // so each element uses whatever InvoiceType converter is in effect.
-            get => this.nx ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType[]>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType[]));
+            get => this._InvoiceTypeArray ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType[]>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceType[]));
         }
 
         #endregion

@@ -93,47 +93,64 @@ public partial class KSeFContext : JsonSerializerContext, IJsonTypeInfoResolver
     }
 
     // Backing fields of the typed properties.
-    private JsonTypeInfo<bool>? my; private JsonTypeInfo<bool?>? mz; private JsonTypeInfo<byte[]>? na;
-    private JsonTypeInfo<decimal>? nb; private JsonTypeInfo<decimal?>? nc; private JsonTypeInfo<KSeFEnvironment>? nd;
-    private JsonTypeInfo<Credential>? ne; private JsonTypeInfo<InvoiceHeader[]>? nq;
-    private JsonTypeInfo<InvoiceQueryParamsDetail>? nr; private JsonTypeInfo<InvoiceQueryParamsIncremental>? ns;
-    private JsonTypeInfo<InvoiceQueryParamsRange>? nt; private JsonTypeInfo<InvoiceStatus>? nu;
-    private JsonTypeInfo<InvoiceSubject>? nv; private JsonTypeInfo<InvoiceType>? nw;
-    private JsonTypeInfo<InvoiceType[]>? nx; private JsonTypeInfo<CredentialPermissionRequests>? ob;
-    private JsonTypeInfo<AuthChallengeResponse>? oc; private JsonTypeInfo<CredentialQueryResponse>? od;
-    private JsonTypeInfo<InvoiceStatusResponse>? of; private JsonTypeInfo<InvoiceVisibilityResponse>? og;
-    private JsonTypeInfo<PaymentIdentifierResponse>? oi; private JsonTypeInfo<SessionResponse>? ok;
-    private JsonTypeInfo<TokenResponse>? ol; private JsonTypeInfo<Role>? om; private JsonTypeInfo<RoleDetails>? oo;
-    private JsonTypeInfo<RoleDetails[]>? op; private JsonTypeInfo<KSeFLinkException>? oq;
-    private JsonTypeInfo<ContextName>? ou; private JsonTypeInfo<CredentialAlter>? ov;
-    private JsonTypeInfo<CredentialQueryCriteriaAll>? ow; private JsonTypeInfo<CredentialQueryCriteriaBase>? ox;
-    private JsonTypeInfo<InvoiceHideRequest>? pg; private JsonTypeInfo<InvoicePayload>? ph;
-    private JsonTypeInfo<InitSessionResponse>? qc; private JsonTypeInfo<IEnumerable<RoleDetails>>? qd;
-    private JsonTypeInfo<IEnumerable<ExceptionDetail>>? qe; private JsonTypeInfo<IDictionary>? qf;
-    private JsonTypeInfo<DateTime>? qg;
+    private JsonTypeInfo<bool>? _Boolean; private JsonTypeInfo<bool?>? _NullableBoolean; private JsonTypeInfo<byte[]>? _ByteArray;
+    private JsonTypeInfo<decimal>? _Decimal; private JsonTypeInfo<decimal?>? _NullableDecimal; private JsonTypeInfo<KSeFEnvironment>? _KSeFEnvironment;
+    private JsonTypeInfo<Credential>? _Credential; private JsonTypeInfo<InvoiceHeader[]>? _InvoiceHeaderArray;
+    private JsonTypeInfo<InvoiceQueryParamsDetail>? _InvoiceQueryParamsDetail; private JsonTypeInfo<InvoiceQueryParamsIncremental>? _InvoiceQueryParamsIncremental;
+    private JsonTypeInfo<InvoiceQueryParamsRange>? _InvoiceQueryParamsRange; private JsonTypeInfo<InvoiceStatus>? _InvoiceStatus;
+    private JsonTypeInfo<InvoiceSubject>? _InvoiceSubject; private JsonTypeInfo<InvoiceType>? _InvoiceType;
+    private JsonTypeInfo<InvoiceType[]>? _InvoiceTypeArray; private JsonTypeInfo<CredentialPermissionRequests>? _CredentialPermissionRequests;
+    private JsonTypeInfo<AuthChallengeResponse>? _AuthChallengeResponse; private JsonTypeInfo<CredentialQueryResponse>? _CredentialQueryResponse;
+    private JsonTypeInfo<InvoiceStatusResponse>? _InvoiceStatusResponse; private JsonTypeInfo<InvoiceVisibilityResponse>? _InvoiceVisibilityResponse;
+    private JsonTypeInfo<PaymentIdentifierResponse>? _PaymentIdentifierResponse; private JsonTypeInfo<SessionResponse>? _SessionResponse;
+    private JsonTypeInfo<TokenResponse>? _TokenResponse; private JsonTypeInfo<Role>? _Role; private JsonTypeInfo<RoleDetails>? _RoleDetails;
+    private JsonTypeInfo<RoleDetails[]>? _RoleDetailsArray; private JsonTypeInfo<KSeFLinkException>? _KSeFLinkException;
+    private JsonTypeInfo<ContextName>? _ContextName; private JsonTypeInfo<CredentialAlter>? _CredentialAlter;
+    private JsonTypeInfo<CredentialQueryCriteriaAll>? _CredentialQueryCriteriaAll; private JsonTypeInfo<CredentialQueryCriteriaBase>? _CredentialQueryCriteriaBase;
+    private JsonTypeInfo<InvoiceHideRequest>? _InvoiceHideRequest; private JsonTypeInfo<InvoicePayload>? _InvoicePayload;
+    private JsonTypeInfo<InitSessionResponse>? _InitSessionResponse; private JsonTypeInfo<IEnumerable<RoleDetails>>? _IEnumerableRoleDetails;
+    private JsonTypeInfo<IEnumerable<ExceptionDetail>>? _IEnumerableExceptionDetail; private JsonTypeInfo<IDictionary>? _IDictionary;
+    private JsonTypeInfo<DateTime>? _DateTime;
 
     // Property names the serialize handlers write.
     private static JsonEncodedText E(string name) => JsonEncodedText.Encode(name);
-    private static readonly JsonEncodedText qt = E("type"), qu = E("identifier"), rc = E("rolesMask"),
-        rk = E("invoiceReferenceNumber"), rl = E("ksefReferenceNumber"), rm = E("invoiceHash"),
-        rn = E("invoicingDate"), ro = E("acquisitionTimestamp"), rp = E("subjectBy"), rq = E("subjectTo"),
-        rr = E("net"), rs = E("vat"), rt = E("gross"), ru = E("currency"), rv = E("amountFrom"), rw = E("amountTo"),
-        rx = E("amountType"), ry = E("currencyCodes"), rz = E("faP17Annotation"), sa = E("invoiceNumber"),
-        sb = E("invoiceTypes"), sc = E("invoicingDateFrom"), sd = E("invoicingDateTo"), se = E("subject"),
-        sf = E("pageSkip"), sg = E("pageSize"), sh = E("pageLimit"), si = E("acquisitionTimestampThresholdFrom"),
-        sj = E("acquisitionTimestampThresholdTo"), so = E("issuedToIdentifier"), sp = E("issuedToName"),
-        sq = E("permission"), sr = E("permissionParams"), ss = E("credentialTypeResultType"), st = E("challenge"),
-        su = E("timestamp"), sv = E("referenceNumber"), sw = E("processingCode"), sx = E("processingDescription"),
-        sy = E("elementReferenceNumber"), sz = E("internalIdentifier"), ta = E("upo"), tb = E("octetStream"),
-        td = E("pageOffset"), te = E("numberOfElements"), tf = E("invoiceHeaderList"), tg = E("invoiceStatus"),
-        tm = E("ksefReferenceNumberList"), to = E("sessionToken"), tp = E("encryption"), tq = E("lastUsed"),
-        tr = E("authorisationToken"), ts = E("roleType"), tt = E("roleDescription"), tu = E("startTimestamp"),
-        tv = E("credentialsAssignmentType"), tw = E("roleAssigningAuthorIdentifier"), ui = E("credentialsRoleList"),
-        uj = E("type"), uk = E("fullName"), ul = E("credentialsIdentifier"), um = E("queryCredentialsScopeResultType"),
-        un = E("queryCredentialsTypeResultType"), ur = E("timestamp"), us = E("referenceNumber"),
-        vd = E("hidingCancelationReason"), ve = E("ksefReferenceNumber"), vf = E("hidingReason"),
-        vg = E("invoiceBody"), vh = E("encryptedInvoiceHash"), vi = E("encryptedInvoiceBody"), wm = E("exception"),
-        wn = E("sessionToken");
+    private static readonly JsonEncodedText PropName_type = E("type"), PropName_identifier = E("identifier"),
+        PropName_rolesMask = E("rolesMask"), PropName_invoiceReferenceNumber = E("invoiceReferenceNumber"),
+        PropName_ksefReferenceNumber = E("ksefReferenceNumber"), PropName_invoiceHash = E("invoiceHash"),
+        PropName_invoicingDate = E("invoicingDate"), PropName_acquisitionTimestamp = E("acquisitionTimestamp"),
+        PropName_subjectBy = E("subjectBy"), PropName_subjectTo = E("subjectTo"), PropName_net = E("net"),
+        PropName_vat = E("vat"), PropName_gross = E("gross"), PropName_currency = E("currency"),
+        PropName_amountFrom = E("amountFrom"), PropName_amountTo = E("amountTo"),
+        PropName_amountType = E("amountType"), PropName_currencyCodes = E("currencyCodes"),
+        PropName_faP17Annotation = E("faP17Annotation"), PropName_invoiceNumber = E("invoiceNumber"),
+        PropName_invoiceTypes = E("invoiceTypes"), PropName_invoicingDateFrom = E("invoicingDateFrom"),
+        PropName_invoicingDateTo = E("invoicingDateTo"), PropName_subject = E("subject"),
+        PropName_pageSkip = E("pageSkip"), PropName_pageSize = E("pageSize"), PropName_pageLimit = E("pageLimit"),
+        PropName_acquisitionTimestampThresholdFrom = E("acquisitionTimestampThresholdFrom"),
+        PropName_acquisitionTimestampThresholdTo = E("acquisitionTimestampThresholdTo"),
+        PropName_issuedToIdentifier = E("issuedToIdentifier"), PropName_issuedToName = E("issuedToName"),
+        PropName_permission = E("permission"), PropName_permissionParams = E("permissionParams"),
+        PropName_credentialTypeResultType = E("credentialTypeResultType"), PropName_challenge = E("challenge"),
+        PropName_timestamp = E("timestamp"), PropName_referenceNumber = E("referenceNumber"),
+        PropName_processingCode = E("processingCode"), PropName_processingDescription = E("processingDescription"),
+        PropName_elementReferenceNumber = E("elementReferenceNumber"),
+        PropName_internalIdentifier = E("internalIdentifier"), PropName_upo = E("upo"),
+        PropName_octetStream = E("octetStream"), PropName_pageOffset = E("pageOffset"),
+        PropName_numberOfElements = E("numberOfElements"), PropName_invoiceHeaderList = E("invoiceHeaderList"),
+        PropName_invoiceStatus = E("invoiceStatus"), PropName_ksefReferenceNumberList = E("ksefReferenceNumberList"),
+        PropName_sessionToken = E("sessionToken"), PropName_encryption = E("encryption"),
+        PropName_lastUsed = E("lastUsed"), PropName_authorisationToken = E("authorisationToken"),
+        PropName_roleType = E("roleType"), PropName_roleDescription = E("roleDescription"),
+        PropName_startTimestamp = E("startTimestamp"),
+        PropName_credentialsAssignmentType = E("credentialsAssignmentType"),
+        PropName_roleAssigningAuthorIdentifier = E("roleAssigningAuthorIdentifier"),
+        PropName_credentialsRoleList = E("credentialsRoleList"), PropName_fullName = E("fullName"),
+        PropName_credentialsIdentifier = E("credentialsIdentifier"),
+        PropName_queryCredentialsScopeResultType = E("queryCredentialsScopeResultType"),
+        PropName_queryCredentialsTypeResultType = E("queryCredentialsTypeResultType"),
+        PropName_hidingCancelationReason = E("hidingCancelationReason"), PropName_hidingReason = E("hidingReason"),
+        PropName_invoiceBody = E("invoiceBody"), PropName_encryptedInvoiceHash = E("encryptedInvoiceHash"),
+        PropName_encryptedInvoiceBody = E("encryptedInvoiceBody"), PropName_exception = E("exception");
 
     // Typed properties the handlers use that have no checked-in factory.
     public JsonTypeInfo<DateTime?> NullableDateTime => Reflected<DateTime?>();

@@ -235,20 +235,20 @@ public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSe
         // Properties are written in a fixed order: list, timestamp, the reference and processing
         // fields, then the binary payload.
         writer.WriteStartObject();
-        writer.WritePropertyName(tm);
+        writer.WritePropertyName(PropName_ksefReferenceNumberList);
         StringArraySerializeHandler(writer, value.KsefReferenceNumberList);
-        writer.WritePropertyName(su);
+        writer.WritePropertyName(PropName_timestamp);
         // The nullable DateTime and nullable int go through their own type infos rather than
         // direct writer calls. This lets a missing value come out as JSON null.
         global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
-        writer.WriteString(sv, value.ReferenceNumber);
-        writer.WritePropertyName(sw);
+        writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+        writer.WritePropertyName(PropName_processingCode);
         global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-        writer.WriteString(sx, value.ProcessingDescription);
-        writer.WriteString(sy, value.ElementReferenceNumber);
-        writer.WriteString(sz, value.InternalIdentifier);
-        writer.WriteString(ta, value.Upo);
-        if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+        writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+        writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+        writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+        writer.WriteString(PropName_upo, value.Upo);
+        if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
         writer.WriteEndObject();
     }
 
@@ -259,7 +259,7 @@ public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSe
     {
         // The type info is resolved once through Options and kept in the backing field. Later
         // reads return the same instance.
-        get => oi ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse));
+        get => _PaymentIdentifierResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.PaymentIdentifierResponse));
     }
 
     /// <summary>

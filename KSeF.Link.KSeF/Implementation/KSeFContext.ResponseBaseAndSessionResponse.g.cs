@@ -153,20 +153,20 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WritePropertyName(su);
+            writer.WritePropertyName(PropName_timestamp);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
-            writer.WriteString(sv, value.ReferenceNumber);
-            writer.WritePropertyName(sw);
+            writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+            writer.WritePropertyName(PropName_processingCode);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-            writer.WriteString(sx, value.ProcessingDescription);
-            writer.WriteString(sy, value.ElementReferenceNumber);
-            writer.WriteString(sz, value.InternalIdentifier);
-            writer.WriteString(ta, value.Upo);
-            if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+            writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+            writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+            writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+            writer.WriteString(PropName_upo, value.Upo);
+            if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
             writer.WriteEndObject();
         }
 
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> SessionResponse => ok ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> SessionResponse => _SessionResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> CreateSessionResponse(global::System.Text.Json.JsonSerializerOptions options)
         {

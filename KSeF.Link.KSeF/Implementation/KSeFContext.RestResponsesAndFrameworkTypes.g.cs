@@ -77,7 +77,7 @@ namespace KSeF.Link.KSeF.Implementation
 
             writer.WriteStartObject();
 
-            writer.WritePropertyName(wm);
+            writer.WritePropertyName(PropName_exception);
             ExceptionDefinitionSerializeHandler(writer, value.Exception!);
 
             writer.WriteEndObject();
@@ -86,7 +86,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// The JsonTypeInfo for <code>global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse</code>.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse> InitSessionResponse => this.qc ?? (this.qc = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse> InitSessionResponse => this._InitSessionResponse ?? (this._InitSessionResponse = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Responses.InitSessionResponse> Create_InitSessionResponse(global::System.Text.Json.JsonSerializerOptions options)
         {
@@ -183,9 +183,9 @@ namespace KSeF.Link.KSeF.Implementation
 
             writer.WriteStartObject();
 
-            writer.WriteString(ur, value.Timestamp);
-            writer.WriteString(us, value.ReferenceNumber);
-            writer.WritePropertyName(wn);
+            writer.WriteString(PropName_timestamp, value.Timestamp);
+            writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+            writer.WritePropertyName(PropName_sessionToken);
             SessionTokenSerializeHandler(writer, value.SessionToken!);
 
             writer.WriteEndObject();
@@ -194,7 +194,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// The JsonTypeInfo for <code>global::System.Collections.Generic.IEnumerable&lt;global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails&gt;</code>.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>> IEnumerableRoleDetails => this.qd ?? (this.qd = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>>)Options.GetTypeInfo(typeof(global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>> IEnumerableRoleDetails => this._IEnumerableRoleDetails ?? (this._IEnumerableRoleDetails = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>>)Options.GetTypeInfo(typeof(global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>)));
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>> Create_IEnumerableRoleDetails(global::System.Text.Json.JsonSerializerOptions options)
         {
             if (!TryGetTypeInfoForRuntimeCustomConverter<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>> jsonTypeInfo))
@@ -233,7 +233,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// The JsonTypeInfo for <code>global::System.Collections.Generic.IEnumerable&lt;global::KSeF.Link.KSeF.REST.Models.ExceptionDetail&gt;</code>.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>> IEnumerableExceptionDetail => this.qe ?? (this.qe = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>>)Options.GetTypeInfo(typeof(global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>> IEnumerableExceptionDetail => this._IEnumerableExceptionDetail ?? (this._IEnumerableExceptionDetail = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>>)Options.GetTypeInfo(typeof(global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>)));
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>> Create_IEnumerableExceptionDetail(global::System.Text.Json.JsonSerializerOptions options)
         {
             if (!TryGetTypeInfoForRuntimeCustomConverter<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.Generic.IEnumerable<global::KSeF.Link.KSeF.REST.Models.ExceptionDetail>> jsonTypeInfo))
@@ -272,7 +272,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// The JsonTypeInfo for <code>global::System.Collections.IDictionary</code>.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.IDictionary> IDictionary => this.qf ?? (this.qf = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.IDictionary>)Options.GetTypeInfo(typeof(global::System.Collections.IDictionary)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.IDictionary> IDictionary => this._IDictionary ?? (this._IDictionary = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.IDictionary>)Options.GetTypeInfo(typeof(global::System.Collections.IDictionary)));
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.IDictionary> Create_IDictionary(global::System.Text.Json.JsonSerializerOptions options)
         {
             if (!TryGetTypeInfoForRuntimeCustomConverter<global::System.Collections.IDictionary>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.Collections.IDictionary> jsonTypeInfo))
@@ -294,7 +294,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// The JsonTypeInfo for <code>global::System.DateTime</code>.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.DateTime> DateTime => this.qg ?? (this.qg = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.DateTime>)Options.GetTypeInfo(typeof(global::System.DateTime)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.DateTime> DateTime => this._DateTime ?? (this._DateTime = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.DateTime>)Options.GetTypeInfo(typeof(global::System.DateTime)));
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.DateTime> Create_DateTime(global::System.Text.Json.JsonSerializerOptions options)
         {
             if (!TryGetTypeInfoForRuntimeCustomConverter<global::System.DateTime>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::System.DateTime> jsonTypeInfo))

@@ -143,15 +143,15 @@ namespace KSeF.Link.KSeF.Implementation
             writer.WriteStartObject();
             // Null strings are written as JSON null by WriteString, so every key is always emitted
             // even when its value is missing.
-            writer.WriteString(qt, value.Type);
-            writer.WriteString(ts, value.RoleType);
-            writer.WriteString(tt, value.RoleDescription);
+            writer.WriteString(PropName_type, value.Type);
+            writer.WriteString(PropName_roleType, value.RoleType);
+            writer.WriteString(PropName_roleDescription, value.RoleDescription);
             // The property name is written first, then the value is handed to the nullable
             // DateTime type info, which writes either null or the date string in place.
-            writer.WritePropertyName(tu);
+            writer.WritePropertyName(PropName_startTimestamp);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.StartTimestamp, NullableDateTime);
-            writer.WriteString(tv, value.CredentialsAssignmentType);
-            writer.WritePropertyName(tw);
+            writer.WriteString(PropName_credentialsAssignmentType, value.CredentialsAssignmentType);
+            writer.WritePropertyName(PropName_roleAssigningAuthorIdentifier);
             // Delegates to the IdentifierDetails writer, which is expected to write null itself
             // when the identifier is null; the name has already been written, so a value must
             // follow.
@@ -164,7 +164,7 @@ namespace KSeF.Link.KSeF.Implementation
             // Resolved lazily from Options on first access and cached in a field; concurrent first
             // calls may both resolve, which is harmless because the options return the same cached
             // info.
-            get => op ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[]>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[]));
+            get => _RoleDetailsArray ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[]>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[]));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails[]> Create_RoleDetailsArray(global::System.Text.Json.JsonSerializerOptions options)
@@ -214,7 +214,7 @@ namespace KSeF.Link.KSeF.Implementation
 
         public JsonTypeInfo<global::KSeF.Link.Abstraction.Link.KSeFLinkException> KSeFLinkException
         {
-            get => oq ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.Link.KSeFLinkException>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.Link.KSeFLinkException));
+            get => _KSeFLinkException ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.Link.KSeFLinkException>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.Link.KSeFLinkException));
         }
 
         /// <summary>

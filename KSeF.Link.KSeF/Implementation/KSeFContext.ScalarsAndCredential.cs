@@ -22,7 +22,7 @@ namespace KSeF.Link.KSeF.Implementation
             // later reads skip the lookup. The ??= is not locked, so two threads reading at the
             // same time may both call GetTypeInfo, and the last assignment wins. The cast assumes
             // the resolver returns the bool contract for typeof(bool).
-            get => my ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool>)Options.GetTypeInfo(typeof(bool));
+            get => _Boolean ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool>)Options.GetTypeInfo(typeof(bool));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool> Create_Boolean(global::System.Text.Json.JsonSerializerOptions options)
@@ -44,7 +44,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool?> NullableBoolean
         {
-            get => mz ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool?>)Options.GetTypeInfo(typeof(bool?));
+            get => _NullableBoolean ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool?>)Options.GetTypeInfo(typeof(bool?));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<bool?> Create_Nullable_Boolean(global::System.Text.Json.JsonSerializerOptions options)
@@ -67,7 +67,7 @@ namespace KSeF.Link.KSeF.Implementation
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<byte[]> ByteArray
         {
             // byte[] is cached through the same unlocked ??= pattern as the other properties.
-            get => na ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<byte[]>)Options.GetTypeInfo(typeof(byte[]));
+            get => _ByteArray ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<byte[]>)Options.GetTypeInfo(typeof(byte[]));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<byte[]> Create_ByteArray(global::System.Text.Json.JsonSerializerOptions options)
@@ -87,7 +87,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal> Decimal
         {
-            get => nb ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal>)Options.GetTypeInfo(typeof(decimal));
+            get => _Decimal ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal>)Options.GetTypeInfo(typeof(decimal));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal> Create_Decimal(global::System.Text.Json.JsonSerializerOptions options)
@@ -107,7 +107,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal?> NullableDecimal
         {
-            get => nc ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal?>)Options.GetTypeInfo(typeof(decimal?));
+            get => _NullableDecimal ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal?>)Options.GetTypeInfo(typeof(decimal?));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<decimal?> Create_Nullable_Decimal(global::System.Text.Json.JsonSerializerOptions options)
@@ -128,7 +128,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment> KSeFEnvironment
         {
-            get => nd ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment));
+            get => _KSeFEnvironment ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment> Create_KSeFEnvironment(global::System.Text.Json.JsonSerializerOptions options)
@@ -149,7 +149,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Credential.Credential> Credential
         {
-            get => ne ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Credential.Credential>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Credential.Credential));
+            get => _Credential ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Credential.Credential>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Credential.Credential));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Credential.Credential> Create_Credential(global::System.Text.Json.JsonSerializerOptions options)

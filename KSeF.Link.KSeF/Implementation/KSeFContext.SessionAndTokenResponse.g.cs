@@ -328,22 +328,22 @@ namespace KSeF.Link.KSeF.Implementation
                 return;
             }
             writer.WriteStartObject();
-            writer.WriteString(to, value.SessionToken);
-            writer.WriteString(qu, value.Identifier);
-            writer.WriteNumber(rc, value.RolesMask);
-            writer.WritePropertyName(tp);
+            writer.WriteString(PropName_sessionToken, value.SessionToken);
+            writer.WriteString(PropName_identifier, value.Identifier);
+            writer.WriteNumber(PropName_rolesMask, value.RolesMask);
+            writer.WritePropertyName(PropName_encryption);
             this.EncryptionSerializeHandler(writer, value.Encryption);
-            writer.WriteString(tq, value.LastUsed);
-            writer.WritePropertyName(su);
+            writer.WriteString(PropName_lastUsed, value.LastUsed);
+            writer.WritePropertyName(PropName_timestamp);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
-            writer.WriteString(sv, value.ReferenceNumber);
-            writer.WritePropertyName(sw);
+            writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+            writer.WritePropertyName(PropName_processingCode);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-            writer.WriteString(sx, value.ProcessingDescription);
-            writer.WriteString(sy, value.ElementReferenceNumber);
-            writer.WriteString(sz, value.InternalIdentifier);
-            writer.WriteString(ta, value.Upo);
-            if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+            writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+            writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+            writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+            writer.WriteString(PropName_upo, value.Upo);
+            if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
             writer.WriteEndObject();
         }
 
@@ -353,7 +353,7 @@ namespace KSeF.Link.KSeF.Implementation
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> TokenResponse
         {
-            get => ol ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>)(this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse)));
+            get => _TokenResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>)(this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse)));
         }
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]

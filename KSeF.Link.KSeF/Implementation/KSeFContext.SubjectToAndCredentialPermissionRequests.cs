@@ -74,9 +74,9 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WritePropertyName(so);
+            writer.WritePropertyName(PropName_issuedToIdentifier);
             WriteIdentifierDetails(writer, value.IssuedToIdentifier);
-            writer.WritePropertyName(sp);
+            writer.WritePropertyName(PropName_issuedToName);
             WriteSubjectName(writer, value.IssuedToName);
             writer.WriteEndObject();
         }
@@ -86,7 +86,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Requests.CredentialPermissionRequests> CredentialPermissionRequests
         {
-            get => ob ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Requests.CredentialPermissionRequests>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Requests.CredentialPermissionRequests));
+            get => _CredentialPermissionRequests ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Requests.CredentialPermissionRequests>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Requests.CredentialPermissionRequests));
         }
 
         private JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Requests.CredentialPermissionRequests> Create_CredentialPermissionRequests(JsonSerializerOptions options)
@@ -174,11 +174,11 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WritePropertyName(sq);
+            writer.WritePropertyName(PropName_permission);
             JsonSerializer.Serialize(writer, value.Permission, CredentialPermission);
-            writer.WritePropertyName(sr);
+            writer.WritePropertyName(PropName_permissionParams);
             WriteCredentialPermissionParams(writer, value.PermissionParams);
-            writer.WriteString(ss, value.CredentialTypeResultType);
+            writer.WriteString(PropName_credentialTypeResultType, value.CredentialTypeResultType);
             writer.WriteEndObject();
         }
 
@@ -187,7 +187,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse> AuthChallengeResponse
         {
-            get => oc ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse));
+            get => _AuthChallengeResponse ??= (JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse));
         }
 
         private JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.AuthChallengeResponse> Create_AuthChallengeResponse(JsonSerializerOptions options)

@@ -191,18 +191,18 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WriteString(tr, value.AuthorisationToken);
-            writer.WriteNumber(rc, value.RolesMask);
-            writer.WritePropertyName(su);
+            writer.WriteString(PropName_authorisationToken, value.AuthorisationToken);
+            writer.WriteNumber(PropName_rolesMask, value.RolesMask);
+            writer.WritePropertyName(PropName_timestamp);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
-            writer.WriteString(sv, value.ReferenceNumber);
-            writer.WritePropertyName(sw);
+            writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+            writer.WritePropertyName(PropName_processingCode);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-            writer.WriteString(sx, value.ProcessingDescription);
-            writer.WriteString(sy, value.ElementReferenceNumber);
-            writer.WriteString(sz, value.InternalIdentifier);
-            writer.WriteString(ta, value.Upo);
-            if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+            writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+            writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+            writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+            writer.WriteString(PropName_upo, value.Upo);
+            if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
             writer.WriteEndObject();
         }
 
@@ -211,7 +211,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Role> Role
         {
-            get => om ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Role>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Role));
+            get => _Role ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Role>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Role));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Role> Create_Abstraction_KSeF_Models_Role(global::System.Text.Json.JsonSerializerOptions options)
@@ -229,7 +229,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// </summary>
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails> RoleDetails
         {
-            get => oo ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails));
+            get => _RoleDetails ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails));
         }
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.RoleDetails> Create_Abstraction_KSeF_Models_RoleDetails(global::System.Text.Json.JsonSerializerOptions options)

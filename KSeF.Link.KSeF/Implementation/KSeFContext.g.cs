@@ -28,20 +28,20 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WriteString(rk, value.InvoiceReferenceNumber);
-            writer.WriteString(rl, value.KsefReferenceNumber);
-            writer.WritePropertyName(rm);
+            writer.WriteString(PropName_invoiceReferenceNumber, value.InvoiceReferenceNumber);
+            writer.WriteString(PropName_ksefReferenceNumber, value.KsefReferenceNumber);
+            writer.WritePropertyName(PropName_invoiceHash);
             this.InvoiceHashSerializeHandler(writer, value.InvoiceHash);
-            writer.WriteString(rn, value.InvoicingDate);
-            writer.WriteString(ro, value.AcquisitionTimestamp);
-            writer.WritePropertyName(rp);
+            writer.WriteString(PropName_invoicingDate, value.InvoicingDate);
+            writer.WriteString(PropName_acquisitionTimestamp, value.AcquisitionTimestamp);
+            writer.WritePropertyName(PropName_subjectBy);
             this.SubjectBySerializeHandler(writer, value.SubjectBy);
-            writer.WritePropertyName(rq);
+            writer.WritePropertyName(PropName_subjectTo);
             this.SubjectToSerializeHandler(writer, value.SubjectTo);
-            writer.WriteString(rr, value.Net);
-            writer.WriteString(rs, value.Vat);
-            writer.WriteString(rt, value.Gross);
-            writer.WriteString(ru, value.Currency);
+            writer.WriteString(PropName_net, value.Net);
+            writer.WriteString(PropName_vat, value.Vat);
+            writer.WriteString(PropName_gross, value.Gross);
+            writer.WriteString(PropName_currency, value.Currency);
             writer.WriteEndObject();
         }
 
@@ -49,7 +49,7 @@ namespace KSeF.Link.KSeF.Implementation
         {
             get
             {
-                return this.nq ?? (this.nq = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceHeader[]>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceHeader[])));
+                return this._InvoiceHeaderArray ?? (this._InvoiceHeaderArray = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceHeader[]>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceHeader[])));
             }
         }
 
@@ -94,7 +94,7 @@ namespace KSeF.Link.KSeF.Implementation
         {
             get
             {
-                return this.nr ?? (this.nr = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsDetail>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsDetail)));
+                return this._InvoiceQueryParamsDetail ?? (this._InvoiceQueryParamsDetail = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsDetail>)this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Invoice.InvoiceQueryParamsDetail)));
             }
         }
 
