@@ -172,8 +172,7 @@ namespace KSeF.Link.KSeF.Implementation
             return (TResponse)Activator.CreateInstance(typeof(TResponse), 200, text.ParseCsv())!;
           }
 
-          var result = await response.Content.ReadFromJsonAsync<TResponse>(_jsonOptions);
-          return result!;
+          return (await response.Content.ReadFromJsonAsync<TResponse>(_jsonOptions))!;
         }
         else
         {

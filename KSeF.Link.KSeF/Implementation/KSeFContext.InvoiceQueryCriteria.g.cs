@@ -5,7 +5,7 @@ namespace KSeF.Link.KSeF.Implementation
 {
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext
     {
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] InvoiceQueryCriteriaPropInit(global::System.Text.Json.JsonSerializerOptions readedOptions)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] InvoiceQueryCriteriaPropInit(global::System.Text.Json.JsonSerializerOptions options)
     {
           global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] jsonPropertyInfo = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[16];
         var info0 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
@@ -24,7 +24,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105308),
             JsonPropertyName = o.fr(-219109219),
         };
-        jsonPropertyInfo[0] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info0);
+        jsonPropertyInfo[0] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info0);
 
         var info1 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.Nullable<decimal>>
         {
@@ -42,7 +42,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105826),
             JsonPropertyName = o.fr(-219107650),
         };
-        jsonPropertyInfo[1] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.Nullable<decimal>>(readedOptions, info1);
+        jsonPropertyInfo[1] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.Nullable<decimal>>(options, info1);
 
         var info2 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.Nullable<decimal>>
         {
@@ -60,7 +60,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105847),
             JsonPropertyName = o.fr(-219107671),
         };
-        jsonPropertyInfo[2] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.Nullable<decimal>>(readedOptions, info2);
+        jsonPropertyInfo[2] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.Nullable<decimal>>(options, info2);
 
         var info3 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
         {
@@ -78,7 +78,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105794),
             JsonPropertyName = o.fr(-219107746),
         };
-        jsonPropertyInfo[3] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info3);
+        jsonPropertyInfo[3] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info3);
 
         var info4 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string[]>
         {
@@ -96,7 +96,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105815),
             JsonPropertyName = o.fr(-219107767),
         };
-        jsonPropertyInfo[4] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string[]>(readedOptions, info4);
+        jsonPropertyInfo[4] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string[]>(options, info4);
 
         var info5 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.Nullable<bool>>
         {
@@ -114,7 +114,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105915),
             JsonPropertyName = o.fr(-219107739),
         };
-        jsonPropertyInfo[5] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.Nullable<bool>>(readedOptions, info5);
+        jsonPropertyInfo[5] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.Nullable<bool>>(options, info5);
 
         var info6 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
         {
@@ -132,7 +132,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105869),
             JsonPropertyName = o.fr(-219107821),
         };
-        jsonPropertyInfo[6] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info6);
+        jsonPropertyInfo[6] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info6);
 
         var info7 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string[]>
         {
@@ -150,7 +150,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105873),
             JsonPropertyName = o.fr(-219107825),
         };
-        jsonPropertyInfo[7] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string[]>(readedOptions, info7);
+        jsonPropertyInfo[7] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string[]>(options, info7);
 
         var info8 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
         {
@@ -168,7 +168,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105612),
             JsonPropertyName = o.fr(-219107549),
         };
-        jsonPropertyInfo[8] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info8);
+        jsonPropertyInfo[8] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info8);
 
         var info9 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::KSeF.Link.KSeF.REST.Models.SubjectByDefinition>
         {
@@ -186,7 +186,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219110882),
             JsonPropertyName = o.fr(-219107784),
         };
-        jsonPropertyInfo[9] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::KSeF.Link.KSeF.REST.Models.SubjectByDefinition>(readedOptions, info9);
+        jsonPropertyInfo[9] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::KSeF.Link.KSeF.REST.Models.SubjectByDefinition>(options, info9);
 
         var info10 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::KSeF.Link.KSeF.REST.Models.SubjectToDefinition>
         {
@@ -204,7 +204,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219110864),
             JsonPropertyName = o.fr(-219107800),
         };
-        jsonPropertyInfo[10] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::KSeF.Link.KSeF.REST.Models.SubjectToDefinition>(readedOptions, info10);
+        jsonPropertyInfo[10] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::KSeF.Link.KSeF.REST.Models.SubjectToDefinition>(options, info10);
 
         var info11 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
         {
@@ -222,7 +222,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105308),
             JsonPropertyName = o.fr(-219109219),
         };
-        jsonPropertyInfo[11] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info11);
+        jsonPropertyInfo[11] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info11);
 
         var info12 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.DateTime>
         {
@@ -240,7 +240,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105960),
             JsonPropertyName = o.fr(-219107880),
         };
-        jsonPropertyInfo[12] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.DateTime>(readedOptions, info12);
+        jsonPropertyInfo[12] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.DateTime>(options, info12);
 
         var info13 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.DateTime>
         {
@@ -258,7 +258,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105936),
             JsonPropertyName = o.fr(-219107856),
         };
-        jsonPropertyInfo[13] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.DateTime>(readedOptions, info13);
+        jsonPropertyInfo[13] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<global::System.DateTime>(options, info13);
 
         var info14 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
         {
@@ -276,7 +276,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219105308),
             JsonPropertyName = o.fr(-219109219),
         };
-        jsonPropertyInfo[14] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info14);
+        jsonPropertyInfo[14] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info14);
 
         var info15 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
         {
@@ -294,7 +294,7 @@ namespace KSeF.Link.KSeF.Implementation
             PropertyName = o.fr(-219110804),
             JsonPropertyName = o.fr(-219107858),
         };
-        jsonPropertyInfo[15] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(readedOptions, info15);
+        jsonPropertyInfo[15] = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreatePropertyInfo<string>(options, info15);
 
             return jsonPropertyInfo;
         }
