@@ -2,7 +2,7 @@ namespace KSeF.Link.KSeF.Implementation
 {
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext, global::System.Text.Json.Serialization.Metadata.IJsonTypeInfoResolver
     {
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] GetPropertyInfos(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] ResponseBasePropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[8];
             var info0 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<global::System.DateTime?>
@@ -153,30 +153,30 @@ namespace KSeF.Link.KSeF.Implementation
             }
 
             writer.WriteStartObject();
-            writer.WritePropertyName(su);
+            writer.WritePropertyName(PropName_timestamp);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
-            writer.WriteString(sv, value.ReferenceNumber);
-            writer.WritePropertyName(sw);
+            writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+            writer.WritePropertyName(PropName_processingCode);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-            writer.WriteString(sx, value.ProcessingDescription);
-            writer.WriteString(sy, value.ElementReferenceNumber);
-            writer.WriteString(sz, value.InternalIdentifier);
-            writer.WriteString(ta, value.Upo);
-            if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+            writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+            writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+            writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+            writer.WriteString(PropName_upo, value.Upo);
+            if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
             writer.WriteEndObject();
         }
 
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> SessionResponse => ok ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> SessionResponse => _SessionResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>)Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse> CreateSessionResponse(global::System.Text.Json.JsonSerializerOptions options)
         {
-            if (!TryGetTypeInfoCached(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>? jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>? jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse>
                 {
                     ObjectCreator = static () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => KSeFContext.GetPropertyInfos(options),
+                    PropertyMetadataInitializer = _ => KSeFContext.ResponseBasePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = SerializeResponseBase
                 };

@@ -69,8 +69,8 @@ namespace KSeF.Link.KSeF.Implementation
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceQueryResponse))]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceSendRequest))]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceStatusResponse))]
-    [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitHideRequest))]
-    [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilitShowRequest))]
+    [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityHideRequest))]
+    [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.KSeF.REST.Requests.InvoiceVisibilityShowRequest))]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.InvoiceVisibilityResponse))]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.Abstraction.KSeF.KSeFEnvironment))]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::KSeF.Link.Abstraction.Link.KSeFLinkException))]
@@ -92,7 +92,7 @@ namespace KSeF.Link.KSeF.Implementation
     public partial class KSeFContext : global::System.Text.Json.Serialization.JsonSerializerContext, global::System.Text.Json.Serialization.Metadata.IJsonTypeInfoResolver
     {
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] xl(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] SessionResponsePropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             var properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[13];
             var info0 = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfoValues<string>
@@ -320,7 +320,7 @@ namespace KSeF.Link.KSeF.Implementation
         }
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
-        private void wo(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse value)
+        private void SessionResponseSerializeHandler(global::System.Text.Json.Utf8JsonWriter writer, global::KSeF.Link.Abstraction.KSeF.Models.Responses.SessionResponse value)
         {
             if (value is null)
             {
@@ -328,22 +328,22 @@ namespace KSeF.Link.KSeF.Implementation
                 return;
             }
             writer.WriteStartObject();
-            writer.WriteString(to, value.SessionToken);
-            writer.WriteString(qu, value.Identifier);
-            writer.WriteNumber(rc, value.RolesMask);
-            writer.WritePropertyName(tp);
-            this.wo(writer, value.Encryption);
-            writer.WriteString(tq, value.LastUsed);
-            writer.WritePropertyName(su);
+            writer.WriteString(PropName_sessionToken, value.SessionToken);
+            writer.WriteString(PropName_identifier, value.Identifier);
+            writer.WriteNumber(PropName_rolesMask, value.RolesMask);
+            writer.WritePropertyName(PropName_encryption);
+            this.EncryptionSerializeHandler(writer, value.Encryption);
+            writer.WriteString(PropName_lastUsed, value.LastUsed);
+            writer.WritePropertyName(PropName_timestamp);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.Timestamp, NullableDateTime);
-            writer.WriteString(sv, value.ReferenceNumber);
-            writer.WritePropertyName(sw);
+            writer.WriteString(PropName_referenceNumber, value.ReferenceNumber);
+            writer.WritePropertyName(PropName_processingCode);
             global::System.Text.Json.JsonSerializer.Serialize(writer, value.ProcessingCode, NullableInt32);
-            writer.WriteString(sx, value.ProcessingDescription);
-            writer.WriteString(sy, value.ElementReferenceNumber);
-            writer.WriteString(sz, value.InternalIdentifier);
-            writer.WriteString(ta, value.Upo);
-            if (value.OctetStream is null) writer.WriteNull(tb); else writer.WriteBase64String(tb, value.OctetStream);
+            writer.WriteString(PropName_processingDescription, value.ProcessingDescription);
+            writer.WriteString(PropName_elementReferenceNumber, value.ElementReferenceNumber);
+            writer.WriteString(PropName_internalIdentifier, value.InternalIdentifier);
+            writer.WriteString(PropName_upo, value.Upo);
+            if (value.OctetStream is null) writer.WriteNull(PropName_octetStream); else writer.WriteBase64String(PropName_octetStream, value.OctetStream);
             writer.WriteEndObject();
         }
 
@@ -353,21 +353,21 @@ namespace KSeF.Link.KSeF.Implementation
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
         public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> TokenResponse
         {
-            get => ol ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>)(this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse)));
+            get => _TokenResponse ??= (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>)(this.Options.GetTypeInfo(typeof(global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse)));
         }
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "8.0.9.3103")]
-        private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> bpt(global::System.Text.Json.JsonSerializerOptions options)
+        private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> Create_TokenResponse(global::System.Text.Json.JsonSerializerOptions options)
         {
-            if (!wo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>
                 {
                     ObjectCreator = static () => new global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => xl(options),
+                    PropertyMetadataInitializer = _ => SessionResponsePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
-                    SerializeHandler = this.wo
+                    SerializeHandler = this.TokenResponseSerializeHandler
                 };
                 jsonTypeInfo = global::System.Text.Json.Serialization.Metadata.JsonMetadataServices.CreateObjectInfo<global::KSeF.Link.Abstraction.KSeF.Models.Responses.TokenResponse>(options, objectInfo);
                 jsonTypeInfo.NumberHandling = null;

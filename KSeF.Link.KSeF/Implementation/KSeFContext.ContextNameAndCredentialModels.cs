@@ -7,14 +7,14 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> ContextName => ou ?? (ou = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.ContextName)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> ContextName => _ContextName ?? (_ContextName = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.ContextName)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> Create_ContextName(global::System.Text.Json.JsonSerializerOptions options)
         {
             // Runtime customization means the options carry a converter for this type. In that case
             // the converter's info is used and only OriginatingResolver is stamped, and the
             // fast-path handler below is not attached.
-            if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.ContextName> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.ContextName>
                 {
@@ -23,7 +23,7 @@ namespace KSeF.Link.KSeF.Implementation
                     // keeps the model's default.
                     ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Models.ContextName(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Serialize_ContextName_Properties(options),
+                    PropertyMetadataInitializer = _ => ContextNamePropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = Serialize_ContextName
                 };
@@ -40,7 +40,7 @@ namespace KSeF.Link.KSeF.Implementation
             return jsonTypeInfo;
         }
 
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] Serialize_ContextName_Properties(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] ContextNamePropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             var properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[2];
 
@@ -97,14 +97,14 @@ namespace KSeF.Link.KSeF.Implementation
                 return;
             }
 
-            // This fast path writes the fields in a fixed order from cached encoded names (uj, uk)
+            // This fast path writes the fields in a fixed order from cached encoded names (PropName_type, PropName_fullName)
             // and skips the property metadata. Renaming a JsonPropertyName means the cached name
             // must change too, or the two paths will disagree.
             writer.WriteStartObject();
             // Type and FullName are written even when they are null, as JSON null. No ignore
             // condition is set for them.
-            writer.WriteString(uj, value.Type);
-            writer.WriteString(uk, value.FullName);
+            writer.WriteString(PropName_type, value.Type);
+            writer.WriteString(PropName_fullName, value.FullName);
 
             writer.WriteEndObject();
         }
@@ -112,19 +112,19 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> CredentialAlter => ov ?? (ov = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialAlter)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> CredentialAlter => _CredentialAlter ?? (_CredentialAlter = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialAlter)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> Create_CredentialAlter(global::System.Text.Json.JsonSerializerOptions options)
         {
             // Same flow as for ContextName: the custom-converter path keeps the converter's info and
             // only sets the resolver link.
-            if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialAlter> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.CredentialAlter>
                 {
                     ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Models.CredentialAlter(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Serialize_CredentialAlter_Properties(options),
+                    PropertyMetadataInitializer = _ => CredentialAlterPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = Serialize_CredentialAlter
                 };
@@ -137,7 +137,7 @@ namespace KSeF.Link.KSeF.Implementation
             return jsonTypeInfo;
         }
 
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] Serialize_CredentialAlter_Properties(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] CredentialAlterPropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             var properties = new global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[2];
 
@@ -196,10 +196,10 @@ namespace KSeF.Link.KSeF.Implementation
             // Nested values go through their own serialize helpers after the property name. A null
             // identifier or a null role array is therefore handled by those helpers and is not
             // skipped here.
-            writer.WritePropertyName(ul);
+            writer.WritePropertyName(PropName_credentialsIdentifier);
             Serialize_KSeF_Link_KSeF_REST_Models_IdentifierDefinition(writer, value.CredentialsIdentifier);
-            writer.WritePropertyName(ui);
-            Serialize_global_KSeF_Link_Abstraction_KSeF_Models_RoleDetails_array(writer, value.CredentialsRoleList);
+            writer.WritePropertyName(PropName_credentialsRoleList);
+            RoleDetailsArraySerializeHandler(writer, value.CredentialsRoleList);
 
             writer.WriteEndObject();
         }
@@ -207,13 +207,13 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> CredentialQueryCriteriaAll => ow ?? (ow = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> CredentialQueryCriteriaAll => _CredentialQueryCriteriaAll ?? (_CredentialQueryCriteriaAll = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll)));
 
         private global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> Create_CredentialQueryCriteriaAll(global::System.Text.Json.JsonSerializerOptions options)
         {
             // Same flow as for ContextName: the custom-converter path keeps the converter's info and
             // only sets the resolver link.
-            if (!TryGetTypeInfoForRuntimeCustomization(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> jsonTypeInfo))
+            if (!TryGetTypeInfoForRuntimeCustomConverter(options, out global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll> jsonTypeInfo))
             {
                 var objectInfo = new global::System.Text.Json.Serialization.Metadata.JsonObjectInfoValues<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll>
                 {
@@ -222,7 +222,7 @@ namespace KSeF.Link.KSeF.Implementation
                     // never assigned.
                     ObjectCreator = static () => new global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaAll(),
                     ObjectWithParameterizedConstructorCreator = null,
-                    PropertyMetadataInitializer = _ => Serialize_CredentialQueryCriteriaAll_Properties(options),
+                    PropertyMetadataInitializer = _ => CredentialQueryCriteriaAllPropInit(options),
                     ConstructorParameterMetadataInitializer = null,
                     SerializeHandler = Serialize_CredentialQueryCriteriaAll
                 };
@@ -235,7 +235,7 @@ namespace KSeF.Link.KSeF.Implementation
             return jsonTypeInfo;
         }
 
-        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] Serialize_CredentialQueryCriteriaAll_Properties(global::System.Text.Json.JsonSerializerOptions options)
+        private static global::System.Text.Json.Serialization.Metadata.JsonPropertyInfo[] CredentialQueryCriteriaAllPropInit(global::System.Text.Json.JsonSerializerOptions options)
         {
             // Four entries for three JSON fields: "type" is listed twice, once from
             // CredentialQueryCriteriaAll and once from CredentialQueryCriteriaBase, so the
@@ -334,11 +334,11 @@ namespace KSeF.Link.KSeF.Implementation
             // Type is read from the runtime object, so a subclass override decides the written
             // discriminator. The fast path writes "type" only once, even though the metadata lists
             // it twice.
-            writer.WriteString(uj, value.Type);
+            writer.WriteString(PropName_type, value.Type);
             // The scope and type result fields are written even when null, using the cached names
-            // um and un.
-            writer.WriteString(um, value.QueryCredentialsScopeResultType);
-            writer.WriteString(un, value.QueryCredentialsTypeResultType);
+            // PropName_queryCredentialsScopeResultType and PropName_queryCredentialsTypeResultType.
+            writer.WriteString(PropName_queryCredentialsScopeResultType, value.QueryCredentialsScopeResultType);
+            writer.WriteString(PropName_queryCredentialsTypeResultType, value.QueryCredentialsTypeResultType);
 
             writer.WriteEndObject();
         }
@@ -346,7 +346,7 @@ namespace KSeF.Link.KSeF.Implementation
         /// <summary>
         /// Defines the source generated JSON serialization contract metadata for a given type.
         /// </summary>
-        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase> CredentialQueryCriteriaBase => ox ?? (ox = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase)));
+        public global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase> CredentialQueryCriteriaBase => _CredentialQueryCriteriaBase ?? (_CredentialQueryCriteriaBase = (global::System.Text.Json.Serialization.Metadata.JsonTypeInfo<global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase>)Options.GetTypeInfo(typeof(global::KSeF.Link.KSeF.REST.Models.CredentialQueryCriteriaBase)));
     }
 }
 #pragma warning restore CS8765
