@@ -18,7 +18,7 @@ public static class AgentConstants
         /// <summary>
         /// The job's retry counter; ScheduleRetry reads and raises it under the same key.
         /// </summary>
-        public const string AgentId = KSeFLinkContextKeys.RetryCount;
+        public const string RetryCount = KSeFLinkContextKeys.RetryCount;
         public const string KSeFLinkContext = nameof(Models.Contexts.KSeFLinkContext);
         public const string Reschedule = nameof(Reschedule);
         public const string RetryInterval = nameof(RetryInterval);

@@ -40,14 +40,14 @@ namespace KSeF.Link.Agent.Jobs
         public virtual Task Execute(IJobExecutionContext context) => Task.CompletedTask;
 
         /// <summary>
-        /// Builds the job data map with agent id and link context always present. With no param
+        /// Builds the job data map with retry count and link context always present. With no param
         /// types, args are ignored; otherwise counts must match and each non-null arg must be
         /// exactly the declared type (a subclass is rejected).
         /// </summary>
-        public static JobDataMap GetParams(int agentId, KSeFLinkContext linkContext, Type[] paramTypes, string[] paramNames, params object[] args)
+        public static JobDataMap GetParams(int retryCount, KSeFLinkContext linkContext, Type[] paramTypes, string[] paramNames, params object[] args)
         {
             Dictionary<string, object?> jobParams = new Dictionary<string, object?>();
-            jobParams.Add(AgentConstants.JobParams.AgentId, agentId);
+            jobParams.Add(AgentConstants.JobParams.RetryCount, retryCount);
             jobParams.Add(AgentConstants.JobParams.KSeFLinkContext, linkContext);
             // GetJob, StatusJob and CheckStatusJob read the context under this key.
             jobParams.Add(c.fg(-548201607), linkContext);
@@ -82,12 +82,12 @@ namespace KSeF.Link.Agent.Jobs
             IJobExecutionContext context,
             Func<Details, Task> service)
         {
-            int agentId = Convert.ToInt32(context.MergedJobDataMap[AgentConstants.JobParams.AgentId]);
+            int retryCount = Convert.ToInt32(context.MergedJobDataMap[AgentConstants.JobParams.RetryCount]);
             KSeFLinkContext linkContext = (KSeFLinkContext)context.MergedJobDataMap[AgentConstants.JobParams.KSeFLinkContext];
 
             Details jobDetails = new Details();
-            _logger.LogDebug($"{context.JobDetail} started for Agent {agentId}");
-            jobDetails.AddInfo(AgentConstants.JobParams.AgentId, agentId);
+            _logger.LogDebug($"{context.JobDetail} started for Agent {retryCount}");
+            jobDetails.AddInfo(AgentConstants.JobParams.RetryCount, retryCount);
             // Result is set before the body runs, so info added later, including on failure, is
             // visible through the same Details instance.
             context.Result = jobDetails;

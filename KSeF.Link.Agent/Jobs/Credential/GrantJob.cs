@@ -30,7 +30,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
         public static string[] ParamNames => ["CredentialGrantContext"];
 
         /// <summary>
-        /// Agent id is always 0 for this job; args must hold exactly one CredentialGrantContext.
+        /// The retry count starts at 0; args must hold exactly one CredentialGrantContext.
         /// </summary>
         public static JobDataMap Params(KSeFLinkContext linkContext, params object[] args)
                                             => GetParams(0, linkContext, ParamTypes, ParamNames, args);
