@@ -29,11 +29,11 @@ public class CredentialQueryHandler(ILogger<CredentialQueryHandler> logger, ISch
 
     // The base handler logs, reports the CredentialQuery_Queued status and hands this callback a
     // scheduler and context; the job is triggered only inside that callback.
-    await QueuedMessageAsync(message, CallbackStatus.CredentialQuery_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.CredentialQuery_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; the message's id travels in the context, so
       // the job's callbacks land on this request's result.
-      await schedulertest.TriggerJob<QueryJob>(context, message.GetCredentialQueryContext());
+      await scheduler.TriggerJob<QueryJob>(context, message.GetCredentialQueryContext());
     });
   }
 }

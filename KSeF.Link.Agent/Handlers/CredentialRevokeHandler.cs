@@ -29,11 +29,11 @@ public class CredentialRevokeHandler(ILogger<CredentialRevokeHandler> logger, IS
 
     // The base handler reports CredentialRevoke_Queued before or around running this callback; the
     // status must match the revoke job triggered below.
-    await QueuedMessageAsync(message, CallbackStatus.CredentialRevoke_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.CredentialRevoke_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; the revoke context built from the message is
       // its only parameter.
-      await schedulertest.TriggerJob<RevokeJob>(context, message.GetCredentialRevokeContext());
+      await scheduler.TriggerJob<RevokeJob>(context, message.GetCredentialRevokeContext());
     });
   }
 }

@@ -29,11 +29,11 @@ public class InvoiceGetHandler(ILogger<InvoiceGetHandler> logger, ISchedulerFact
 
     // The base handler reports InvoiceGet_Queued and passes the scheduler and context into this
     // callback, which only triggers the job.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceGet_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceGet_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; the message's id travels in the context, so
       // fetch jobs of separate requests report to their own results.
-      await schedulertest.TriggerJob<GetJob>(context, message.KsefReferenceNumber);
+      await scheduler.TriggerJob<GetJob>(context, message.KsefReferenceNumber);
     });
   }
 }

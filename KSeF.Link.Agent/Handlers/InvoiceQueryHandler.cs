@@ -29,11 +29,11 @@ public class InvoiceQueryHandler(ILogger<InvoiceQueryHandler> logger, IScheduler
 
     // The base handler reports InvoiceQuery_Queued and passes the scheduler and context in; the
     // status and job kind below must stay paired.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceQuery_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceQuery_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; the query context built from the message is
       // its only parameter.
-      await schedulertest.TriggerJob<QueryStartJob>(context, message.GetInvoiceQueryContext());
+      await scheduler.TriggerJob<QueryStartJob>(context, message.GetInvoiceQueryContext());
     });
   }
 }

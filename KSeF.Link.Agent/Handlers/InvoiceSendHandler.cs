@@ -29,11 +29,11 @@ public class InvoiceSendHandler(ILogger<InvoiceSendHandler> logger, ISchedulerFa
 
     // The base handler reports InvoiceSend_Queued and passes the scheduler and context in; the send
     // job starts only from this callback.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceSend_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceSend_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; each send request triggers it with its own
       // invoice number and body.
-      await schedulertest.TriggerJob<SendJob>(context, message.InvoiceNumber, message.InvoiceBody);
+      await scheduler.TriggerJob<SendJob>(context, message.InvoiceNumber, message.InvoiceBody);
     });
   }
 }

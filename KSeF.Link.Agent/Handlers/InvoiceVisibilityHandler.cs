@@ -29,11 +29,11 @@ public class InvoiceVisibilityHandler(ILogger<InvoiceVisibilityHandler> logger, 
 
     // The base handler reports InvoiceVisibility_Queued and passes the scheduler and context in;
     // the status must match the visibility job triggered below.
-    await QueuedMessageAsync(message, CallbackStatus.InvoiceVisibility_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.InvoiceVisibility_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; its parameters are Hide, the KSeF number and
       // the reason, in that order.
-      await schedulertest.TriggerJob<VisibilityJob>(context, message.Hide, message.KsefReferenceNumber, message.Reason);
+      await scheduler.TriggerJob<VisibilityJob>(context, message.Hide, message.KsefReferenceNumber, message.Reason);
     });
   }
 }

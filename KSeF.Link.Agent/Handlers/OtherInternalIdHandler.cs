@@ -29,10 +29,10 @@ public class OtherInternalIdHandler(ILogger<OtherInternalIdHandler> logger, ISch
 
     // The base handler reports OtherInternalId_Queued and passes the scheduler and context in; the
     // status must match the identifier job triggered below.
-    await QueuedMessageAsync(message, CallbackStatus.OtherInternalId_Queued, async (schedulertest, context) =>
+    await QueuedMessageAsync(message, CallbackStatus.OtherInternalId_Queued, async (scheduler, context) =>
     {
       // The job is stored durably under its own key; the message's digits are its only parameter.
-      await schedulertest.TriggerJob<InternalIdJob>(context, message.Digits);
+      await scheduler.TriggerJob<InternalIdJob>(context, message.Digits);
     });
   }
 }
