@@ -25,7 +25,7 @@ namespace KSeF.Link.Agent.Jobs
         /// <summary>
         /// Keys of the result details that several jobs write (job type, UTC time, session reference).
         /// </summary>
-        protected const string infoLevel = "JobType", infoLevelOnly = "Normal";
+        protected const string CALLBACK_PROPERTY_JOB_TYPE = "JobType", JOB_TYPE_NORMAL = "Normal";
         protected const string CALLBACK_PROPERTY_UTCTIME = "UtcTime", CALLBACK_PROPERTY_SESSION_REF = "SessionReference";
 
         public BaseAgentJob(ILogger<BaseAgentJob> logger, IKSeFSessionManager sessionManager)

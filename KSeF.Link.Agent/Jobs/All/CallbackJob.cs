@@ -56,12 +56,12 @@ public class CallbackJob: BaseAgentJob, IAgentJob, IAgentJobParams, IJob
         {
             // Callback and publish run concurrently; a fault in either one sends both into the
             // retry path.
-            var t1 = _callbackClient.CallbackAsync(status, details, linkContext);
-            var t2 = _resultPublisher.PublishResultAsync(status, details, linkContext);
-            await Task.WhenAll([t1, t2]);
+            var callbackTask = _callbackClient.CallbackAsync(status, details, linkContext);
+            var publishTask = _resultPublisher.PublishResultAsync(status, details, linkContext);
+            await Task.WhenAll([callbackTask, publishTask]);
             // A false result from the callback counts as failure and throws RetryException to
             // reach the retry handling.
-            if (t1.Result)
+            if (callbackTask.Result)
             {
                 _logger.LogInformation($"Callback for {status} - {details}");
                 return;
@@ -73,7 +73,7 @@ public class CallbackJob: BaseAgentJob, IAgentJob, IAgentJobParams, IJob
         {
             _logger.LogError("Callback on error occurred {ex}", ex);
 
-            // ScheduleRetry may schedule another attempt; the attempt number, when given, is
+            // ScheduleRetry may schedule another attempt; its delay in seconds, when given, is
             // recorded on the details.
             var exception = ex.ScheduleRetry(context, out var attempt);
             if (attempt != null)

@@ -31,10 +31,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
 
         public static string Name => "Credential.Query";
         public static string Group => "Credential";
-        /// <summary>
-        /// Hides the base key so the scheduler registers this job under its own name and group.
-        /// </summary>
-        public static new JobKey Key => new JobKey(Name, Group);
+        public static JobKey Key => new JobKey(Name, Group);
         public static Type[] ParamTypes => [typeof(CredentialQueryContext)];
         public static string[] ParamNames => ["CredentialQueryContext"];
 
@@ -42,7 +39,7 @@ namespace KSeF.Link.Agent.Jobs.Credential
         /// Only the query context is expected after the link context; the leading 0 is the retry
         /// count a new job starts with.
         /// </summary>
-        public static new JobDataMap Params(KSeFLinkContext context, params object[] paramValues)
+        public static JobDataMap Params(KSeFLinkContext context, params object[] paramValues)
             => BaseAgentJob.GetParams(0, context, ParamTypes, ParamNames, paramValues);
 
         #endregion

@@ -28,11 +28,11 @@ namespace KSeF.Link.Agent.Jobs.Credential
 
         public static string Name => "Credential.Revoke";
         public static string Group => "Credential";
-        public static new JobKey Key => new JobKey(Name, Group);
+        public static JobKey Key => new JobKey(Name, Group);
         public static Type[] ParamTypes => [typeof(CredentialRevokeContext)];
         public static string[] ParamNames => ["CredentialRevokeContext"];
 
-        public static new JobDataMap Params(KSeFLinkContext context, params object[] paramValues)
+        public static JobDataMap Params(KSeFLinkContext context, params object[] paramValues)
             => BaseAgentJob.GetParams(0, context, ParamTypes, ParamNames, paramValues);
 
         #endregion

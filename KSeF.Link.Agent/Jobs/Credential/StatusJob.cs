@@ -35,7 +35,7 @@ public class StatusJob(ILogger<StatusJob> logger, IKSeFSessionManager sessionMan
 
     public static string[] ParamNames => [c.fg(-548201193), c.fg(-548200551)];
 
-    public static new JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
+    public static JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
 
     #endregion
 

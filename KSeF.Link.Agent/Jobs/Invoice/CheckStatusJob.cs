@@ -32,7 +32,7 @@ public class CheckStatusJob(ILogger<CheckStatusJob> logger, IKSeFSessionManager 
 
     public static string[] ParamNames => [c.fg(-548201193)];
 
-    public static new JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
+    public static JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
 
     #endregion
 

@@ -35,7 +35,7 @@ public class GetJob(ILogger<GetJob> logger, IKSeFSessionManager sessionManager, 
 
     public static string[] ParamNames => [c.fg(-548208562)];
 
-    public static new JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
+    public static JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
 
     #endregion
 

@@ -29,7 +29,7 @@ public class QueryDoneJob(ILogger<QueryDoneJob> logger, IKSeFSessionManager sess
 
     public static string[] ParamNames => [c.fg(-548200802)];
 
-    public static new JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
+    public static JobDataMap Params(KSeFLinkContext context, params object?[] values) => GetParams(0, context, ParamTypes, ParamNames, values);
 
     #endregion
 

@@ -24,17 +24,17 @@ public class QueryGetPageJob(ILogger<QueryGetPageJob> logger, IKSeFSessionManage
     private readonly IKSeFLinkCallbackClient _linkClient = linkClient;
     private readonly IOptions<JsonSerializerOptions> _jsonOptions = jsonOptions;
 
-    public static new string Name => "QueryGetPage";
-    public static new string Group => "Invoice";
-    public static new JobKey Key => new(Name, Group);
+    public static string Name => "QueryGetPage";
+    public static string Group => "Invoice";
+    public static JobKey Key => new(Name, Group);
 
-    public static new Type[] ParamTypes => [typeof(InvoiceQueryContext)];
-    public static new string[] ParamNames => ["Query"];
+    public static Type[] ParamTypes => [typeof(InvoiceQueryContext)];
+    public static string[] ParamNames => ["Query"];
 
-    public static new JobDataMap Params(KSeFLinkContext context, params object[] parameters) => GetParams(0, context, ParamTypes, ParamNames, parameters);
+    public static JobDataMap Params(KSeFLinkContext context, params object[] parameters) => GetParams(0, context, ParamTypes, ParamNames, parameters);
 
     public override Task Execute(IJobExecutionContext jobContext) =>
-        SafeTaskExecuteAsync(JobLifecycle.InvoiceQueryPage, jobContext, async contextCallback =>
+        SafeTaskExecuteAsync(JobLifecycle.InvoiceQueryPage, jobContext, async details =>
         {
             // Page is expected to be set already by the start job; the request below reads it with
             // a null-forgiving access.
@@ -105,8 +105,8 @@ public class QueryGetPageJob(ILogger<QueryGetPageJob> logger, IKSeFSessionManage
 
             // Details are added after scheduling, so the page number shown is the already advanced
             // one when another page follows.
-            AddInfo(contextCallback, query, "Processing");
-            contextCallback.AddInfo("ReferenceNumber", sessionToken.ReferenceNumber);
+            AddInfo(details, query, "Processing");
+            details.AddInfo("ReferenceNumber", sessionToken.ReferenceNumber);
         });
 
     /// <summary>

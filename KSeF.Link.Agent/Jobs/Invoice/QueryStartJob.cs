@@ -14,17 +14,17 @@ namespace KSeF.Link.Agent.Jobs.Invoice;
 public class QueryStartJob(ILogger<QueryStartJob> logger, IKSeFSessionManager sessionManager)
     : BaseAgentJob(logger, sessionManager), IAgentJob
 {
-    public static new string Name => "QueryStart";
-    public static new string Group => "Invoice";
-    public static new JobKey Key => new(Name, Group);
+    public static string Name => "QueryStart";
+    public static string Group => "Invoice";
+    public static JobKey Key => new(Name, Group);
 
-    public static new Type[] ParamTypes => [typeof(InvoiceQueryContext)];
-    public static new string[] ParamNames => ["Query"];
+    public static Type[] ParamTypes => [typeof(InvoiceQueryContext)];
+    public static string[] ParamNames => ["Query"];
 
-    public static new JobDataMap Params(KSeFLinkContext context, params object[] parameters) => GetParams(0, context, ParamTypes, ParamNames, parameters);
+    public static JobDataMap Params(KSeFLinkContext context, params object[] parameters) => GetParams(0, context, ParamTypes, ParamNames, parameters);
 
     public override Task Execute(IJobExecutionContext jobContext) =>
-        SafeTaskExecuteAsync(JobLifecycle.InvoiceQueryStart, jobContext, async contextCallback =>
+        SafeTaskExecuteAsync(JobLifecycle.InvoiceQueryStart, jobContext, async details =>
         {
             var query = jobContext.Param<InvoiceQueryContext>(ParamNames[0]);
             var context = jobContext.Param<KSeFLinkContext>(KSeFLinkContext.Key);
@@ -36,7 +36,7 @@ public class QueryStartJob(ILogger<QueryStartJob> logger, IKSeFSessionManager se
             query.PageContext.Page ??= query.PageContext.PageSkip;
             // Details are reported before the first page is fetched, so the element count and page
             // count may still be empty here.
-            AddInfo(contextCallback, query, "Started");
+            AddInfo(details, query, "Started");
 
             // This job fetches no data itself; it only passes the prepared query to the page job,
             // which then chains further pages or the final step.

@@ -40,7 +40,7 @@ public class SendJob : BaseAgentJob, IAgentJob, IAgentJobParams
     public static Type[] ParamTypes => [typeof(string), typeof(string)];
     public static string[] ParamNames => ["Id", "Payload"];
 
-    public static JobDataMap Params(KSeFLinkContext Context, params object[] args) => GetParams(0, Context, ParamTypes, ParamNames, args);
+    public static JobDataMap Params(KSeFLinkContext context, params object[] args) => GetParams(0, context, ParamTypes, ParamNames, args);
 
     public Task Execute(IJobExecutionContext context)
     {
@@ -48,8 +48,8 @@ public class SendJob : BaseAgentJob, IAgentJob, IAgentJobParams
         {
             string id = context.Param<string>("Id");
             string payload = context.Param<string>("Payload");
-            KSeFLinkContext Context = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
-            _logger.LogInformation($"Sending invoice payload: Id={id}, PayloadLength={payload.Length}, Context={Context}");
+            KSeFLinkContext linkContext = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
+            _logger.LogInformation($"Sending invoice payload: Id={id}, PayloadLength={payload.Length}, Context={linkContext}");
 
             // The payload arrives wrapped and is unwrapped into the XML that is sent; it is only
             // logged by length before this.
@@ -60,16 +60,16 @@ public class SendJob : BaseAgentJob, IAgentJob, IAgentJobParams
             var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceWrite);
             var response = await _sessionManager.KsefClient.InvoiceSendAsync(session, xml);
             _logger.LogDebug("KSeF API call completed: ElementReferenceNumber=" + response.ElementReferenceNumber);
-            result.AddInfo("JobType", "Normal");
+            result.AddInfo(CALLBACK_PROPERTY_JOB_TYPE, JOB_TYPE_NORMAL);
             result.AddInfo("InvoiceReference", response.ElementReferenceNumber);
-            result.AddInfo("SessionReference", session.ReferenceNumber);
+            result.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
             
             // Seconds to wait before the status check, from the DelayCheckStatus setting,
             // defaulting to 5 when unset.
             int delayCheckStatus = _configuration.GetValue("DelayCheckStatus", 5);
             // The status check is scheduled only after the send call returns, and it carries the
             // element reference the send produced, so a failed send never schedules one.
-            await context.Scheduler.TriggerJob<CheckStatusJob>(DateTimeOffset.UtcNow.AddSeconds(delayCheckStatus), Context, response.ElementReferenceNumber);
+            await context.Scheduler.TriggerJob<CheckStatusJob>(DateTimeOffset.UtcNow.AddSeconds(delayCheckStatus), linkContext, response.ElementReferenceNumber);
         });
     }
 }

@@ -27,7 +27,7 @@ public class VisibilityJob : BaseAgentJob, IAgentJob, IAgentJobParams
     public static Type[] ParamTypes => [typeof(bool), typeof(string), typeof(string)];
     public static string[] ParamNames => ["Hide", "Number", "Reason"];
 
-    public static JobDataMap Params(KSeFLinkContext Context, params object[] args) => GetParams(0, Context, ParamTypes, ParamNames, args);
+    public static JobDataMap Params(KSeFLinkContext context, params object[] args) => GetParams(0, context, ParamTypes, ParamNames, args);
 
     public Task Execute(IJobExecutionContext context)
     {
@@ -37,8 +37,8 @@ public class VisibilityJob : BaseAgentJob, IAgentJob, IAgentJobParams
             var number = context.Param<string>("Number");
             // Reason is read as nullable, so a job scheduled without a reason still runs.
             var reason = context.Param<string?>("Reason");
-            var Context = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
-            _logger.LogInformation($"Processing visibility update for invoice: Hide={hide}, Number={number}, Reason={reason}, Context={Context}");
+            var linkContext = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
+            _logger.LogInformation($"Processing visibility update for invoice: Hide={hide}, Number={number}, Reason={reason}, Context={linkContext}");
             
             // Operace skryti/zobrazeni
             var session = await _sessionManager.GetSessionTokenAsync(Role.InvoiceWrite);
@@ -46,11 +46,11 @@ public class VisibilityJob : BaseAgentJob, IAgentJob, IAgentJobParams
             // shape, so the recorded info below is the same for both.
             var visibility = hide ? await _sessionManager.KsefClient.InvoiceHideAsync(session, reason, number) : await _sessionManager.KsefClient.InvoiceShowAsync(session, reason, number);
 
-            result.AddInfo("JobType", "Normal");
+            result.AddInfo(CALLBACK_PROPERTY_JOB_TYPE, JOB_TYPE_NORMAL);
             // The key Reason here holds the KSeF reference number of the visibility operation, not
             // the reason text passed in.
             result.AddInfo("Reason", visibility.KsefReferenceNumber!);
-            result.AddInfo("SessionReference", session.ReferenceNumber);
+            result.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
             result.AddInfo("InvoiceCanceled", visibility.Canceled);
             result.AddInfo("InvoiceHided", visibility.HidingReason);
             result.AddInfo("InvoiceHidedTimestamp", visibility.HidingTimestamp);

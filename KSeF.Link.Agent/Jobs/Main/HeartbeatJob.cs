@@ -34,8 +34,8 @@ public class HeartbeatJob : BaseAgentJob, IAgentJob, IAgentJobParams
     public static Type[] ParamTypes => [];
     public static string[] ParamNames => [];
 
-    public static JobDataMap Params(KSeFLinkContext Context, params object[] args) => 
-        GetParams(0, Context, ParamTypes, ParamNames, args);
+    public static JobDataMap Params(KSeFLinkContext context, params object[] args) => 
+        GetParams(0, context, ParamTypes, ParamNames, args);
 
     public async Task Execute(IJobExecutionContext context)
     {

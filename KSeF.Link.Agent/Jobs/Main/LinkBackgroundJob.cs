@@ -29,8 +29,8 @@ public class LinkBackgroundJob : BaseAgentJob, IAgentJob, IAgentJobParams
     public static Type[] ParamTypes => [];
     public static string[] ParamNames => [];
     
-    public static JobDataMap Params(Models.Contexts.KSeFLinkContext Context, params object[] args) =>
-        GetParams(0, Context, ParamTypes, ParamNames, args);
+    public static JobDataMap Params(Models.Contexts.KSeFLinkContext context, params object[] args) =>
+        GetParams(0, context, ParamTypes, ParamNames, args);
 
     public async Task Execute(IJobExecutionContext context)
     {

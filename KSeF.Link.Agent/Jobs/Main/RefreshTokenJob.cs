@@ -93,8 +93,8 @@ public class RefreshTokenJob : BaseAgentJob, IAgentJob
             {
                 // The token is only parsed, not validated, because the "kid" claim is needed just
                 // to choose the endpoint.
-                var key = new JwtSecurityTokenHandler().ReadJwtToken(_settings?.Value?.Link.Token);
-                var kid = key.Claims
+                var token = new JwtSecurityTokenHandler().ReadJwtToken(_settings?.Value?.Link.Token);
+                var kid = token.Claims
                         .Where(c => c.Type == "kid")
                         .Select(c => c.Value)
                         .FirstOrDefault();

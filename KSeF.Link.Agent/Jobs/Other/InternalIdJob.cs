@@ -74,7 +74,7 @@ public class InternalIdJob(ILogger<InternalIdJob> logger, IKSeFSessionManager se
 
             // The returned identifier and the session it was issued for are recorded in the job
             // details for the caller.
-            details.AddInfo(infoLevel, infoLevelOnly);
+            details.AddInfo(CALLBACK_PROPERTY_JOB_TYPE, JOB_TYPE_NORMAL);
             details.AddInfo(@"Identifier", outcome.InternalIdentifier);
             details.AddInfo(@"for Session Reference", session.ReferenceNumber);
         });

@@ -76,7 +76,7 @@ public class UPOJob(ILogger<UPOJob> logger, IKSeFSessionManager sessionManager, 
 
             var outcome = await _sessionManager.KsefClient.GetUpoAsync(session, sessionReference);
 
-            details.AddInfo(infoLevel, infoLevelOnly);
+            details.AddInfo(CALLBACK_PROPERTY_JOB_TYPE, JOB_TYPE_NORMAL);
             details.AddInfo(@"for Session Reference", sessionReference);
 
             // An empty or missing document is reported as false under the job name instead of

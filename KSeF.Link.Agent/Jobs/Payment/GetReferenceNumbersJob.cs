@@ -64,16 +64,16 @@ public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, 
 
 	public Task Execute(IJobExecutionContext context)
 	{
-		// Work runs inside SafeTaskExecuteAsync, which receives the callback builder x that the
+		// Work runs inside SafeTaskExecuteAsync, which hands in the callback details that the
 		// results are added to.
-		return SafeTaskExecuteAsync(JobLifecycle.PaymentGetReferenceNumbers, context, async (x) =>
+		return SafeTaskExecuteAsync(JobLifecycle.PaymentGetReferenceNumbers, context, async (details) =>
 		{
 			// The identifier is read from the job data under the same name that Params stored it
 			// with.
 			var identifier = context.Param<string>(PARAM_IDENTIFIER);
-			var aCtx = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
+			var linkContext = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
-			_logger.LogInformation($"Extrakce referenčních čísel pro '{identifier}'. {aCtx}");
+			_logger.LogInformation($"Extrakce referenčních čísel pro '{identifier}'. {linkContext}");
 
 			// Reference numbers are fetched under the PaymentConfirmationWrite role, unlike the
 			// identifier request, which uses the InvoiceRead role.
@@ -83,9 +83,9 @@ public class GetReferenceNumbersJob : BaseAgentJob, IAgentJob, IAgentJobParams, 
 
 			// The callback carries the UTC time, the reference number list as returned by the
 			// service, and the session reference used.
-			x.AddInfo(CALLBACK_PROPERTY_UTCTIME, DateTime.UtcNow);
-			x.AddInfo(CALLBACK_PROPERTY_REFERENCE_NUMBERS, paymentGetReferenceNumbersResponse.KsefReferenceNumberList);
-			x.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
+			details.AddInfo(CALLBACK_PROPERTY_UTCTIME, DateTime.UtcNow);
+			details.AddInfo(CALLBACK_PROPERTY_REFERENCE_NUMBERS, paymentGetReferenceNumbersResponse.KsefReferenceNumberList);
+			details.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
 		});
 	}
 }

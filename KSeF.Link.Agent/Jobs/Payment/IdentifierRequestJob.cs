@@ -65,15 +65,15 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 
 	public Task Execute(IJobExecutionContext context)
 	{
-		// Results are added to x inside SafeTaskExecuteAsync for the callback.
-		return SafeTaskExecuteAsync(JobLifecycle.PaymentIdentifierRequest, context, async (x) =>
+		// Results are added to the details inside SafeTaskExecuteAsync for the callback.
+		return SafeTaskExecuteAsync(JobLifecycle.PaymentIdentifierRequest, context, async (details) =>
 		{
 			string[] referenceNumbers = context.Param<string[]>(PARAM_REFERENCE_NUMBERS);
-			var aCtx = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
+			var linkContext = context.Param<KSeFLinkContext>(AgentConstants.JobParams.KSeFLinkContext);
 
 			// Joining referenceNumbers would throw on null, so the job data must contain the
 			// array.
-			_logger.LogInformation($"Vyžádání platebního identifikátoru pro '{string.Join(',', referenceNumbers)}'. {aCtx}");
+			_logger.LogInformation($"Vyžádání platebního identifikátoru pro '{string.Join(',', referenceNumbers)}'. {linkContext}");
 
 			// Requesting a payment identifier uses a session for the InvoiceRead role, not the
 			// PaymentConfirmationWrite role used for reference numbers.
@@ -81,11 +81,11 @@ public class IdentifierRequestJob : BaseAgentJob, IAgentJob, IAgentJobParams, IJ
 
 			var paymentRequestResponse = await _sessionManager.KsefClient.PaymentIdentifierRequestAsync(session, referenceNumbers);
 
-			x.AddInfo(CALLBACK_PROPERTY_UTCTIME, DateTime.UtcNow);
+			details.AddInfo(CALLBACK_PROPERTY_UTCTIME, DateTime.UtcNow);
 			// Only the payment identifier from the response is reported, together with the time
 			// and the session reference.
-			x.AddInfo(CALLBACK_PROPERTY_PAYMENT_IDENTIFIER, paymentRequestResponse.PaymentIdentifier);
-			x.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
+			details.AddInfo(CALLBACK_PROPERTY_PAYMENT_IDENTIFIER, paymentRequestResponse.PaymentIdentifier);
+			details.AddInfo(CALLBACK_PROPERTY_SESSION_REF, session.ReferenceNumber);
 		});
 	}
 }
