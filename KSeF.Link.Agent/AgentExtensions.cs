@@ -158,7 +158,7 @@ public static partial class AgentExtensions
             c.BaseAddress = new Uri(configuration[AgentConstants.Settings.CallbackUrl] ?? KSeFLinkCallbackClient.CallbackUrl);
         })
         .SetHandlerLifetime(Timeout.InfiniteTimeSpan)
-        .ConfigurePrimaryHttpMessageHandler(key =>
+        .ConfigurePrimaryHttpMessageHandler(_ =>
             new HttpClientHandler()
         ).AddPolicyHandler(GetRetryPolicy())
         .AddPolicyHandler(GetCircuitBreakerPolicy());
@@ -334,7 +334,7 @@ public static partial class AgentExtensions
         }
         return new LinkDetails
         (
-            SN: claims["LinkSerialNumber"].ToString(),
+            SN: claims["LinkSerialNumber"],
             Env: claims["LinkEnvironment"],
             Via: claims["LinkIssuer"],
             Id: identifier,

@@ -111,13 +111,13 @@ public class KSeFLinkAgentService : BackgroundService
             // try block go unobserved.
             Task.Run(async () =>
             {
-                // Heartbeat is triggered only when the scheduler named "Initial" exists and has
+                // Heartbeat is triggered only when the root scheduler exists and has
                 // already started; before that, no trigger happens.
-                if (await _schedulerFactory.GetScheduler("Initial") is { IsStarted: true } initialScheduler)
+                if (await _schedulerFactory.GetScheduler(AgentConstants.RootSchedulerName) is { IsStarted: true } rootScheduler)
                 {
                     try
                     {
-                        await initialScheduler.TriggerJob<HeartbeatJob>();
+                        await rootScheduler.TriggerJob<HeartbeatJob>();
                     }
                     catch (Exception ex)
                     {

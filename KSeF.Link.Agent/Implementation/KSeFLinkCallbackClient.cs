@@ -50,13 +50,13 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
         // The cache holds the last status sent for this identifier and operation; on a miss the
         // incoming status is stored and compared with itself, so the first callback always goes
         // through.
-        CallbackStatus st = await cache.GetOrCreateAsync(key, async (tmp) =>
+        CallbackStatus lastStatus = await cache.GetOrCreateAsync(key, async (entry) =>
         {
             return await Task.FromResult(status);
         });
         // A status ranked below the cached one is stale and is skipped, yet the method still
         // returns true so callers treat it as handled.
-        if (st <= status)
+        if (lastStatus <= status)
         {
             try
             {
@@ -83,7 +83,7 @@ public class KSeFLinkCallbackClient(ILogger<KSeFLinkCallbackClient> logger,
             }
         }
 
-        logger.LogDebug(key + c.fg(-548203436) + st + c.fg(-548203421) + status);
+        logger.LogDebug(key + c.fg(-548203436) + lastStatus + c.fg(-548203421) + status);
         
         return true;
     }

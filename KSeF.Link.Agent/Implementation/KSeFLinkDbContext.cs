@@ -77,20 +77,20 @@ namespace KSeF.Link.Agent.Implementation
             logger.LogDebug($"Retrieving session {session}");
             try
             {
-                var session2 = Database.GetCollection<SessionResponse>("sessions").FindById(Key(environment, session));
-                if (session2 != null)
+                var storedSession = Database.GetCollection<SessionResponse>("sessions").FindById(Key(environment, session));
+                if (storedSession != null)
                 {
-                    logger.LogDebug($"Session found for session {session2} last used {session2.LastUsed}");
+                    logger.LogDebug($"Session found for session {storedSession} last used {storedSession.LastUsed}");
 
                     // Role.Unknown skips the privilege check. Otherwise the stored role mask must
                     // contain the requested role.
-                    if (role != Role.Unknown && (session2.RolesMask.HasRole(role) == false))
+                    if (role != Role.Unknown && (storedSession.RolesMask.HasRole(role) == false))
                     {
                         // This exception is caught by the handler below, so the caller gets null
                         // rather than the exception, the same as for a missing session.
                         throw new InsufficientPrivilegesException(session, role);
                     }
-                    return Task.FromResult<SessionResponse?>(session2);
+                    return Task.FromResult<SessionResponse?>(storedSession);
                 }
 
             }
@@ -114,13 +114,13 @@ namespace KSeF.Link.Agent.Implementation
             logger.LogDebug($"Deleting session {session}");
             try
             {
-                var session2 = Database.GetCollection<SessionResponse>("sessions").FindById(Key(environment, session));
-                if (session2 != null)
+                var storedSession = Database.GetCollection<SessionResponse>("sessions").FindById(Key(environment, session));
+                if (storedSession != null)
                 {
                     // The record is read before it is deleted so that it can be returned; a
                     // missing key never reaches Delete and yields null.
                     Database.GetCollection<SessionResponse>("sessions").Delete(Key(environment, session));
-                    return Task.FromResult<SessionResponse?>(session2);
+                    return Task.FromResult<SessionResponse?>(storedSession);
                 }
             }
             catch (Exception ex)
@@ -214,14 +214,14 @@ namespace KSeF.Link.Agent.Implementation
                 if (removeIds.Any())
                 {
                     logger.LogInformation($"Removing ids {string.Join(", ", removeIds.Select(s => s))}");
-                    var count1 = Database.GetCollection<ResultStatus>("results_status").DeleteMany(query);
-                    logger.LogInformation($"Removed {count1} results");
-                    var count2 = Database.GetCollection<Details>("results_details").DeleteMany(query);
-                    logger.LogInformation($"Removed {count2} results details");
+                    var removedStatuses = Database.GetCollection<ResultStatus>("results_status").DeleteMany(query);
+                    logger.LogInformation($"Removed {removedStatuses} results");
+                    var removedDetails = Database.GetCollection<Details>("results_details").DeleteMany(query);
+                    logger.LogInformation($"Removed {removedDetails} results details");
                     // File records are keyed by FileId, not by resultId, so they are matched
                     // through their ResultId field instead.
-                    var query3 = Query.In("ResultId", removeIds);
-                    var removeFileIds = Database.GetCollection<ResultFile>("results_files").Find(query3, 0, int.MaxValue).Select(s => (BsonValue)s.FileId!).ToArray();
+                    var fileQuery = Query.In("ResultId", removeIds);
+                    var removeFileIds = Database.GetCollection<ResultFile>("results_files").Find(fileQuery, 0, int.MaxValue).Select(s => (BsonValue)s.FileId!).ToArray();
                     if (removeFileIds.Any())
                     {
                         logger.LogInformation($"Removing files with ids {string.Join(", ", removeFileIds.Select(s => s))}");
@@ -232,12 +232,12 @@ namespace KSeF.Link.Agent.Implementation
                             Database.FileStorage.Delete(item.AsString);
                         }
                     }
-                    var count4 = Database.GetCollection<ResultFile>("results_files").DeleteMany(query3);
-                    logger.LogInformation($"Removed {count4} results files");
+                    var removedFiles = Database.GetCollection<ResultFile>("results_files").DeleteMany(fileQuery);
+                    logger.LogInformation($"Removed {removedFiles} results files");
                     // Update records are removed last. If an earlier delete throws, the update
                     // record remains, so the next run picks up the same ids again.
-                    var count5 = Database.GetCollection<ResultUpdate>("results_update").DeleteMany(query);
-                    logger.LogInformation($"Removed {count5} results updates");
+                    var removedUpdates = Database.GetCollection<ResultUpdate>("results_update").DeleteMany(query);
+                    logger.LogInformation($"Removed {removedUpdates} results updates");
                 }
                 // The returned count is the number of expired result ids, not the total of rows
                 // deleted across the collections.

@@ -56,7 +56,7 @@ namespace KSeF.Link.Agent.Implementation
             // Each credential gets its own host with its own container, reading the root's
             // settings. The database context, payload, callback client and result publisher are
             // the root's, handed on; the KSeF client, session manager and scheduler are its own.
-            var host2 = Host.CreateDefaultBuilder()
+            return Host.CreateDefaultBuilder()
                 .ConfigureAppConfiguration(c => c.AddConfiguration(configuration))
                 .ConfigureServices(services =>
                 {
@@ -107,7 +107,6 @@ namespace KSeF.Link.Agent.Implementation
                     // of interrupting them.
                     services.AddQuartzHostedService(options => options.WaitForJobsToComplete = true);
                 }).Build();
-            return host2;
         }
     }
 }

@@ -108,12 +108,12 @@ public class KSeFSessionManager : IKSeFSessionManager
         }
     }
 
-    private async Task<SessionResponse> GetOrCreateSessionAsync(Role role, bool onlyDelete)
+    private async Task<SessionResponse> GetOrCreateSessionAsync(Role role, bool deleteFirst)
     {
         // Deletion takes and releases the same lock before the lock below is acquired; calling it
         // inside the lock would deadlock, since the semaphore allows one holder and is not
         // re-entrant.
-        if (onlyDelete)
+        if (deleteFirst)
         {
             await DeleteSessionTokenAsync();
         }

@@ -39,7 +39,7 @@ public class ConfigureRebusConfigurer
         options
             // Podaj dostawcę logów dla biblioteki Rebus
             // https://rebus.fm/2-configuring-rebus
-            .Logging(console => RebusConfigureLoggerFactory.Configure(console, _loggerFactory))
+            .Logging(logging => RebusConfigureLoggerFactory.Configure(logging, _loggerFactory))
             // Ustaw niestandandowy serializator
             // https://docs.rebus.fm/usage/serialization/#breaking-news-brand-new-serializer-in-2-0-0-beta
             .Serialization(s => s.UseSystemTextJson(_options!.Value))
