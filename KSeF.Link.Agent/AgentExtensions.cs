@@ -152,10 +152,10 @@ public static partial class AgentExtensions
         }
 
         //add agent
-        services.AddHttpClient<IKSeFLinkCallbackClient, KSeFLinkCallbackClient>((_, c) =>
+        services.AddHttpClient<IKSeFLinkCallbackClient, KSeFLinkCallbackClient>((_, client) =>
         {
             //set base address for client
-            c.BaseAddress = new Uri(configuration[AgentConstants.Settings.CallbackUrl] ?? KSeFLinkCallbackClient.CallbackUrl);
+            client.BaseAddress = new Uri(configuration[AgentConstants.Settings.CallbackUrl] ?? KSeFLinkCallbackClient.CallbackUrl);
         })
         .SetHandlerLifetime(Timeout.InfiniteTimeSpan)
         .ConfigurePrimaryHttpMessageHandler(_ =>
@@ -366,21 +366,21 @@ public static partial class AgentExtensions
     /// <summary>
     /// Get next retry offest.
     /// </summary>
-    /// <param name="n"></param>
+    /// <param name="retryCount"></param>
     /// <returns></returns>
-    public static int? NextRetrySeconds(int n)
+    public static int? NextRetrySeconds(int retryCount)
     {
         int? delta = null;
         // Negative or too-large retry counts yield null, meaning no further retry.
-        if (n >= 0 && n < _retryDelayTable.Length)
+        if (retryCount >= 0 && retryCount < _retryDelayTable.Length)
         {
-            delta = _retryDelayTable[n];
+            delta = _retryDelayTable[retryCount];
         }
         return delta;
     }
 
     /// <summary>
-    /// Schedule job retry corresponding to the re-fire counter: _retryDelayTable[n] seconds, 
+    /// Schedule job retry corresponding to the re-fire counter: _retryDelayTable[retryCount] seconds, 
     /// or not at all when the MaxRefireCount has been reached.
     /// </summary>
     public static Exception? ScheduleRetry(this Exception exception, IJobExecutionContext context, out int? delta)
@@ -388,11 +388,11 @@ public static partial class AgentExtensions
         try
         {
             // A missing or non-numeric retry count throws here and is handled by the catch below.
-            var n = Convert.ToInt32(
+            var retryCount = Convert.ToInt32(
                 context.MergedJobDataMap[KSeFLinkContextKeys.RetryCount]
             );
             //prepare next retry
-            delta = NextRetrySeconds(n);
+            delta = NextRetrySeconds(retryCount);
             if (exception is RetryException retry)
             {
                 //use timeout from exception
@@ -408,7 +408,7 @@ public static partial class AgentExtensions
                 // The clone keeps the current trigger's data unchanged. The new trigger carries
                 // the incremented count and the identity of the trigger that failed.
                 var map = (JobDataMap)context.MergedJobDataMap.Clone();
-                map[KSeFLinkContextKeys.RetryCount] = ++n;
+                map[KSeFLinkContextKeys.RetryCount] = ++retryCount;
                 map.Put(KSeFLinkContextKeys.Retry_TriggerName, context.Trigger.Key.Name);
                 map.Put(KSeFLinkContextKeys.Retry_TriggerGroup, context.Trigger.Key.Group);
                 // Invariant culture keeps the stored fire time parseable whatever the host locale
