@@ -97,10 +97,6 @@ namespace KSeF.Link.ApiClient
 		[global::System.Runtime.Serialization.EnumMemberAttribute(Value = "InvoiceCheckStatus_Processing")]
 		InvoiceCheckStatus_Processing = 7,
 	
-		/// <summary>
-		/// This group includes a Created stage. Its block, 59 to 63, is the last one, so new job
-		/// kinds would begin at 64.
-		/// </summary>
 		[global::System.Runtime.Serialization.EnumMemberAttribute(Value = "InvoiceCheckStatus_Failed")]
 		InvoiceCheckStatus_Failed = 8,
 	
@@ -258,6 +254,10 @@ namespace KSeF.Link.ApiClient
 		[global::System.Runtime.Serialization.EnumMemberAttribute(Value = "OtherUPO_Success")]
 		OtherUPO_Success = 58,
 	
+		/// <summary>
+		/// This group includes a Created stage. Its block, 59 to 63, is the last one, so new job
+		/// kinds would begin at 64.
+		/// </summary>
 		[global::System.Runtime.Serialization.EnumMemberAttribute(Value = "InvoiceVisibility_Created")]
 		InvoiceVisibility_Created = 59,
 	
